@@ -1,0 +1,8 @@
+namespace Mellenex
+{
+    public interface IInitAndDispose
+    {
+        void Init();
+        void Dispose();
+    }
+}

@@ -1,0 +1,11 @@
+using Mellenex.Api;
+using Mellenex.Data;
+using GameConfig;
+
+namespace Mellenex.Game
+{
+    public class buff_13 : BattleActionBuff
+    {
+        
+    }
+}

@@ -1,0 +1,9 @@
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+
+[Game]
+public class EmitIdComponent : IComponent
+{
+    public int Valaue;
+}

@@ -1,0 +1,7 @@
+using Entitas.CodeGeneration.Attributes;
+
+public sealed class InputAttribute : ContextAttribute {
+
+    public InputAttribute() : base("Input") {
+    }
+}

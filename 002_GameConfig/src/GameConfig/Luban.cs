@@ -1,0 +1,15 @@
+namespace Luban
+{
+    public enum EDeserializeError
+    {
+        OK,
+        NOT_ENOUGH,
+        EXCEED_SIZE
+    }
+
+
+    public interface ITypeId
+    {
+        int GetTypeId();
+    }
+}
