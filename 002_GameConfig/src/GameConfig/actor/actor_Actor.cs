@@ -33,8 +33,8 @@ public sealed class Actor : Luban.BeanBase
         DealImproveProtect = _buf.ReadInt();
         DealImprove = _buf.ReadInt();
         ResultAttr = new System.Collections.Generic.Dictionary<int, string>();{int n0 = System.Math.Min(_buf.ReadSize(), _buf.Size);for(var i0 = 0 ; i0 < n0 ; i0++) { int _k0; _k0 = _buf.ReadInt(); string _v0; _v0 = _buf.ReadString(); ResultAttr.Add(_k0, _v0); }}
-        Size = new GameConfig.Vector3(_buf);
-        Offset = new GameConfig.Vector3(_buf);
+        Size = new GameConfig.vector3(_buf);
+        Offset = new GameConfig.vector3(_buf);
         NumberItemDrop = _buf.ReadInt();
     }
 
@@ -71,8 +71,8 @@ public sealed class Actor : Luban.BeanBase
     public readonly int DealImproveProtect;
     public readonly int DealImprove;
     public readonly System.Collections.Generic.Dictionary<int, string> ResultAttr;
-    public readonly GameConfig.Vector3 Size;
-    public readonly GameConfig.Vector3 Offset;
+    public readonly GameConfig.vector3 Size;
+    public readonly GameConfig.vector3 Offset;
     public readonly int NumberItemDrop;
    
     public const int __ID__ = -924692373;

@@ -20,6 +20,7 @@ public enum BuffRule
     /// 取小 （添加时以小者为准）
     /// </summary>
     Min,
+    Cover, Rising, Decline,
     
 }
 

@@ -20,6 +20,7 @@ public enum CampRelation
     /// 所有
     /// </summary>
     All = 4,
+    Any, Self,
 }
 
 }

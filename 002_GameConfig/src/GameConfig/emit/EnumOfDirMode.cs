@@ -28,6 +28,7 @@ public enum DirMode
     /// 自定义
     /// </summary>
     Custom = 7,
+    Atker, Fixed,
 }
 
 }

@@ -20,6 +20,7 @@ public enum PosMod
     /// 自定义
     /// </summary>
     Custom = 5,
+    Atker, Fixed,
 }
 
 }

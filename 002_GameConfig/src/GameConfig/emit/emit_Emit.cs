@@ -16,14 +16,14 @@ public sealed class Emit : Luban.BeanBase
         IntervalTime = _buf.ReadInt();
         DelayTime = _buf.ReadInt();
         PosMode = (GameConfig.emit.PosMod)_buf.ReadInt();
-        PosTarget = new Vector3(_buf);
+        PosTarget = new vector3(_buf);
         UsePosSelf = _buf.ReadBool();
         DirectionMode = (GameConfig.emit.DirMode)_buf.ReadInt();
-        DirTarget = new Vector3(_buf);
+        DirTarget = new vector3(_buf);
         UseRotationSelf = _buf.ReadBool();
-        DirectionRate = new Vector3(_buf);
+        DirectionRate = new vector3(_buf);
         ScaleSelf = _buf.ReadInt();
-        ScaleRate = new Vector3(_buf);
+        ScaleRate = new vector3(_buf);
         Dt = _buf.ReadString();
     }
 
@@ -43,14 +43,14 @@ public sealed class Emit : Luban.BeanBase
     public readonly int IntervalTime;
     public readonly int DelayTime;
     public readonly GameConfig.emit.PosMod PosMode;
-    public readonly GameConfig.Vector3 PosTarget;
+    public readonly GameConfig.vector3 PosTarget;
     public readonly bool UsePosSelf;
     public readonly GameConfig.emit.DirMode DirectionMode;
-    public readonly GameConfig.Vector3 DirTarget;
+    public readonly GameConfig.vector3 DirTarget;
     public readonly bool UseRotationSelf;
-    public readonly GameConfig.Vector3 DirectionRate;
+    public readonly GameConfig.vector3 DirectionRate;
     public readonly int ScaleSelf;
-    public readonly GameConfig.Vector3 ScaleRate;
+    public readonly GameConfig.vector3 ScaleRate;
     public readonly string Dt;
    
     public const int __ID__ = 1462048400;

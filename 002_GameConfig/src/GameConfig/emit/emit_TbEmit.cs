@@ -2,29 +2,29 @@ namespace GameConfig.emit
 {
 public class TbEmit
 {
-    private readonly System.Collections.Generic.Dictionary<int, Emit> _dataMap;
-    private readonly System.Collections.Generic.List<Emit> _dataList;
+    private readonly System.Collections.Generic.Dictionary<int, GameConfig.Emit> _dataMap;
+    private readonly System.Collections.Generic.List<GameConfig.Emit> _dataList;
     
     public TbEmit(Luban.ByteBuf _buf)
     {
-        _dataMap = new System.Collections.Generic.Dictionary<int, Emit>();
-        _dataList = new System.Collections.Generic.List<Emit>();
+        _dataMap = new System.Collections.Generic.Dictionary<int, GameConfig.Emit>();
+        _dataList = new System.Collections.Generic.List<GameConfig.Emit>();
         
         for(int n = _buf.ReadSize() ; n > 0 ; --n)
         {
-            GameConfig.emit.Emit _v;
-            _v = GameConfig.emit.Emit.DeserializeEmit(_buf);
+            GameConfig.Emit _v;
+            _v = GameConfig.Emit.DeserializeEmit(_buf);
             _dataList.Add(_v);
             _dataMap.Add(_v.Id, _v);
         }
     }
 
-    public System.Collections.Generic.Dictionary<int, Emit> DataMap => _dataMap;
-    public System.Collections.Generic.List<Emit> DataList => _dataList;
+    public System.Collections.Generic.Dictionary<int, GameConfig.Emit> DataMap => _dataMap;
+    public System.Collections.Generic.List<GameConfig.Emit> DataList => _dataList;
 
-    public Emit GetOrDefault(int key) => _dataMap.TryGetValue(key, out var v) ? v : null;
-    public Emit Get(int key) => _dataMap[key];
-    public Emit this[int key] => _dataMap[key];
+    public GameConfig.Emit GetOrDefault(int key) => _dataMap.TryGetValue(key, out var v) ? v : null;
+    public GameConfig.Emit Get(int key) => _dataMap[key];
+    public GameConfig.Emit this[int key] => _dataMap[key];
 
     public void ResolveRef(GameConfig.Tables tables)
     {

@@ -29,7 +29,8 @@ public enum InventorySortMode
     /// <summary>
     /// 空间状态排序
     /// </summary>
-    Capacity = 5
+    Capacity = 5,
+    EArrangeByTime, ESortByTime, ESortByCapacity, ESortByQuaility, ESortByPosition, Max, Pos
 }
 
 }

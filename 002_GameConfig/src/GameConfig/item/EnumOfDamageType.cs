@@ -44,7 +44,8 @@ public enum DamageType
     /// <summary>
     /// 电击伤害的二次伤害
     /// </summary>
-    ElectrifySub = 7
+    ElectrifySub = 7,
+    None, Hited, Bleeding, Explosion, FixNum, Bomb, R_Bomb, R_Explode, Flash, R_Flash, Link
 }
 
 }

@@ -30,6 +30,7 @@ public enum EquipType
     /// 套装
     /// </summary>
     Suit = 5,
+    Gun, Head, Body, Wrist,
 }
 
 }

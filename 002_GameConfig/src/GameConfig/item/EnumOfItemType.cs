@@ -24,7 +24,8 @@ public enum ItemType
     /// <summary>
     /// 装备物品
     /// </summary>
-    Equip = 3
+    Equip = 3,
+    Weapon, Gold
 }
 
 }

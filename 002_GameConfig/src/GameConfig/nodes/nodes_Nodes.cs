@@ -16,7 +16,7 @@ public sealed class Nodes : Luban.BeanBase
         A = _buf.ReadFloat();
         B = _buf.ReadFloat();
         T = _buf.ReadFloat();
-        Offset = new Vector3(_buf);
+        Offset = new vector3(_buf);
         Speed = _buf.ReadFloat();
         StartDirection = _buf.ReadInt();
         Direction = _buf.ReadInt();
@@ -42,7 +42,7 @@ public sealed class Nodes : Luban.BeanBase
     public readonly float A;
     public readonly float B;
     public readonly float T;
-    public readonly GameConfig.Vector3 Offset;
+    public readonly GameConfig.vector3 Offset;
     public readonly float Speed;
     public readonly int StartDirection;
     public readonly int Direction;

@@ -7,11 +7,11 @@ public sealed class OrbitCnf : Luban.BeanBase
     {
         Key = _buf.ReadString();
         Dt = _buf.ReadString();
-        O = new Vector3(_buf);
+        O = new vector3(_buf);
         Follow = _buf.ReadString();
-        Turn = new Vector3(_buf);
+        Turn = new vector3(_buf);
         __Turn__ = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<Newtonsoft.Json.Linq.JArray>>(_buf.ReadString());
-        Size = new Vector3(_buf);
+        Size = new vector3(_buf);
     }
 
     public static OrbitCnf DeserializeOrbitCnf(Luban.ByteBuf _buf)
@@ -21,11 +21,11 @@ public sealed class OrbitCnf : Luban.BeanBase
 
     public readonly string Key;
     public readonly string Dt;
-    public readonly GameConfig.Vector3 O;
+    public readonly GameConfig.vector3 O;
     public readonly string Follow;
-    public readonly GameConfig.Vector3 Turn;
+    public readonly GameConfig.vector3 Turn;
     public readonly System.Collections.Generic.List<Newtonsoft.Json.Linq.JArray> __Turn__;
-    public readonly GameConfig.Vector3 Size;
+    public readonly GameConfig.vector3 Size;
    
     public const int __ID__ = -2067559622;
     public override int GetTypeId() => __ID__;

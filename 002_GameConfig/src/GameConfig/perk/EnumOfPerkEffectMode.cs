@@ -14,7 +14,8 @@ public enum PerkEffectMode
     /// <summary>
     /// 单独模式
     /// </summary>
-    Solo = 1
+    Solo = 1,
+    def, Personal
 }
 
 }

@@ -15,7 +15,7 @@ public sealed class BtDataRecord : Luban.BeanBase
         Rle = _buf.ReadBool();
         First = _buf.ReadInt();
         IsVertical = _buf.ReadBool();
-        Offset = new Vector3(_buf);
+        Offset = new vector3(_buf);
         DataInt = _buf.ReadInt();
         DataFloat = _buf.ReadFloat();
         DataString = _buf.ReadString();
@@ -37,7 +37,7 @@ public sealed class BtDataRecord : Luban.BeanBase
     public readonly bool Rle;
     public readonly int First;
     public readonly bool IsVertical;
-    public readonly GameConfig.Vector3 Offset;
+    public readonly GameConfig.vector3 Offset;
     public readonly int DataInt;
     public readonly float DataFloat;
     public readonly string DataString;

@@ -4,7 +4,6 @@ using GameConfig;
 using TEngine;
 using BattleConfig;
 using UnityEngine;
-using EItemAttr = GameConfig.item.EItemAttr;
 
 namespace Mellenex.Game
 {

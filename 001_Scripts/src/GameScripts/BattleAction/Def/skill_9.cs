@@ -3,7 +3,6 @@ using Mellenex.Data;
 using GameConfig;
 using Unity.Mathematics;
 using UnityEngine;
-using EItemAttr = GameConfig.item.EItemAttr;
 
 namespace Mellenex.Game
 {

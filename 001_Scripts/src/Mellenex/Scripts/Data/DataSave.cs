@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using UnityEngine;
 using Mellenex.Api;
-using static GameConfig.item;
+using GameConfig.item;
 
 namespace Mellenex.Data
 {

@@ -3,7 +3,7 @@ using Mellenex.Data;
 using GameConfig;
 using Unity.Mathematics;
 using UnityEngine;
-using static GameConfig.item;
+using GameConfig.item;
 using Random = UnityEngine.Random;
 using Sirenix.OdinInspector;
 using TEngine;

@@ -380,7 +380,7 @@ namespace Mellenex.Api
                 return 0;
             if (itemCfg.ItemType != ItemType.Equip)
                 return 0;
-            if (itemCfg.EquipType != EquipType.WEAPON)
+            if (itemCfg.EquipType != EquipType.Weapon)
                 return 0;
             if (!GetEquipConfig(itemId, out var weaponCfg))
                 return 0;

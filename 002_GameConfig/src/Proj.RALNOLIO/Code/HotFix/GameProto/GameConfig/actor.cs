@@ -4,39 +4,6 @@ using GameConfig;
 
 
 
-namespace GameConfig.actor
-{
-
-public enum ActorType
-{
-    /// <summary>
-    /// 主角
-    /// </summary>
-     主角 = 0,
-    /// <summary>
-    /// 敌对
-    /// </summary>
-     敌对 = 1,
-    /// <summary>
-    /// 中立
-    /// </summary>
-     中立 = 2,
-    /// <summary>
-    /// 土匪
-    /// </summary>
-     土匪 = 3,
-    /// <summary>
-    /// 商业
-    /// </summary>
-     商业 = 4,
-    /// <summary>
-    /// 科研
-    /// </summary>
-     科研 = 5,
-}
-
-}
-
 namespace GameConfig
 {
     public sealed class Actor :  Luban.BeanBase 

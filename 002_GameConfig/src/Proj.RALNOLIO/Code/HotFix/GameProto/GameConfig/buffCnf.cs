@@ -3,30 +3,6 @@ using GameConfig;
 
 
 
-namespace GameConfig.buffCnf
-{
-public enum BuffRule
-{
-    /// <summary>
-    /// 单一值，新作用覆盖旧作用
-    /// </summary>
-     Present = 0,
-    /// <summary>
-    /// 叠加，新作用数值与旧数值叠加
-    /// </summary>
-     Add = 1,
-    /// <summary>
-    /// 删除，buff销毁
-    /// </summary>
-     Remove = 2,
-    /// <summary>
-    /// 堆叠一层 ，层数会影响BUFF本身的效果
-    /// </summary>
-     Addition = 3,
-}
-
-}
-
 namespace GameConfig
 {
     public sealed class BuffCnf :  Luban.BeanBase 

@@ -4,55 +4,6 @@ using GameConfig;
 
 
 
-namespace GameConfig.emit
-{
-
-public enum PosMod
-{
-    /// <summary>
-    /// 实时
-    /// </summary>
-     realTime = 0,
-    /// <summary>
-    /// 首帧
-    /// </summary>
-     firstFrame = 1,
-}
-    
-public enum DirMode
-{
-    /// <summary>
-    /// 实时
-    /// </summary>
-     realTime = 0,
-    /// <summary>
-    /// 首帧
-    /// </summary>
-     firstFrame = 1,
-}
-    
-public enum CampRelation
-{
-    /// <summary>
-    /// 无视阵营
-    /// </summary>
-     any = 0,
-    /// <summary>
-    /// 友军
-    /// </summary>
-     friend = 1,
-    /// <summary>
-    /// 敌对
-    /// </summary>
-     enemy = 2,
-    /// <summary>
-    /// 自己
-    /// </summary>
-     self = 3,
-}
-
-}
-
 namespace GameConfig
 {
     public sealed class Emit :  Luban.BeanBase 

@@ -1,0 +1,9 @@
+namespace GameConfig.emit
+{
+
+public enum MasterOwner
+{
+    None = 0,
+}
+
+}

@@ -1,0 +1,9 @@
+namespace GameConfig.perk
+{
+
+public enum PerkRarity
+{
+    None = 0,
+}
+
+}
