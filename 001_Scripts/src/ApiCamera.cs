@@ -67,7 +67,7 @@ namespace Mellenex.Api
         [BurstCompile]
         public static float2 WorldToUiPoint(float3 worldPosition, float3 cameraPos, float4x4 camProjMatrix,
             float3 camUp, float3 camRight, float3 camForward,
-            float pixelWidth, float pixelHeight, float scaleFactor)
+            float pixelWidth, float pixelHeight, float scaleFactor = 1)
         {
             var screenPoint = ConvertWorldToScreenCoordinates(worldPosition, cameraPos, camProjMatrix,
                 camUp, camRight, camForward,

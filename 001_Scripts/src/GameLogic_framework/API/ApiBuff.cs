@@ -1,4 +1,5 @@
 using GameConfig;
+using buffCnf = GameConfig.buffCnf;
 using System;
 using TEngine;
 using UnityEngine;

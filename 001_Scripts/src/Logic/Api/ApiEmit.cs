@@ -5,6 +5,7 @@ using Mellenex.Game;
 using Entitas;
 using GameBase;
 using GameConfig;
+using emit = GameConfig.emit;
 using GameLogic;
 using Sirenix.Utilities;
 using Unity.Mathematics;

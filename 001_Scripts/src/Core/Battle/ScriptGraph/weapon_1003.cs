@@ -3,6 +3,7 @@ using Mellenex.Api;
 using Mellenex.Data;
 using GameConfig;
 using GameConfig.item;
+using TEngine;
 using TMPro;
 using UnityEngine;
 
@@ -50,7 +51,7 @@ namespace Mellenex.Game
                 mOwner.CreateEmit(target,mEmitId);
 
                 if (!mCnf.StrParam3.Equals(string.Empty))
-                    GameModule.Audio.Play(AudioType.Sound, mCnf.StrParam3, false);
+                    GameModule.Audio.Play(TEngine.AudioType.Sound, mCnf.StrParam3, false);
 
                 EnterCD(mOwner.GetAttr(EGameAttrId.wp_cd));
             });

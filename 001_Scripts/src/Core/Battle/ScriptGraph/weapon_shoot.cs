@@ -1,5 +1,6 @@
 using Mellenex.Api;
 using GameConfig;
+using TEngine;
 using UnityEngine;
 
 namespace Mellenex.Game
@@ -39,7 +40,7 @@ namespace Mellenex.Game
                 mOwner.CreateEmit(target,mEmitterId);
 
                 if (!mCnf.StrParam3.Equals(string.Empty))
-                    GameModule.Audio.Play(AudioType.Sound, mCnf.StrParam3, false);
+                    GameModule.Audio.Play(TEngine.AudioType.Sound, mCnf.StrParam3, false);
 
                 EnterCD();
             });

@@ -85,7 +85,7 @@ namespace Mellenex.Game
 					{
 						break;
 					}
-					Vector2 vector = Api.ApiCamera.WorldToScreenPoint(Api.ApiWorld.GetEntityPosition(gameEntity));
+					Vector2 vector = Mellenex.Api.ApiCamera.WorldToScreenPoint(Mellenex.Api.ApiWorld.GetEntityPosition(gameEntity));
 					if (GUI.Button(new Rect(vector.x - 50f, (float)Screen.height - vector.y + 10f, 100f, 35f), string.Format("[{0}]获取属性", gameEntity.creationIndex)))
 					{
 						TEngine.Log.Info(string.Format("[{0}]获取属性", gameEntity.creationIndex));
@@ -116,7 +116,7 @@ namespace Mellenex.Game
 				global::Mellenex.Api.AttrContainer attrContainer = global::Mellenex.Api.ApiAttr.GetAttrContainer(this.mPickedEntity.creationIndex);
 				if (attrContainer != null)
 				{
-					foreach (Api.AttrDataItem attrDataItem in attrContainer.mData.Values.ToArray<Api.AttrDataItem>())
+					foreach (Mellenex.Api.AttrDataItem attrDataItem in attrContainer.mData.Values.ToArray<Mellenex.Api.AttrDataItem>())
 					{
 						if (global::Mellenex.Api.ApiAttr.IsHandled(attrDataItem.mId))
 						{

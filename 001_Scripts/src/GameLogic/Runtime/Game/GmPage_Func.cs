@@ -38,14 +38,14 @@ namespace Mellenex.Game
 				GUILayout.ExpandWidth(false)
 			}))
 			{
-				Api.ApiBattle.EnterBattle(99);
+				Mellenex.Api.ApiBattle.EnterBattle(99);
 			}
 			if (GUILayout.Button("2刷怪测试关", this.mPanel.mStyleBig.button, new GUILayoutOption[]
 			{
 				GUILayout.ExpandWidth(false)
 			}))
 			{
-				Api.ApiBattle.EnterBattle(100);
+				Mellenex.Api.ApiBattle.EnterBattle(100);
 			}
 			if (GUILayout.Button("商店测试", this.mPanel.mStyleBig.button, new GUILayoutOption[]
 			{
@@ -56,7 +56,7 @@ namespace Mellenex.Game
 				{
 					return;
 				}
-				Api.ApiPlayer.SetCurrency(ECurrencyType.BattleCoin, 10000f);
+				Mellenex.Api.ApiPlayer.SetCurrency(ECurrencyType.BattleCoin, 10000f);
 				GameModule.UI.ShowUI<UI.UiShop>(Array.Empty<object>());
 			}
 			if (GUILayout.Button("战中测试-10关", this.mPanel.mStyleBig.button, new GUILayoutOption[]
@@ -64,7 +64,7 @@ namespace Mellenex.Game
 				GUILayout.ExpandWidth(false)
 			}))
 			{
-				Api.ApiBattle.EnterBattle(1);
+				Mellenex.Api.ApiBattle.EnterBattle(1);
 				DataManager.mCurWave = 10;
 				TEngine.GameEvent.AddEventListener(MellenexEvtId.OnBattleWorldReady, new Action(this.OnMapLoaded));
 			}
@@ -73,7 +73,7 @@ namespace Mellenex.Game
 				GUILayout.ExpandWidth(false)
 			}))
 			{
-				Api.ApiBattle.EnterBattle(1);
+				Mellenex.Api.ApiBattle.EnterBattle(1);
 				DataManager.mCurWave = 15;
 				TEngine.GameEvent.AddEventListener(MellenexEvtId.OnBattleWorldReady, new Action(this.OnMapLoaded));
 			}
@@ -82,7 +82,7 @@ namespace Mellenex.Game
 				GUILayout.ExpandWidth(false)
 			}))
 			{
-				Api.ApiBattle.EnterBattle(1);
+				Mellenex.Api.ApiBattle.EnterBattle(1);
 				DataManager.mCurWave = 16;
 				TEngine.GameEvent.AddEventListener(MellenexEvtId.OnBattleWorldReady, new Action(this.OnMapLoaded));
 			}
@@ -114,9 +114,9 @@ namespace Mellenex.Game
 			this.mTestPlayerSave = TEngine.BehaviourSingleton<MellenexFramework>.Instance.mSaveSystem.Load("Assets/Resources/test_save_15wave.bin");
 			if (this.mTestPlayerSave != null)
 			{
-				Api.ApiPlayer.ReplaceBattleData(this.mTestPlayerSave.mInventoryData[3], this.mTestPlayerSave.mItemInfos_Battle);
-				Api.ApiPlayer.ApplyEquipInventory(DataManager.mLocalPlayer);
-				Api.ApiPlayer.AddExp(this.mTestPlayerSave.mBattleSaveData.mDataRecordBattle[GameConfig.ERecordId.battle_exp]);
+				Mellenex.Api.ApiPlayer.ReplaceBattleData(this.mTestPlayerSave.mInventoryData[3], this.mTestPlayerSave.mItemInfos_Battle);
+				Mellenex.Api.ApiPlayer.ApplyEquipInventory(DataManager.mLocalPlayer);
+				Mellenex.Api.ApiPlayer.AddExp(this.mTestPlayerSave.mBattleSaveData.mDataRecordBattle[GameConfig.ERecordId.battle_exp]);
 				TEngine.GameEvent.RemoveEventListener(MellenexEvtId.OnBattleWorldReady, new Action(this.OnMapLoaded));
 			}
 		}

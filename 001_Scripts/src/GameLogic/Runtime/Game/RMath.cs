@@ -70,7 +70,7 @@ namespace Mellenex.Game
         }
 
         [BurstCompile]
-        public static float2 Rotate(float2 offset, float nDegrees)
+        public static float2 Rotate(this float2 offset, float nDegrees)
         {
             if (nDegrees % 360 == 0)
             {
@@ -92,13 +92,13 @@ namespace Mellenex.Game
         }
 
         [BurstCompile]
-        public static Quaternion Vec2ToQuaternion(Vector2 vec)
+        public static Quaternion Vec2ToQuaternion(this Vector2 vec)
         {
             return Quaternion.Euler(0, 0, Mathf.Atan2(vec.y, vec.x) * Mathf.Rad2Deg);
         }
         
         [BurstCompile]
-        public static float Vec2ToAngle(Vector2 vec)
+        public static float Vec2ToAngle(this Vector2 vec)
         {
             return Mathf.Atan2(vec.y, vec.x) * Mathf.Rad2Deg;
         }

@@ -3,7 +3,6 @@ using Mellenex.Data;
 using GameConfig;
 using TEngine;
 using UnityEngine;
-using BattleConfig;
 using Mellenex.Game.Controller;
 
 namespace Mellenex.Game

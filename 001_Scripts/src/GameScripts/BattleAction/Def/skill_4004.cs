@@ -3,7 +3,6 @@ using Mellenex.Api;
 using Mellenex.Data;
 using GameConfig;
 using UnityEngine;
-using BattleConfig;
 
 namespace Mellenex.Game
 {

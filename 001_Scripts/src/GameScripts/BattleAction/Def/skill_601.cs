@@ -2,7 +2,6 @@ using Mellenex.Api;
 using Mellenex.Data;
 using GameConfig;
 using TEngine;
-using BattleConfig;
 using UnityEngine;
 
 namespace Mellenex.Game

@@ -1,5 +1,6 @@
 using UnityEngine;
 using GameConfig;
+using emit = GameConfig.emit;
 using System.Collections.Generic;
 using Mellenex.Api;
 using Unity.Mathematics;

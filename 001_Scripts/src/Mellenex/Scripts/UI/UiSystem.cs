@@ -4,6 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using GameBase;
 using GameConfig;
+using item = GameConfig.item;
+using perk = GameConfig.perk;
 using Mellenex.Api;
 using Mellenex.Game;
 using TEngine;

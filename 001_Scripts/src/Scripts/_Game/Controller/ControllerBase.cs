@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Mellenex.Api;
-using Mellenex.Controller;
 using TEngine;
 using UnityEngine;
 using UnityTimer;

@@ -1,5 +1,4 @@
 using Mellenex.Api;
-using GameProto;
 using Spine.Unity;
 using UnityEngine;
 

@@ -16,10 +16,10 @@ namespace Mellenex.Game
             
             if(layer != 12 && layer != 11)
                 return;
-            GameEntity controller = Api.ApiWorld.GetEntityByColliderId(other.collider.GetInstanceID());
+            GameEntity controller = Mellenex.Api.ApiWorld.GetEntityByColliderId(other.collider.GetInstanceID());
             if(controller != null)
             {
-                Api.ApiBattle.SendBattleEvt(MellenexEvtId.OnEnemyCollisionEnter,ownerId,other,controller);
+                Mellenex.Api.ApiBattle.SendBattleEvt(MellenexEvtId.OnEnemyCollisionEnter,ownerId,other,controller);
             }
         }
     }

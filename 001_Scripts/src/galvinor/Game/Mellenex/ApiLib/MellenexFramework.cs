@@ -36,8 +36,6 @@ namespace Mellenex
 
         public void Init()
         {
-            InitSetting();
-
             Log.Info("MellenexFramework Init()");
             if (mGameSetting == null)
             {
@@ -45,6 +43,7 @@ namespace Mellenex
             }
 
             Singleton<ConfigSystem>.Instance.Load();
+            InitSetting();
 
             mSingletons = new List<ISingleton>();
             mSaveSystem = new SaveSystem();

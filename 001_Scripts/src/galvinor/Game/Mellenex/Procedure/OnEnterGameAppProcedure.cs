@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using GameConfig;
-using GameProto;
 using TEngine;
 using UnityEngine;
 using ProcedureOwner = TEngine.IFsm<TEngine.IProcedureManager>;

@@ -33,6 +33,10 @@ public class AttackerLaserComponent : IComponent
     public List<GameEntity> mTargetEntities = new List<GameEntity>();
 }
 
+[Game]public class ActorComponent : IComponent
+{
+	
+}
 [Game]public class CampEnemyComponent : IComponent
 {
 	

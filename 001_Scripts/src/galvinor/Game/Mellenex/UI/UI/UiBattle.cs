@@ -1,4 +1,5 @@
 using GameConfig;
+using Mellenex.Game;
 using DG.Tweening;
 using TEngine;
 using TMPro;

@@ -1,5 +1,6 @@
 using System;
 using GameConfig;
+using Mellenex.Game;
 using TEngine;
 using TMPro;
 using UnityEngine;

@@ -4,19 +4,6 @@ using Entitas.CodeGeneration.Attributes;
 using UnityEngine;
 
 
-[Game]
-public class HitlistComponent : IComponent
-{
-    public HashSet<int> Value;
-}
-
-[Game]
-public class HitlistResetComponent : IComponent
-{
-    public float ResetInterval;
-    public float ResetTime;
-}
-
 public class HitlistSystem : IExecuteSystem
 {
     readonly GameContext context;

@@ -5,12 +5,6 @@ using TEngine;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
-[Game]
-public class InputSignalComponent : IComponent
-{
-    public Vector2 Dmove;
-}
-
 public class InputSignalSystem : IExecuteSystem, ITearDownSystem, GameInputAction.IPlayerActions
 {
     readonly GameContext context;

@@ -28,7 +28,7 @@ namespace Mellenex.UI
         string _casthitid = "GridHitCast";
         public EInventoryType mInventoryType { get; private set; }
         public InventoryData mData { get; private set; }
-        public Inventory mCfg { get; private set; }
+        public GameConfig.Inventory mCfg { get; private set; }
         int mGridHeight { get { return mCfg.Height; } }
         int mGridWidth { get { return mCfg.Width; } }
         int mGridCount { get { return mGridHeight * mGridWidth; } }

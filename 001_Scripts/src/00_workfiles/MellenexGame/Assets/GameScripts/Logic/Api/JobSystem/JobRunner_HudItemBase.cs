@@ -98,7 +98,7 @@ namespace Mellenex.Api
             {
                 if (index >= count) return;
                 if (!input_active[index]) return;
-                trans.localPosition = ApiCamera.WorldToUiPoint(input_world_pos[index], cameraPos, camProjMatrix, camUp, camRight, camForward, pixelWidth, pixelHeight);
+                trans.localPosition = (Vector2)ApiCamera.WorldToUiPoint(input_world_pos[index], cameraPos, camProjMatrix, camUp, camRight, camForward, pixelWidth, pixelHeight);
             }
         }
 

@@ -21,7 +21,7 @@ public partial class GameEntity
         get { return HasComponent(GameComponentsLookup.StarAgent); }
     }
 
-    public void AddStarAgent(string newOrbitId, Int32 newOwnerId, Int32 newStarId)
+    public void AddStarAgent(string newOrbitId, Int32 newOwnerId, Int32 newStarId = 0)
     {
         int index = GameComponentsLookup.StarAgent;
         var component = (StarAgentComponent) CreateComponent(index, typeof(StarAgentComponent));

@@ -1,5 +1,0 @@
-using Entitas;
-using Entitas.CodeGeneration.Attributes;
-
-[Game]
-public class KilledComponent : IComponent { }

@@ -1,9 +1,0 @@
-using Entitas;
-using Entitas.CodeGeneration.Attributes;
-
-
-[Game]
-public class LocalComponent : IComponent
-{
-
-}

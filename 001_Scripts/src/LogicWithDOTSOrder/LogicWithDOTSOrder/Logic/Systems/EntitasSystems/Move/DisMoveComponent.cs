@@ -1,8 +1,0 @@
-using Entitas;
-using Entitas.CodeGeneration.Attributes;
-
-[Game]
-public class DisMoveComponent: IComponent
-{
-
-}
