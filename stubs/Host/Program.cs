@@ -1,0 +1,142 @@
+// Stand-in for Unity's player: starts the game as TEngine would (GameApp.Entrance), runs frames at a fixed
+// 1/60 s and turns typed lines into what a player does. Commands (one a line, from a file or standard input):
+//   wait N | click WINDOW PATH | toggle WINDOW PATH on|off | down WINDOW PATH | up WINDOW PATH
+//   drag WINDOW PATH X Y | gui LABEL | type TEXT | key KEYCODE | screen | scene | quit
+using System;
+using System.IO;
+using System.Linq;
+using TEngine;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        var input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+        EngineLoop.Install();
+        GameApp.Entrance(new object[] { typeof(GameApp).Assembly });
+        EngineLoop.Run(30);
+        string line;
+        while ((line = input.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#"))
+            {
+                continue;
+            }
+            Console.WriteLine("> " + line);
+            if (line == "quit")
+            {
+                break;
+            }
+            try
+            {
+                Run(line);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("! " + e.Message);
+            }
+        }
+    }
+
+    static void Run(string line)
+    {
+        var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string rest = line.Substring(words[0].Length).Trim();
+        switch (words[0])
+        {
+            case "wait":
+                EngineLoop.Run(int.Parse(words[1]));
+                return;
+            case "click":
+                PointerInput.Click(Find(words[1], words[2]));
+                break;
+            case "toggle":
+                Find(words[1], words[2]).GetComponent<Toggle>().isOn = words[3] == "on";
+                break;
+            case "down":
+                PointerInput.Down(Find(words[1], words[2]), Centre(Find(words[1], words[2])));
+                break;
+            case "up":
+                PointerInput.Up(Find(words[1], words[2]), Centre(Find(words[1], words[2])));
+                break;
+            case "drag":
+                var from = Find(words[1], words[2]);
+                PointerInput.Drag(from, Centre(from), new Vector2(float.Parse(words[3]), float.Parse(words[4])));
+                break;
+            case "gui":
+                GUIInput.Press(rest);
+                break;
+            case "type":
+                GUIInput.Type(rest);
+                break;
+            case "key":
+                UnityEngine.Input.PressKey(Enum.Parse<KeyCode>(words[1]));
+                break;
+            case "screen":
+                foreach (var window in GameModule.UI.Windows)
+                {
+                    Console.WriteLine($"[{window.WindowName}]{(window.Visible ? "" : " (hidden)")}");
+                    PrintUi(window.transform, "  ");
+                }
+                return;
+            case "scene":
+                foreach (var root in EngineLoop.RootObjects().Where(o => o.activeInHierarchy))
+                {
+                    PrintScene(root.transform, "");
+                }
+                return;
+            default:
+                throw new ArgumentException("unknown command " + words[0]);
+        }
+        EngineLoop.Step();
+    }
+
+    static GameObject Find(string windowName, string path)
+    {
+        var window = GameModule.UI.GetWindow(windowName) ?? throw new ArgumentException("no window " + windowName);
+        var node = window.transform.Find(path) ?? throw new ArgumentException("no " + path + " in " + windowName);
+        return node.gameObject;
+    }
+
+    static Vector2 Centre(GameObject go)
+    {
+        var corners = new Vector3[4];
+        ((RectTransform)go.transform).GetWorldCorners(corners);
+        return (corners[0] + corners[2]) / 2;
+    }
+
+    static void PrintUi(Transform node, string indent)
+    {
+        foreach (Transform child in node)
+        {
+            if (!child.gameObject.activeSelf)
+            {
+                continue;
+            }
+            string value = child.GetComponent<TMP_Text>() is TMP_Text text ? $" \"{text.text}\""
+                : child.GetComponent<Toggle>() is Toggle toggle ? $" toggle {(toggle.isOn ? "on" : "off")}"
+                : child.GetComponent<Slider>() is Slider slider ? $" slider {slider.value:0.##}"
+                : child.GetComponent<Button>() is Button button ? $" button{(button.interactable ? "" : " (disabled)")}"
+                : "";
+            Console.WriteLine(indent + child.name + value);
+            PrintUi(child, indent + "  ");
+        }
+    }
+
+    static void PrintScene(Transform node, string indent)
+    {
+        Console.WriteLine($"{indent}{node.name} {node.position}");
+        foreach (Transform child in node)
+        {
+            if (child.gameObject.activeSelf)
+            {
+                PrintScene(child, indent + "  ");
+            }
+        }
+    }
+}

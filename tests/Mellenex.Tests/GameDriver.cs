@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using TEngine;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Mellenex.Tests
+{
+    [CollectionDefinition("Game", DisableParallelization = true)]
+    public class GameCollection
+    {
+    }
+
+    // Starts the game as the host does (GameApp.Entrance, then frames) in a fresh data folder, and acts as a player.
+    public static class GameDriver
+    {
+        public static string NewDataFolder()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "mellenex-test-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("MELLENEX_DATA", folder);
+            return folder;
+        }
+
+        public static void Start(string dataFolder = null)
+        {
+            Environment.SetEnvironmentVariable("MELLENEX_DATA", dataFolder ?? NewDataFolder());
+            EngineLoop.Reset();
+            EngineLoop.Install();
+            GameApp.Entrance(new object[] { typeof(GameApp).Assembly });
+            EngineLoop.Run(30);
+        }
+
+        public static GameObject Find(string window, string path)
+        {
+            var ui = GameModule.UI.GetWindow(window);
+            Assert.NotNull(ui);
+            return ui.transform.Find(path).gameObject;
+        }
+
+        public static T Find<T>(string window, string path) where T : Component
+        {
+            return Find(window, path).GetComponent<T>();
+        }
+
+        public static void Click(string window, string path)
+        {
+            Assert.True(PointerInput.Click(Find(window, path)));
+            EngineLoop.Step();
+        }
+    }
+}
