@@ -30,7 +30,7 @@ namespace Mellenex.UI
             m_tmpCountdown.text = mTime.ToString();
             Time.timeScale = 0;
             mCountdownSequence = DOTween.Sequence();
-            mCountdownSequence.SetAutoKill(true);
+            mCountdownSequence.SetAutoKill(true).SetUpdate(true);
             mCountdownSequence.onComplete += () =>
             {
                 Close();

@@ -82,7 +82,7 @@ namespace Mellenex.Game.Controller
             {
                 ApiAttr.ModActorHp(DataManager.mLocalPlayer, reward);
             }
-            else if (mDropType == EDropType.HpHeal)
+            else if (mDropType == EDropType.HpRateHeal)
             {
                 ApiAttr.ModActorHpRate(DataManager.mLocalPlayer, reward);
             }

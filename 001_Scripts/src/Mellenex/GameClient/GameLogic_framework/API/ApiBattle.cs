@@ -336,10 +336,10 @@ namespace Mellenex.Api
             GameBase.Singleton<Game.Api.ApiMap>.Instance.mMapName = cnf.MapModel;
 
             //玩家
+            ApiPlayer.InitBattleData2();
             ApiPlayer.SetChapter(chapterId);
             ApiPlayer.SetInBattle(true);
             ApiPlayer.SetStage(1);
-            ApiPlayer.InitBattleData2();
 
             Game.DataManager.mIsBattle = true;
             var ctrNoRx = ApiSource.GetModel(cnf.ControllerModel);

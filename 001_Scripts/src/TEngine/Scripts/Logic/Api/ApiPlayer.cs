@@ -845,7 +845,7 @@ namespace Mellenex.Api
             }
             
             Instance.mPlayerData.mCurrencyData[id] = (int)count;
-            GameEvent.Send(MellenexEvtId.OnCrrencyChanged, type, 0, Instance.mPlayerData.mCurrencyData[id]);
+            GameEvent.Send(MellenexEvtId.OnCrrencyChanged, type, 0f, Instance.mPlayerData.mCurrencyData[id]);
         }
         
         #endregion
