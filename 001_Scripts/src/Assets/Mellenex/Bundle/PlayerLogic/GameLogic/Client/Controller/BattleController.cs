@@ -120,7 +120,7 @@ namespace Mellenex.Game
             StopSpawnTimer();
             foreach (Data.EnemySpawner spawner in mCurRules.EnemyWaves[mWaveIndex].Spawners)
             {
-                mSpawnTimer.Add(ApiTime.NewTimer(spawner.SpawnInterval * mTestWaveDurRate, () => { WaveUpdate(spawner); }));
+                mSpawnTimer.Add(ApiTime.NewTimer(spawner.SpawnInterval * mTestWaveDurRate, () => { WaveUpdate(spawner); }, null, true));
                 WaveUpdate(spawner);
             }
             GameEvent.Send(MellenexEvtId.OnBattleWaveStart, mWaveIndex * 1f, mCurRules.EnemyWaves[mWaveIndex].Duration * mTestWaveDurRate);
