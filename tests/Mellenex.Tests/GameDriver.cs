@@ -25,6 +25,11 @@ namespace Mellenex.Tests
         public static void Start(string dataFolder = null)
         {
             Environment.SetEnvironmentVariable("MELLENEX_DATA", dataFolder ?? NewDataFolder());
+            // a new start is a new process: the last run's battle world (Entitas' shared Contexts is static) ends
+            if (GameBase.Singleton<Mellenex.Game.BattleWorld>.IsValid)
+            {
+                Mellenex.Game.BattleWorld.Instance.StopBattleWorld();
+            }
             EngineLoop.Reset();
             EngineLoop.Install();
             GameApp.Entrance(new object[] { typeof(GameApp).Assembly });
