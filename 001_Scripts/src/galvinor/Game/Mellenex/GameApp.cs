@@ -1,6 +1,7 @@
 using GameLogic;
 using Mellenex;
 using TEngine;
+using UnityEngine;
 
 /// <summary>
 /// 热更入口：TEngine 加载热更程序集后调用 Entrance
@@ -16,6 +17,9 @@ public class GameApp : GameBase.Singleton<GameApp>
     private void StartGameLogic()
     {
         GameModule.Procedure.StartProcedure<OnEnterGameAppProcedure>();
+        // 场景中常驻的对象：广告、GM 面板
+        new GameObject("TaptapAd").AddComponent<TaptapAd>();
+        Object.DontDestroyOnLoad(Object.Instantiate(GameModule.Resource.LoadAsset<GameObject>("GmPanel")));
         BehaviourSingleton<MellenexFramework>.Instance.Init();
     }
 }
