@@ -112,6 +112,22 @@ namespace UnityEngine
             }
         }
 
+        // The enabled colliders of active objects, on a layer of the mask, that a sphere overlaps.
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+        {
+            Vector3 r = new Vector3(radius, radius, radius);
+            var sphere = new Shape { a = position, b = position, r = radius, min = position - r, max = position + r };
+            var hits = new List<Collider>();
+            foreach (var c in Object.FindObjectsOfType<Collider>())
+            {
+                if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && Overlap(sphere, MakeShape(c)))
+                {
+                    hits.Add(c);
+                }
+            }
+            return hits.ToArray();
+        }
+
         static (int, int) Key(Collider x, Collider y)
         {
             int a = x.GetInstanceID(), b = y.GetInstanceID();

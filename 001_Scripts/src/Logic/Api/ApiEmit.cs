@@ -252,7 +252,7 @@ namespace Mellenex.Api
             atkEntityProj.isOptimizeHitPos = emitData.Optimize;
             atkEntityProj.isProjectile = true;
             atkEntityProj.AddPosition(firePosition, firePosition, firePosition, 0, 0);
-            atkEntityProj.AddDirection(fireDir, fireDir, fireDir, 12);
+            atkEntityProj.AddDirection(fireDir, fireDir, fireDir, 0);
             atkEntityProj.AddDelayDeath(Time.time + emitData.LifeTime * 0.001f);
             atkEntityProj.AddDeathEffect(emitData.DeathEffect);
             atkEntityProj.AddHitEffect(emitData.HitEffect);

@@ -1,6 +1,8 @@
 using GameLogic;
 using Mellenex;
 using TEngine;
+using UnityEngine;
+using Cinemachine;
 
 /// <summary>
 /// 热更入口：TEngine 加载热更程序集后调用 Entrance
@@ -15,6 +17,9 @@ public class GameApp : GameBase.Singleton<GameApp>
 
     private void StartGameLogic()
     {
+        // 场景里的主相机与虚拟相机（没有场景，这里建）
+        Object.DontDestroyOnLoad(new GameObject("Main Camera", typeof(Camera), typeof(CinemachineBrain)) { tag = "MainCamera" });
+        Object.DontDestroyOnLoad(new GameObject("CM vcam1", typeof(CinemachineVirtualCamera)));
         GameModule.Procedure.StartProcedure<OnEnterGameAppProcedure>();
         BehaviourSingleton<MellenexFramework>.Instance.Init();
     }

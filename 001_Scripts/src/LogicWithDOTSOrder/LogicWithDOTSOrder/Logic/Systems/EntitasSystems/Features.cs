@@ -10,6 +10,9 @@ public class UpdateSystems : Feature
         Add(new ForceMoveSystem(contexts));
         Add(new MoveProcessActorSystem(contexts));
         Add(new MoveProcessDirSystem(contexts));
+        Add(new MoveProcessPosSystem(contexts));
+        Add(new AttackerCircleSystem(contexts));
+        Add(new DelayDeathSystem(contexts));
         Add(new HitlistSystem(contexts));
         Add(new MoveClearSystem(contexts));
     }
@@ -20,6 +23,7 @@ public class FixedUpdateSystems : Feature
 {
     public FixedUpdateSystems(Contexts contexts)
     {
+        Add(new StarAgentSystem(contexts));
     }
 }
 
@@ -28,6 +32,7 @@ public class LateUpdateSystems : Feature
 {
     public LateUpdateSystems(Contexts contexts)
     {
+        Add(new ViewPositionSystem(contexts));
     }
 }
 
@@ -38,5 +43,6 @@ public class ReactiveSystems : Feature
     {
         Add(new ForceAddSystem(contexts));
         Add(new FallDownSystem(contexts));
+        Add(new DeathSystem(contexts));
     }
 }
