@@ -25,6 +25,9 @@ namespace Mellenex.Tests
         public static void Start(string dataFolder = null)
         {
             Environment.SetEnvironmentVariable("MELLENEX_DATA", dataFolder ?? NewDataFolder());
+            // the entity contexts are static: empty them as a new process would have them
+            Contexts.sharedInstance.RemoveSubscirbeEntity();
+            Contexts.sharedInstance.Reset();
             EngineLoop.Reset();
             EngineLoop.Install();
             GameApp.Entrance(new object[] { typeof(GameApp).Assembly });

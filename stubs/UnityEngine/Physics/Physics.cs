@@ -2,7 +2,8 @@
 // position constraints, then tests every pair of enabled colliders for overlap (spheres and capsules exactly, boxes as
 // oriented boxes, box against box by world bounds) and sends OnTriggerEnter/OnTriggerExit (a trigger in the pair) or
 // OnCollisionEnter (two solid colliders, one on a non-kinematic body) to both colliders' objects and their bodies'
-// objects, as Unity does. A pair touches only if one side has a Rigidbody, and never within one body.
+// objects, as Unity does. A pair touches only if one side has a Rigidbody, and never within one body. OverlapSphere
+// answers the colliders that a sphere overlaps on the layers of a mask.
 using System.Collections.Generic;
 using UnityEngine.Animations;
 
