@@ -25,11 +25,9 @@ namespace Mellenex.Tests
         public static void Start(string dataFolder = null)
         {
             Environment.SetEnvironmentVariable("MELLENEX_DATA", dataFolder ?? NewDataFolder());
-            // a new start is a new process: the last run's battle world (Entitas' shared Contexts is static) ends
-            if (GameBase.Singleton<Mellenex.Game.BattleWorld>.IsValid)
-            {
-                Mellenex.Game.BattleWorld.Instance.StopBattleWorld();
-            }
+            // the entity contexts are static: empty them as a new process would have them
+            Contexts.sharedInstance.RemoveSubscirbeEntity();
+            Contexts.sharedInstance.Reset();
             EngineLoop.Reset();
             EngineLoop.Install();
             GameApp.Entrance(new object[] { typeof(GameApp).Assembly });

@@ -2,7 +2,8 @@
 // position constraints, then tests every pair of enabled colliders for overlap (spheres and capsules exactly, boxes as
 // oriented boxes, box against box by world bounds) and sends OnTriggerEnter/OnTriggerExit (a trigger in the pair) or
 // OnCollisionEnter (two solid colliders, one on a non-kinematic body) to both colliders' objects and their bodies'
-// objects, as Unity does. A pair touches only if one side has a Rigidbody, and never within one body.
+// objects, as Unity does. A pair touches only if one side has a Rigidbody, and never within one body. OverlapSphere
+// answers the colliders that a sphere overlaps on the layers of a mask.
 using System.Collections.Generic;
 using UnityEngine.Animations;
 
@@ -110,6 +111,22 @@ namespace UnityEngine
                     Send(y, y.Body, "OnTriggerExit", x);
                 }
             }
+        }
+
+        // The enabled colliders of active objects, on a layer of the mask, that a sphere overlaps.
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+        {
+            Vector3 r = new Vector3(radius, radius, radius);
+            var sphere = new Shape { a = position, b = position, r = radius, min = position - r, max = position + r };
+            var hits = new List<Collider>();
+            foreach (var c in Object.FindObjectsOfType<Collider>())
+            {
+                if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && Overlap(sphere, MakeShape(c)))
+                {
+                    hits.Add(c);
+                }
+            }
+            return hits.ToArray();
         }
 
         static (int, int) Key(Collider x, Collider y)
