@@ -39,7 +39,7 @@ namespace DG.Tweening
                 catch (Exception e)
                 {
                     Debug.LogWarning("DOTween: a tween threw and was killed: " + e);
-                    tween.Kill();
+                    tween.DoKill();
                 }
             }
         }

@@ -119,7 +119,7 @@ namespace DG.Tweening
             Apply(0, false);
         }
 
-        public void Kill()
+        internal void DoKill()
         {
             if (!mKilled)
             {
@@ -136,7 +136,7 @@ namespace DG.Tweening
             }
             if (mTarget is not null && mTarget == null)
             {
-                Kill();
+                DoKill();
                 return;
             }
             if (!mStarted)
@@ -171,7 +171,7 @@ namespace DG.Tweening
                 onComplete?.Invoke();
                 if (mAutoKill)
                 {
-                    Kill();
+                    DoKill();
                 }
             }
         }
@@ -239,6 +239,15 @@ namespace DG.Tweening
                 }
             }
             mLast = position;
+        }
+    }
+
+    // DOTween's tween methods are extensions: calling them on a null tween does nothing
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween tween)
+        {
+            tween?.DoKill();
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player: starts the game as TEngine would (GameApp.Entrance), runs frames at a fixed
-// 1/60 s and turns typed lines into what a player does. Commands (one a line, from a file or standard input):
+// 1/60 s in real time (the game awaits Task.Delay) and turns typed lines into what a player does. Commands (one a line, from a file or standard input):
 //   wait N | click WINDOW PATH | toggle WINDOW PATH on|off | down WINDOW PATH | up WINDOW PATH
 //   drag WINDOW PATH X Y | gui LABEL | type TEXT | key KEYCODE | screen | scene | quit
 using System;
@@ -18,7 +18,7 @@ public static class Program
         var input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
         EngineLoop.Install();
         GameApp.Entrance(new object[] { typeof(GameApp).Assembly });
-        EngineLoop.Run(30);
+        Frames(30);
         string line;
         while ((line = input.ReadLine()) != null)
         {
@@ -50,7 +50,7 @@ public static class Program
         switch (words[0])
         {
             case "wait":
-                EngineLoop.Run(int.Parse(words[1]));
+                Frames(int.Parse(words[1]));
                 return;
             case "click":
                 PointerInput.Click(Find(words[1], words[2]));
@@ -93,7 +93,21 @@ public static class Program
             default:
                 throw new ArgumentException("unknown command " + words[0]);
         }
-        EngineLoop.Step();
+        Frames(1);
+    }
+
+    static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            var next = DateTime.UtcNow.AddSeconds(1 / 60.0);
+            EngineLoop.Step();
+            var rest = next - DateTime.UtcNow;
+            if (rest > TimeSpan.Zero)
+            {
+                System.Threading.Thread.Sleep(rest);
+            }
+        }
     }
 
     static GameObject Find(string windowName, string path)

@@ -46,6 +46,17 @@ namespace Mellenex.Tests
             return Find(window, path).GetComponent<T>();
         }
 
+        // runs frames until the condition holds; frames keep real time moving for the game's Task.Delay
+        public static void RunUntil(Func<bool> condition, int maxFrames = 6000)
+        {
+            for (int i = 0; i < maxFrames && !condition(); i++)
+            {
+                EngineLoop.Step();
+                System.Threading.Thread.Sleep(1);
+            }
+            Assert.True(condition(), "condition not met after " + maxFrames + " frames; windows: " + string.Join(",", System.Linq.Enumerable.Select(GameModule.UI.Windows, w => w.WindowName)));
+        }
+
         public static void Click(string window, string path)
         {
             Assert.True(PointerInput.Click(Find(window, path)));

@@ -5,7 +5,7 @@ using Mellenex.Game;
 using TEngine;
 
 // 实体死亡：子弹发 OnBulletDead 并播死亡特效；角色发 OnActorDead（战斗事件与 GameEvent）、OnActorDeadEntityGlobal，
-// 被击杀的按配置掉落并给玩家经验；最后发 OnEntityDead，视图回池，释放战斗数据并销毁实体
+// 被击杀的按配置掉落并给玩家经验（敌人计入击杀数）；最后发 OnEntityDead，视图回池，释放战斗数据并销毁实体
 public class DeathSystem : ReactiveSystem<GameEntity>
 {
     public DeathSystem(Contexts contexts) : base(contexts.game)
@@ -46,6 +46,10 @@ public class DeathSystem : ReactiveSystem<GameEntity>
                 ApiBattle.SendBattleEvt(MellenexEvtId.OnActorDeadEntityGlobal, 0, e);
                 if (e.isKilled && e.hasView && ApiCfg.GetActorConfig(e.view.Id, out var cfg))
                 {
+                    if (e.isCampEnemy)
+                    {
+                        ApiPlayer.ModRecordDataBattle(GameConfig.ERecordId.enemy_killed_num, 1);
+                    }
                     if (cfg.LootRate > 0)
                     {
                         ApiWorld.DropItem(DropItemName, cfg.LootRate, pos);

@@ -1,0 +1,70 @@
+using System.Linq;
+using GameConfig;
+using Mellenex.Api;
+using Mellenex.Game;
+using Mellenex.Game.Controller;
+using TEngine;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Mellenex.Tests
+{
+    [Collection("Game")]
+    public class BattleFlowTests
+    {
+        static GameEntity[] Enemies() => BattleWorld.Instance.mGameContext.GetEntities().Where(e => e.isCampEnemy && !e.isDeath).ToArray();
+
+        [Fact]
+        public void StartMoveFightLootThenTheShopAndTheNextWave()
+        {
+            GameDriver.Start();
+            Random.InitState(7);
+            GameDriver.Click("UiHome", "m_btnStartBattle");
+            Assert.Null(GameModule.UI.GetWindow("UiMain"));
+            GameDriver.RunUntil(() => DataManager.mLocalPlayer != null);
+            var player = DataManager.mLocalPlayer;
+            var born = ApiWorld.GetEntityPosition(player);
+
+            // the joystick: press, drag up-right
+            var caster = GameDriver.Find("UiJoystick", "m_rectPressCaster");
+            PointerInput.Down(caster, new Vector2(540, 500));
+            PointerInput.Drag(caster, new Vector2(540, 500), new Vector2(700, 660));
+            EngineLoop.Run(30);
+            PointerInput.Up(caster, new Vector2(700, 660));
+            Assert.True(Vector2.Distance(ApiWorld.GetEntityPosition(player), born) > 0.5f);
+            GameDriver.RunUntil(() => Enemies().Length > 0);
+
+            // a monster chases the player
+            var enemy = Enemies()[0];
+            float far = Vector2.Distance(ApiWorld.GetEntityPosition(enemy), ApiWorld.GetEntityPosition(player));
+            EngineLoop.Run(30);
+            Assert.True(enemy.isDeath || Vector2.Distance(ApiWorld.GetEntityPosition(enemy), ApiWorld.GetEntityPosition(player)) < far);
+
+            // walk with the joystick to the coins that killed monsters drop
+            GameDriver.RunUntil(() =>
+            {
+                var drop = Object.FindObjectsOfType<DropItemController>().FirstOrDefault(d => d.mActive && !d.mIsLooting);
+                if (drop != null)
+                {
+                    var dir = ((Vector2)(drop.transform.position - (Vector3)ApiWorld.GetEntityPosition(player))).normalized;
+                    PointerInput.Down(caster, new Vector2(540, 500));
+                    PointerInput.Drag(caster, new Vector2(540, 500), new Vector2(540, 500) + dir * 100);
+                }
+                return ApiPlayer.GetCurrency(ECurrencyType.BattleCoin) > 0;
+            }, 20000);
+            PointerInput.Up(caster, new Vector2(540, 500));
+            GameDriver.RunUntil(() => GameModule.UI.GetWindow("UiShop") != null, 20000);
+            Assert.True(ApiPlayer.GetRecordDataBattle(ERecordId.enemy_killed_num) > 0);
+            float coins = ApiPlayer.GetCurrency(ECurrencyType.BattleCoin);
+            Assert.True(coins > 0);
+            Assert.Equal(coins.ToString("N0"), GameDriver.Find<TextMeshProUGUI>("UiBattle", "Image/m_tmpBattleCoinNum").text);
+
+            GameDriver.Click("UiShop", "BtnGroup/m_btnResume");
+            Assert.Null(GameModule.UI.GetWindow("UiShop"));
+            GameDriver.RunUntil(() => GameDriver.Find<TextMeshProUGUI>("UiBattle", "m_tfCDRoot/m_tmpWaveTitle").text == "第2波");
+            Assert.Equal(2, DataManager.mCurWave);
+        }
+    }
+}
