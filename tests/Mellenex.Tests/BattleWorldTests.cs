@@ -19,7 +19,7 @@ namespace Mellenex.Tests
             GameDriver.Start();
             var player = ApiWorld.CreateActorFromCfg(10, Vector3.zero, Vector2.zero, ECamp.CampPlayer, true);
             DataManager.mLocalPlayer = player;
-            ApiAttr.SetAttr(player, EGameAttrId.atk_base, 12);
+            ApiAttr.SetAttr(player, EGameAttrId.atk_base, 6);
             var enemy = ApiWorld.CreateActorFromCfg(1001, new Vector3(4, 0, 0), Vector2.zero, ECamp.CampEnemy);
             int enemyId = enemy.creationIndex;
             int deadEvents = 0, deadGameEvents = 0, bulletDead = 0;
@@ -29,10 +29,10 @@ namespace Mellenex.Tests
 
             ApiEmit.CreateEmit(player, enemy, 101);
             EngineLoop.Run(6);
-            Assert.Equal(20f, ApiAttr.GetAttr(enemy, EGameAttrId.cur_hp));    // 15 units/s: still on its way
+            Assert.Equal(10f, ApiAttr.GetAttr(enemy, EGameAttrId.cur_hp));    // 15 units/s: still on its way
             Assert.Equal(1, Projectiles());
             EngineLoop.Run(10);
-            Assert.Equal(8f, ApiAttr.GetAttr(enemy, EGameAttrId.cur_hp));     // 12 damage, no defence, no crit
+            Assert.Equal(4f, ApiAttr.GetAttr(enemy, EGameAttrId.cur_hp));     // 6 damage, no defence, no crit
             Assert.Equal((0, 1), (Projectiles(), bulletDead));
 
             ApiEmit.CreateEmit(player, enemy, 101);
