@@ -14,7 +14,7 @@ namespace Mellenex.Tests
     [Collection("Game")]
     public class BattleFlowTests
     {
-        static GameEntity[] Enemies() => BattleWorld.Instance.mGameContext.GetEntities().Where(e => e.isCampEnemy && !e.isDeath).ToArray();
+        internal static GameEntity[] Enemies() => BattleWorld.Instance.mGameContext.GetEntities().Where(e => e.isCampEnemy && !e.isDeath).ToArray();
 
         [Fact]
         public void StartMoveFightLootThenTheShopAndTheNextWave()
