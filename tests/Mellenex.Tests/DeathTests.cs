@@ -12,21 +12,26 @@ namespace Mellenex.Tests
     [Collection("Game")]
     public class DeathTests
     {
+        // from the home screen: starts a battle, lets a monster strike the player down and waits for UiRevive
+        internal static GameEntity StartBattleAndFall()
+        {
+            Random.InitState(7);
+            GameDriver.Click("UiHome", "m_btnStartBattle");
+            GameDriver.RunUntil(() => BattleFlowTests.Enemies().Length > 0);
+            var player = DataManager.mLocalPlayer;
+            var enemy = BattleFlowTests.Enemies()[0];
+            ApiBattle.DoDamageCustom(enemy, enemy, player, 100000);     // a monster's deadly blow
+            Assert.True(player.isFallDown);
+            GameDriver.RunUntil(() => GameModule.UI.GetWindow("UiRevive") != null);
+            Assert.Equal(0f, Time.timeScale);
+            return player;
+        }
+
         [Fact]
         public void ThePlayerDiesTheCountdownEndsOnTheResultAndBackStartsOver()
         {
             GameDriver.Start();
-            Random.InitState(7);
-            GameDriver.Click("UiHome", "m_btnStartBattle");
-            GameDriver.RunUntil(() => DataManager.mLocalPlayer != null);
-            var player = DataManager.mLocalPlayer;
-            GameDriver.RunUntil(() => BattleFlowTests.Enemies().Length > 0);
-            var enemy = BattleFlowTests.Enemies()[0];
-            ApiBattle.DoDamageCustom(enemy, enemy, player, 100000);     // a monster's deadly blow
-            Assert.True(player.isFallDown);
-            EngineLoop.Step();
-            GameDriver.RunUntil(() => GameModule.UI.GetWindow("UiRevive") != null);
-            Assert.Equal(0f, Time.timeScale);
+            var player = StartBattleAndFall();
             Assert.Equal(1f, ApiPlayer.GetRecordDataBattle(ERecordId.dead_num));
             GameDriver.RunUntil(() => GameModule.UI.GetWindow("UiBattleResult") != null, 1000);
             Assert.Null(GameModule.UI.GetWindow("UiRevive"));

@@ -47,14 +47,14 @@ namespace Mellenex.UI
             }
 
             GameEvent.AddEventListener<bool>(MellenexEvtId.OnRewardVideoPlayeSuccess, EvtOnRewardVideoPlayeSuccess);
-            GameEvent.AddEventListener<bool>(MellenexEvtId.ShowRewardVideo, EvtShowRewardVideo);
+            GameEvent.AddEventListener(MellenexEvtId.ShowRewardVideo, EvtShowRewardVideo);
         }
         //----------事件对应的项
         #region 在OnDestroy里注销的事件列表
         protected override void OnDestroy()
         {
             GameEvent.RemoveEventListener<bool>(MellenexEvtId.OnRewardVideoPlayeSuccess, EvtOnRewardVideoPlayeSuccess);
-            GameEvent.RemoveEventListener<bool>(MellenexEvtId.ShowRewardVideo, EvtShowRewardVideo);
+            GameEvent.RemoveEventListener(MellenexEvtId.ShowRewardVideo, EvtShowRewardVideo);
         }
         #endregion
         #region 事件处理相关
@@ -84,7 +84,7 @@ namespace Mellenex.UI
 			Close();
         }
 
-		private void EvtShowRewardVideo(bool obj)
+		private void EvtShowRewardVideo()
         {
             m_btnAdRevive.interactable = true;
         }

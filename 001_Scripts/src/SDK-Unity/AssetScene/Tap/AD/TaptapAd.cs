@@ -542,6 +542,7 @@ public sealed class TaptapAd : MonoBehaviour
         public void OnAdClose(TapRewardVideoAd ad)
         {
             example.ShowText(string.Format("[Unity::AD] {0} OnAdClose", ad.AdType));
+            Mellenex.Game.DataManager.mIsPlayingRewardAd = false;
             TEngine.GameEvent.Send<bool>(Mellenex.Game.MellenexEvtId.OnRewardVideoPlayeSuccess, false);
         }
 

@@ -126,6 +126,7 @@ namespace Mellenex
             mSingletons.Clear();
             GameModule.ObjectPool.ReleaseAllUnused();
             GameEvent.Shutdown();
+            Array.ForEach(UnityEngine.Object.FindObjectsOfType<TaptapAd>(), ad => ad.SendMessage("RegEvent"));   // 常驻的广告对象重新注册事件
             DataManager.Reset();
 
             Init();

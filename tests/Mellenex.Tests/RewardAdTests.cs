@@ -1,0 +1,53 @@
+using GameConfig;
+using Mellenex.Api;
+using Mellenex.Game;
+using TapTap.TapAd;
+using TEngine;
+using UnityEngine;
+using Xunit;
+
+namespace Mellenex.Tests
+{
+    [Collection("Game")]
+    public class RewardAdTests
+    {
+        [Fact]
+        public void WithNoAdTheRevivePressLeavesThePlayerDownAndTheCountdownEndsOnTheResult()
+        {
+            GameDriver.Start();
+            var player = DeathTests.StartBattleAndFall();
+            GameDriver.Click("UiRevive", "Image/m_btnAdRevive");
+            EngineLoop.Run(10);
+            Assert.True(player.isFallDown);
+            GameDriver.RunUntil(() => GameModule.UI.GetWindow("UiBattleResult") != null, 1000);
+            Assert.True(player.isFallDown);
+            Assert.Equal(0f, ApiPlayer.GetRecordDataBattle(ERecordId.revive_num));
+        }
+
+        [Fact]
+        public void AfterARebootAnAdPlayedToTheEndRevivesThePlayerAndTheBattleGoesOn()
+        {
+            GameDriver.Start();
+            GameDriver.Click("UiHome", "m_btnStartBattle");
+            GameDriver.RunUntil(() => BattleFlowTests.Enemies().Length > 0);
+            GameDriver.Click("UiBattle", "m_btnEquip");
+            GameDriver.Click("UiBattlePause", "m_btnExitBattle");
+            GameDriver.Click("UiPopDialog", "m_tfFrame/btns/m_btnConfirm");   // 重启回到主页
+            GameDriver.RunUntil(() => GameModule.UI.GetWindow("UiHome") != null);
+            var player = DeathTests.StartBattleAndFall();
+            TapAdSdk.StandInServeRewardVideo = true;
+            GameDriver.Click("UiRevive", "Image/m_btnAdRevive");
+            EngineLoop.Run(10);
+            Assert.Null(GameModule.UI.GetWindow("UiRevive"));
+            Assert.False(player.isFallDown);
+            Assert.Equal(ApiAttr.GetAttr(player, EGameAttrId.hp), ApiAttr.GetAttr(player, EGameAttrId.cur_hp));
+            Assert.True(ApiBuff.HasBuff(player, 209));
+            Assert.Equal(1f, ApiPlayer.GetRecordDataBattle(ERecordId.revive_num));
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(DataManager.mIsPlayingRewardAd);
+            var at = ApiWorld.GetEntityPosition(BattleFlowTests.Enemies()[0]);
+            EngineLoop.Run(30);
+            Assert.NotEqual(at, ApiWorld.GetEntityPosition(BattleFlowTests.Enemies()[0]));
+        }
+    }
+}
