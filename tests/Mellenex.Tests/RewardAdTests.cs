@@ -3,7 +3,9 @@ using Mellenex.Api;
 using Mellenex.Game;
 using TapTap.TapAd;
 using TEngine;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Mellenex.Tests
@@ -48,6 +50,29 @@ namespace Mellenex.Tests
             var at = ApiWorld.GetEntityPosition(BattleFlowTests.Enemies()[0]);
             EngineLoop.Run(30);
             Assert.NotEqual(at, ApiWorld.GetEntityPosition(BattleFlowTests.Enemies()[0]));
+        }
+
+        [Fact]
+        public void TheShopsAdGivesItsGoldOnlyWhenAnAdIsPlayedToTheEnd()
+        {
+            GameDriver.Start();
+            Random.InitState(7);
+            GameDriver.Click("UiHome", "m_btnStartBattle");
+            GameDriver.RunUntil(() => GameModule.UI.GetWindow("UiShop") != null, 20000);
+            float coins = ApiPlayer.GetCurrency(ECurrencyType.BattleCoin);
+            GameDriver.Click("UiShop", "GoodsScrollView/m_btnAdForGold");
+            Assert.Equal("观看视频获取30<sprite=84>", GameDriver.Find<TextMeshProUGUI>("UiPopDialog", "m_tfFrame/Image/m_tmpInfoText").text);
+            GameDriver.Click("UiPopDialog", "m_tfFrame/btns/m_btnConfirm");
+            EngineLoop.Run(10);
+            Assert.Equal(coins, ApiPlayer.GetCurrency(ECurrencyType.BattleCoin));
+
+            TapAdSdk.StandInServeRewardVideo = true;
+            GameDriver.RunUntil(() => GameDriver.Find<Button>("UiShop", "GoodsScrollView/m_btnAdForGold").interactable, 400);   // 3 秒后可再按
+            GameDriver.Click("UiShop", "GoodsScrollView/m_btnAdForGold");
+            GameDriver.Click("UiPopDialog", "m_tfFrame/btns/m_btnConfirm");
+            EngineLoop.Run(10);
+            Assert.Equal(coins + 20 * 1.5f, ApiPlayer.GetCurrency(ECurrencyType.BattleCoin));   // shop_ad_reward_count × shop_ad_reward_rate
+            Assert.False(DataManager.mIsPlayingRewardAd);
         }
     }
 }

@@ -214,7 +214,7 @@ namespace Mellenex.UI
             mAdBtnTimer = ApiTime.Delay(3, () =>
             {
                 m_btnAdForGold.interactable = true;
-            });
+            }, true);   // 商店里时间停止，按真实时间计
         }
 
         private void ClearInventoryItem()
