@@ -1,7 +1,7 @@
 // Stand-in for Unity's player: starts the game as TEngine would (GameApp.Entrance), runs frames at a fixed
 // 1/60 s in real time (the game awaits Task.Delay) and turns typed lines into what a player does. Commands (one a line, from a file or standard input):
 //   wait N | click WINDOW PATH | toggle WINDOW PATH on|off | down WINDOW PATH | up WINDOW PATH
-//   drag WINDOW PATH X Y | gui LABEL | type TEXT | key KEYCODE | screen | scene | quit
+//   drag WINDOW PATH X Y | gui LABEL | type TEXT | key KEYCODE.. | screen | scene | quit
 using System;
 using System.IO;
 using System.Linq;
@@ -75,7 +75,10 @@ public static class Program
                 GUIInput.Type(rest);
                 break;
             case "key":
-                UnityEngine.Input.PressKey(Enum.Parse<KeyCode>(words[1]));
+                foreach (string key in words.Skip(1))
+                {
+                    UnityEngine.Input.PressKey(Enum.Parse<KeyCode>(key));
+                }
                 break;
             case "screen":
                 foreach (var window in GameModule.UI.Windows)

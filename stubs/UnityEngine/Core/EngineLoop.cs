@@ -99,7 +99,7 @@ namespace UnityEngine
             sLive.Clear();
             sCoroutines.Clear();
             sDestroys.Clear();
-            sContext?.Clear();
+            sContext = null;   // a new context: the last run's pending awaits never come back, as in a new process
             sTime = sUnscaled = sFixedAcc = 0;
             sSceneLoad = false;
             Time.Reset();
@@ -321,8 +321,6 @@ namespace UnityEngine
                     }
                 }
             }
-
-            public void Clear() => mQueue.Clear();
         }
     }
 

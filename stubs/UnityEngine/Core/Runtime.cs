@@ -41,6 +41,7 @@ namespace UnityEngine
         Space = 32,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+        RightControl = 305, LeftControl,
     }
 
     public enum RuntimePlatform

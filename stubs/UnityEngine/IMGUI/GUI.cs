@@ -2,6 +2,7 @@
 // or drawn; a button returns true when the host queued a press for its label, a text field returns queued typed text.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 
 namespace UnityEngine
@@ -97,13 +98,14 @@ namespace UnityEngine
         Layout
     }
 
+    // A key the host pressed for this frame (Input.PressKey) is the KeyDown event OnGUI sees; a Ctrl key with it sets control.
     public class Event
     {
         public static Event current { get; } = new Event();
 
-        public EventType type = EventType.Layout;
-        public KeyCode keyCode;
-        public bool control;
+        public EventType type => keyCode != KeyCode.None ? EventType.KeyDown : EventType.Layout;
+        public KeyCode keyCode => Input.sDown.FirstOrDefault(k => k != KeyCode.LeftControl && k != KeyCode.RightControl);
+        public bool control => Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl);
     }
 
     public static class GUI

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public static class Input
     {
-        static readonly HashSet<KeyCode> sDown = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> sDown = new HashSet<KeyCode>();
 
         static Input()
         {

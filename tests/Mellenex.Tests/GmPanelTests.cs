@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Linq;
+using GameConfig;
+using Mellenex.Api;
+using Mellenex.Game;
+using UnityEngine;
+using Xunit;
+
+namespace Mellenex.Tests
+{
+    [Collection("Game")]
+    public class GmPanelTests
+    {
+        static void Gui(string label, string typed = null)
+        {
+            if (typed != null)
+            {
+                GUIInput.Type(typed);
+            }
+            GUIInput.Press(label);
+            EngineLoop.Step();
+        }
+
+        static GameEntity StartBattle()
+        {
+            GameDriver.Start();
+            GameDriver.Click("UiHome", "m_btnStartBattle");
+            GameDriver.RunUntil(() => DataManager.mLocalPlayer != null);
+            return DataManager.mLocalPlayer;
+        }
+
+        [Fact]
+        public void ConsoleRunsOrdersAndLogsAnUnknownOne()
+        {
+            StartBattle();
+            Gui("Console");
+            float coins = ApiPlayer.GetCurrency(ECurrencyType.BattleCoin);
+            Gui("Send", "getmoney 500");
+            Assert.Equal(coins + 500, ApiPlayer.GetCurrency(ECurrencyType.BattleCoin));
+            Gui("Send", "senditem 1002 2");
+            Assert.Contains(ApiPlayer.GetBattleItemInfos().Values, i => i.mItemId == 1002 && i.mQuality == 2);
+
+            var log = new StringWriter();
+            var stdout = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                Gui("Send", "nosuch 1 2");
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+            Assert.Contains("Method 'nosuch' not found", log.ToString());
+            // 游戏继续：回车执行原文
+            GUIInput.Type("getmoney(1)");
+            Input.PressKey(KeyCode.Return);
+            EngineLoop.Step();
+            Assert.Equal(coins + 501, ApiPlayer.GetCurrency(ECurrencyType.BattleCoin));
+        }
+
+        [Fact]
+        public void AttrPagePlusRaisesThePickedEntitysAttribute()
+        {
+            var player = StartBattle();
+            Gui("单位属性");
+            Gui($"[{player.creationIndex}]获取属性");
+            Gui("[speed_add]:0");
+            Gui("+", "3");
+            Assert.Equal(3f, ApiAttr.GetAttr(player, EGameAttrId.speed_add));
+        }
+
+        [Fact]
+        public void MidBattleTestEntersWave15WithTheShippedSave()
+        {
+            GameDriver.Start();
+            Gui("战中测试-15关");
+            GameDriver.RunUntil(() => DataManager.mLocalPlayer != null && ApiBattle.GetUser(DataManager.mLocalPlayer.creationIndex)?.mWeaponDic.Count == 4);
+            Assert.Equal(15, DataManager.mCurWave);
+            Assert.Equal(80f, ApiPlayer.GetRecordDataBattle(ERecordId.battle_exp));
+            Assert.Contains(ApiPlayer.GetBattleItemInfos().Values, i => i.mItemId == 1002 && i.mQuality == 2);
+        }
+    }
+}
