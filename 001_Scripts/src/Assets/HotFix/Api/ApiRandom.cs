@@ -46,7 +46,7 @@ namespace Mellenex.Api
                 //按权重抽取物品
                 ApiCfg.GetItemConfig(rand.Get(), out var config);
                 var data = new ItemInfo(config);
-                data.mInstanceId = MellenexFramework.Instance.NewOid();
+                data.mInstanceId = ApiPlayer.NewInstanceId();
                 data.mCount = 1;
                 data.mModifedTime = ApiTime.GetCurrentTimeStamp();
                 data.mDiscount = discount;

@@ -135,8 +135,8 @@ namespace Mellenex.UI
                 m_tmpItemDesc.ForceMeshUpdate();
                 LayoutRebuilder.ForceRebuildLayoutImmediate(m_canvasGroup.transform as RectTransform);
             }
-            m_tmpAtk.gameObject.SetActive(itemCfg.ItemType == item.ItemType.Weapon && itemCfg.EquipType == item.EquipType.Gun);
-			if(itemCfg.ItemType == item.ItemType.Weapon && itemCfg.EquipType == item.EquipType.Gun)
+            m_tmpAtk.gameObject.SetActive(itemCfg.ItemType == item.ItemType.Equip && itemCfg.EquipType == item.EquipType.Weapon);
+			if(itemCfg.ItemType == item.ItemType.Equip && itemCfg.EquipType == item.EquipType.Weapon)
 			{
 				string atk = Mathf.Round(ApiCfg.GetWeaponAtk(itemId,quailty)).ToString();
 				string crit = Mathf.Round(equipCfg.CritDamage * 100).ToString();

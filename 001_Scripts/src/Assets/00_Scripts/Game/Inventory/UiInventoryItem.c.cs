@@ -470,13 +470,13 @@ namespace Mellenex.UI
             GameEvent.Send(MellenexEvtId.ShowItemInfo, pos, mItemInfo.mItemId, mItemInfo.mQuality);
             if (mIsOnSale)
             {
-                mPointerDownTime = Time.time;
+                mPointerDownTime = Time.unscaledTime;
             }
         }
 
         public void OnPointerUp(PointerEventData eventData)
         {
-            if (mIsOnSale && mPointerDownTime > 0 && Time.time - mPointerDownTime > 0.5f)
+            if (mIsOnSale && mPointerDownTime > 0 && Time.unscaledTime - mPointerDownTime > 0.5f)
             {
                 mItemInfo.mIsLock = true;
                 UpdateLockUI();

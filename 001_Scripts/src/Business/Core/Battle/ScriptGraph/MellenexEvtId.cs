@@ -22,7 +22,7 @@ namespace Mellenex.Game
         public static readonly int OnCrrencyChanged = RuntimeId.ToRuntimeId("OnCrrencyChanged");
         
         public static readonly int OnUpdateInventoryCapacity = RuntimeId.ToRuntimeId("OnUpdateInventoryCapacity");
-        public static readonly int ClearInventoryLightGrid = RuntimeId.ToRuntimeId("OnInventoryItemEndDrag");
+        public static readonly int ClearInventoryLightGrid = RuntimeId.ToRuntimeId("ClearInventoryLightGrid");
         public static readonly int OnInventoryItemBeginDrag = RuntimeId.ToRuntimeId("OnInventoryItemBeginDrag");
         public static readonly int OnInventoryItemEndDrag = RuntimeId.ToRuntimeId("OnInventoryItemEndDrag");
         public static readonly int EvtClearDropItem = RuntimeId.ToRuntimeId("EvtClearDropItem");

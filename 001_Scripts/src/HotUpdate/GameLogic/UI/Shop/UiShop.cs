@@ -122,7 +122,7 @@ namespace Mellenex.UI
             {
                 ApiCfg.GetItemConfig(itemId, out var itemConfig);
                 var itemInfo = new ItemInfo(itemConfig);
-                itemInfo.mInstanceId = BehaviourSingleton<MellenexFramework>.Instance.NewOid();
+                itemInfo.mInstanceId = ApiPlayer.NewInstanceId();
                 itemInfo.mCount = 1;
                 itemInfo.mModifedTime = ApiTime.GetCurrentTimeStamp();
                 itemInfo.mDiscount = 1;
@@ -242,7 +242,7 @@ namespace Mellenex.UI
             {
                 discount = Random.Range(0, 10000) < 2070 ? ApiCfg.GetNormalDiscount() : 0;
             }
-            var instanceId = BehaviourSingleton<MellenexFramework>.Instance.NewOid();
+            var instanceId = ApiPlayer.NewInstanceId();
             var itemInfo = new ItemInfo()
             {
                 mItemId = itemId,

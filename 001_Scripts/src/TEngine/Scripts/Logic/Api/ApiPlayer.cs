@@ -107,7 +107,7 @@ namespace Mellenex.Api
             int weaponInstanceID = actorConfig.Weapon;
             ApiCfg.GetItemConfig(weaponInstanceID, out var item);
             
-            int id = MellenexFramework.Instance.NewOid();
+            int id = NewInstanceId();
             Instance.mPlayerData.mItemInfos_Battle.Clear();
             var itemInfo = new ItemInfo
             {
