@@ -1,7 +1,7 @@
 // Stand-in for Unity's player: starts the game as TEngine would (GameApp.Entrance), runs frames at a fixed
 // 1/60 s in real time (the game awaits Task.Delay) and turns typed lines into what a player does. Commands (one a line, from a file or standard input):
 //   wait N | click WINDOW PATH | toggle WINDOW PATH on|off | down WINDOW PATH | up WINDOW PATH
-//   drag WINDOW PATH X Y | gui LABEL | type TEXT | key KEYCODE | screen | scene | quit
+//   drag WINDOW PATH X Y (a PATH part NAME#N: the N-th child so named) | gui LABEL | type TEXT | key KEYCODE | screen | scene | quit
 using System;
 using System.IO;
 using System.Linq;
@@ -113,8 +113,14 @@ public static class Program
     static GameObject Find(string windowName, string path)
     {
         var window = GameModule.UI.GetWindow(windowName) ?? throw new ArgumentException("no window " + windowName);
-        var node = window.transform.Find(path) ?? throw new ArgumentException("no " + path + " in " + windowName);
-        return node.gameObject;
+        // a part NAME#N picks the N-th (from 0) of the children so named
+        var node = window.transform;
+        foreach (var part in path.Split('/'))
+        {
+            var named = part.Split('#');
+            node = node?.Cast<Transform>().Where(c => c.name == named[0]).Skip(named.Length > 1 ? int.Parse(named[1]) : 0).FirstOrDefault();
+        }
+        return node?.gameObject ?? throw new ArgumentException("no " + path + " in " + windowName);
     }
 
     static Vector2 Centre(GameObject go)

@@ -143,14 +143,18 @@ namespace Mellenex.Tests
                 }
                 return DataManager.mShopGoodsInfo.First(match);
             }
-            var weapon = Find(g => g.mEquipType == GameConfig.item.EquipType.Weapon && g.mItemId != 1005);
+            var weapon = Find(g => g.mEquipType == GameConfig.item.EquipType.Weapon && g.mItemId != 1001 && g.mItemId != 1003 && g.mItemId != 1005);
             Drag(weapon, Cell(0));
             var bought = Owned(weapon);
+            // dropped on the pistol, an item of its shape swaps places with it
+            var pistol = ApiPlayer.GetItemInfos().Values.First(i => i.mItemId == 1001);
+            Drag(bought, Ui(pistol).mSelfRectTrans.position);
+            Assert.Equal((30, 0), (bought.mGridIndex, pistol.mGridIndex));
             var good = Find(g => ApiPlayer.GetItemInfos().Values.Any(i => ApiCfg.CheckCraft(g, i)));
             var owned = ApiPlayer.GetItemInfos().Values.First(i => ApiCfg.CheckCraft(good, i));
             int count = ApiPlayer.GetItemInfos().Count, quality = owned.mQuality;
             float coins = Coins();
-            Drag(good, Ui(owned).mSelfRectTrans.position);
+            Drag(good, Cell(owned.mGridIndex));   // (in the shop time stands still: the swap's move tween waits)
             Assert.Equal(quality + 1, owned.mQuality);
             Assert.Equal(count, ApiPlayer.GetItemInfos().Count);
             Assert.Equal(coins - good.GetPrice(), Coins());
