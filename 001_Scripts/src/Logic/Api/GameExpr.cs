@@ -72,7 +72,7 @@ namespace Mellenex.Api
             }
 
             ItemInfo itemInfo = new ItemInfo(itemConfig);
-            itemInfo.mInstanceId = BehaviourSingleton<MellenexFramework>.Instance.NewOid();
+            itemInfo.mInstanceId = ApiPlayer.NewInstanceId();
             itemInfo.mCount = 1;
             itemInfo.mModifedTime = ApiTime.GetCurrentTimeStamp();
             itemInfo.mDiscount = discount;
