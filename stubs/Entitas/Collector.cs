@@ -30,16 +30,6 @@ namespace Entitas
             return new TriggerOnEvent<TEntity>(matcher, GroupEvent.Added);
         }
 
-        public static TriggerOnEvent<TEntity> Removed<TEntity>(this IMatcher<TEntity> matcher) where TEntity : class, IEntity
-        {
-            return new TriggerOnEvent<TEntity>(matcher, GroupEvent.Removed);
-        }
-
-        public static TriggerOnEvent<TEntity> AddedOrRemoved<TEntity>(this IMatcher<TEntity> matcher) where TEntity : class, IEntity
-        {
-            return new TriggerOnEvent<TEntity>(matcher, GroupEvent.AddedOrRemoved);
-        }
-
         public static ICollector<TEntity> CreateCollector<TEntity>(this IContext<TEntity> context, params TriggerOnEvent<TEntity>[] triggers) where TEntity : class, IEntity
         {
             var groups = new IGroup<TEntity>[triggers.Length];

@@ -17,7 +17,6 @@ namespace Entitas
         int count { get; }
         IMatcher<TEntity> matcher { get; }
         TEntity[] GetEntities();
-        TEntity GetSingleEntity();
     }
 
     public class Group<TEntity> : IGroup<TEntity> where TEntity : class, IEntity
@@ -97,19 +96,6 @@ namespace Entitas
                 mEntities.CopyTo(mCache);
             }
             return mCache;
-        }
-
-        public TEntity GetSingleEntity()
-        {
-            if (mEntities.Count > 1)
-            {
-                throw new InvalidOperationException("Group holds more than one entity");
-            }
-            foreach (var entity in mEntities)
-            {
-                return entity;
-            }
-            return null;
         }
 
         public IEnumerator<TEntity> GetEnumerator()

@@ -158,15 +158,6 @@ namespace Entitas
             }
         }
 
-        public void ActivateReactiveSystems()
-        {
-            foreach (var system in mExecuteSystems)
-            {
-                (system as IReactiveSystem)?.Activate();
-                (system as Systems)?.ActivateReactiveSystems();
-            }
-        }
-
         public void DeactivateReactiveSystems()
         {
             foreach (var system in mExecuteSystems)
@@ -188,12 +179,5 @@ namespace Entitas
 
     public class Feature : Systems
     {
-        public Feature()
-        {
-        }
-
-        public Feature(string name)
-        {
-        }
     }
 }

@@ -6,31 +6,14 @@ namespace UnityEngine
 {
     public sealed class RectTransform : Transform
     {
-        private Vector2 mAnchorMin = new Vector2(0.5f, 0.5f);
-        private Vector2 mAnchorMax = new Vector2(0.5f, 0.5f);
-        private Vector2 mPivot = new Vector2(0.5f, 0.5f);
         private float mZ;
 
         public Vector2 anchoredPosition { get; set; }
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 
-        public Vector2 anchorMin
-        {
-            get => mAnchorMin;
-            set => mAnchorMin = value;
-        }
-
-        public Vector2 anchorMax
-        {
-            get => mAnchorMax;
-            set => mAnchorMax = value;
-        }
-
-        public Vector2 pivot
-        {
-            get => mPivot;
-            set => mPivot = value;
-        }
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         private Rect ParentRect => mParent is RectTransform p ? p.rect : default;
 
@@ -38,8 +21,8 @@ namespace UnityEngine
         {
             get
             {
-                Vector2 size = Vector2.Scale(ParentRect.size, mAnchorMax - mAnchorMin) + sizeDelta;
-                return new Rect(-Vector2.Scale(mPivot, size), size);
+                Vector2 size = Vector2.Scale(ParentRect.size, anchorMax - anchorMin) + sizeDelta;
+                return new Rect(-Vector2.Scale(pivot, size), size);
             }
         }
 
@@ -49,7 +32,7 @@ namespace UnityEngine
             get
             {
                 Rect pr = ParentRect;
-                Vector2 a = mAnchorMin + Vector2.Scale(mAnchorMax - mAnchorMin, mPivot);
+                Vector2 a = anchorMin + Vector2.Scale(anchorMax - anchorMin, pivot);
                 return pr.position + Vector2.Scale(pr.size, a);
             }
         }
@@ -70,23 +53,23 @@ namespace UnityEngine
 
         public Vector2 offsetMin
         {
-            get => anchoredPosition - Vector2.Scale(sizeDelta, mPivot);
+            get => anchoredPosition - Vector2.Scale(sizeDelta, pivot);
             set
             {
                 Vector2 d = value - offsetMin;
                 sizeDelta -= d;
-                anchoredPosition += Vector2.Scale(d, Vector2.one - mPivot);
+                anchoredPosition += Vector2.Scale(d, Vector2.one - pivot);
             }
         }
 
         public Vector2 offsetMax
         {
-            get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - mPivot);
+            get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot);
             set
             {
                 Vector2 d = value - offsetMax;
                 sizeDelta += d;
-                anchoredPosition += Vector2.Scale(d, mPivot);
+                anchoredPosition += Vector2.Scale(d, pivot);
             }
         }
 
@@ -105,9 +88,9 @@ namespace UnityEngine
             base.CopyFrom(src);
             if (src is RectTransform r)
             {
-                mAnchorMin = r.mAnchorMin;
-                mAnchorMax = r.mAnchorMax;
-                mPivot = r.mPivot;
+                anchorMin = r.anchorMin;
+                anchorMax = r.anchorMax;
+                pivot = r.pivot;
                 mZ = r.mZ;
                 anchoredPosition = r.anchoredPosition;
                 sizeDelta = r.sizeDelta;

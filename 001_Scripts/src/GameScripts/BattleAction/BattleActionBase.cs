@@ -163,14 +163,12 @@ namespace Mellenex.Game
             if (name == EActionAttrName.layer_count)
             {
                 now = Mathf.Max(0, mMaxLayer > 0 ? Mathf.Min(now, mMaxLayer) : now);
-                mAttrs[(int)name] = now;
-                if (now != old)
-                {
-                    OnLayerCountChange(now - old);
-                }
-                return now;
             }
             mAttrs[(int)name] = now;
+            if (name == EActionAttrName.layer_count && now != old)
+            {
+                OnLayerCountChange(now - old);
+            }
             return now;
         }
 
