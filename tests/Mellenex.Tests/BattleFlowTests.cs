@@ -2,7 +2,6 @@ using System.Linq;
 using GameConfig;
 using Mellenex.Api;
 using Mellenex.Game;
-using Mellenex.Game.Controller;
 using TEngine;
 using TMPro;
 using UnityEngine;
@@ -20,11 +19,8 @@ namespace Mellenex.Tests
         public void StartMoveFightLootThenTheShopAndTheNextWave()
         {
             GameDriver.Start();
-            Random.InitState(7);
-            GameDriver.Click("UiHome", "m_btnStartBattle");
+            var player = GameDriver.EnterBattle();
             Assert.Null(GameModule.UI.GetWindow("UiMain"));
-            GameDriver.RunUntil(() => DataManager.mLocalPlayer != null);
-            var player = DataManager.mLocalPlayer;
             var born = ApiWorld.GetEntityPosition(player);
 
             // the joystick: press, drag up-right
@@ -43,18 +39,7 @@ namespace Mellenex.Tests
             Assert.True(enemy.isDeath || Vector2.Distance(ApiWorld.GetEntityPosition(enemy), ApiWorld.GetEntityPosition(player)) < far);
 
             // walk with the joystick to the coins that killed monsters drop
-            GameDriver.RunUntil(() =>
-            {
-                var drop = Object.FindObjectsOfType<DropItemController>().FirstOrDefault(d => d.mActive && !d.mIsLooting);
-                if (drop != null)
-                {
-                    var dir = ((Vector2)(drop.transform.position - (Vector3)ApiWorld.GetEntityPosition(player))).normalized;
-                    PointerInput.Down(caster, new Vector2(540, 500));
-                    PointerInput.Drag(caster, new Vector2(540, 500), new Vector2(540, 500) + dir * 100);
-                }
-                return ApiPlayer.GetCurrency(ECurrencyType.BattleCoin) > 0;
-            }, 20000);
-            PointerInput.Up(caster, new Vector2(540, 500));
+            GameDriver.WalkToDropsUntil(() => ApiPlayer.GetCurrency(ECurrencyType.BattleCoin) > 0, 20000);
             GameDriver.RunUntil(() => GameModule.UI.GetWindow("UiShop") != null, 20000);
             Assert.True(ApiPlayer.GetRecordDataBattle(ERecordId.enemy_killed_num) > 0);
             float coins = ApiPlayer.GetCurrency(ECurrencyType.BattleCoin);

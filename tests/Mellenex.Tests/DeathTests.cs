@@ -15,10 +15,8 @@ namespace Mellenex.Tests
         // from the home screen: starts a battle, lets a monster strike the player down and waits for UiRevive
         internal static GameEntity StartBattleAndFall()
         {
-            Random.InitState(7);
-            GameDriver.Click("UiHome", "m_btnStartBattle");
+            var player = GameDriver.EnterBattle();
             GameDriver.RunUntil(() => BattleFlowTests.Enemies().Length > 0);
-            var player = DataManager.mLocalPlayer;
             var enemy = BattleFlowTests.Enemies()[0];
             ApiBattle.DoDamageCustom(enemy, enemy, player, 100000);     // a monster's deadly blow
             Assert.True(player.isFallDown);
@@ -50,8 +48,7 @@ namespace Mellenex.Tests
         public void PauseStopsTimeResumeRestartsItAndExitAsksBeforeGoingHome()
         {
             GameDriver.Start();
-            Random.InitState(7);
-            GameDriver.Click("UiHome", "m_btnStartBattle");
+            GameDriver.EnterBattle();
             GameDriver.RunUntil(() => BattleFlowTests.Enemies().Length > 0);
             var enemy = BattleFlowTests.Enemies()[0];
             GameDriver.Click("UiBattle", "m_btnEquip");

@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
+using Mellenex.Api;
+using Mellenex.Game;
+using Mellenex.Game.Controller;
 using TEngine;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -55,6 +59,34 @@ namespace Mellenex.Tests
                 System.Threading.Thread.Sleep(1);
             }
             Assert.True(condition(), "condition not met after " + maxFrames + " frames; windows: " + string.Join(",", System.Linq.Enumerable.Select(GameModule.UI.Windows, w => w.WindowName)));
+        }
+
+        // from the home screen: Start (random seeded, so that a battle plays the same each run), then the local player
+        public static GameEntity EnterBattle()
+        {
+            UnityEngine.Random.InitState(7);
+            Click("UiHome", "m_btnStartBattle");
+            RunUntil(() => DataManager.mLocalPlayer != null);
+            return DataManager.mLocalPlayer;
+        }
+
+        // walks the player with the joystick towards the coins on the ground until the condition holds
+        public static void WalkToDropsUntil(Func<bool> condition, int maxFrames)
+        {
+            var caster = Find("UiJoystick", "m_rectPressCaster");
+            var from = new Vector2(540, 500);
+            RunUntil(() =>
+            {
+                var drop = UnityEngine.Object.FindObjectsOfType<DropItemController>().FirstOrDefault(d => d.mActive && !d.mIsLooting);
+                if (drop != null)
+                {
+                    var dir = ((Vector2)(drop.transform.position - (Vector3)ApiWorld.GetEntityPosition(DataManager.mLocalPlayer))).normalized;
+                    PointerInput.Down(caster, from);
+                    PointerInput.Drag(caster, from, from + dir * 100);
+                }
+                return condition();
+            }, maxFrames);
+            PointerInput.Up(caster, from);
         }
 
         public static void Click(string window, string path)

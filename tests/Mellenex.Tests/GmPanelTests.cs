@@ -25,9 +25,7 @@ namespace Mellenex.Tests
         static GameEntity StartBattle()
         {
             GameDriver.Start();
-            GameDriver.Click("UiHome", "m_btnStartBattle");
-            GameDriver.RunUntil(() => DataManager.mLocalPlayer != null);
-            return DataManager.mLocalPlayer;
+            return GameDriver.EnterBattle();
         }
 
         [Fact]

@@ -3,7 +3,6 @@ using GameConfig;
 using Mellenex.Api;
 using Mellenex.Data;
 using Mellenex.Game;
-using Mellenex.Game.Controller;
 using Mellenex.UI;
 using TEngine;
 using TMPro;
@@ -20,23 +19,8 @@ namespace Mellenex.Tests
         static void ReachShop()
         {
             GameDriver.Start();
-            Random.InitState(7);
-            GameDriver.Click("UiHome", "m_btnStartBattle");
-            GameDriver.RunUntil(() => DataManager.mLocalPlayer != null);
-            var player = DataManager.mLocalPlayer;
-            var caster = GameDriver.Find("UiJoystick", "m_rectPressCaster");
-            GameDriver.RunUntil(() =>
-            {
-                var drop = Object.FindObjectsOfType<DropItemController>().FirstOrDefault(d => d.mActive && !d.mIsLooting);
-                if (drop != null)
-                {
-                    var dir = ((Vector2)(drop.transform.position - (Vector3)ApiWorld.GetEntityPosition(player))).normalized;
-                    PointerInput.Down(caster, new Vector2(540, 500));
-                    PointerInput.Drag(caster, new Vector2(540, 500), new Vector2(540, 500) + dir * 100);
-                }
-                return GameModule.UI.GetWindow("UiShop") != null;
-            }, 20000);
-            PointerInput.Up(caster, new Vector2(540, 500));
+            GameDriver.EnterBattle();
+            GameDriver.WalkToDropsUntil(() => GameModule.UI.GetWindow("UiShop") != null, 20000);
         }
 
         // the screen point at the centre of a battle grid cell
