@@ -1,5 +1,6 @@
 // Stand-in for Cinemachine: brains and virtual cameras register while enabled; a brain's active virtual camera is the
-// last enabled one. Follow only holds its target (the camera is not moved), the 2D confiner only its shape.
+// last enabled one. The brain moves its camera to the active camera's follow target each LateUpdate (keeping its depth);
+// the 2D confiner only holds its shape.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -47,6 +48,15 @@ namespace Cinemachine
         void OnEnable()
         {
             CinemachineCore.Instance.mBrains.Add(this);
+        }
+
+        void LateUpdate()
+        {
+            var follow = ActiveVirtualCamera?.Follow;
+            if (follow != null)
+            {
+                transform.position = new Vector3(follow.position.x, follow.position.y, transform.position.z);
+            }
         }
 
         void OnDisable()

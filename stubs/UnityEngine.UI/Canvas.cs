@@ -1,63 +1,11 @@
-// Stand-in for UnityEngine's Canvas, CanvasGroup, RectTransformUtility and UnityEngine.UI's CanvasScaler, GraphicRaycaster.
-// A root overlay canvas sizes its RectTransform to the screen (scaled by its CanvasScaler), so screen space = world space.
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
+// Stand-in for UnityEngine's CanvasGroup and RectTransformUtility (screen space = world space).
 
 namespace UnityEngine
 {
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay,
-        ScreenSpaceCamera,
-        WorldSpace
-    }
-
-    public class Canvas : Behaviour
-    {
-        public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
-        public bool overrideSorting;
-        public int sortingOrder;
-
-        public float scaleFactor { get; private set; } = 1f;
-
-        public bool isRootCanvas
-        {
-            get
-            {
-                for (var t = transform.parent; t != null; t = t.parent)
-                {
-                    if (t.GetComponent<Canvas>() != null)
-                    {
-                        return false;
-                    }
-                }
-                return true;
-            }
-        }
-
-        private void Awake()
-        {
-            var rt = transform as RectTransform;
-            if (rt == null || renderMode != RenderMode.ScreenSpaceOverlay || !isRootCanvas)
-            {
-                return;
-            }
-            var scaler = GetComponent<CanvasScaler>();
-            float w = Screen.width, h = Screen.height;
-            scaleFactor = scaler == null ? 1f : scaler.ScaleFor(w, h);
-            rt.anchorMin = rt.anchorMax = rt.pivot = new Vector2(0.5f, 0.5f);
-            rt.sizeDelta = new Vector2(w / scaleFactor, h / scaleFactor);
-            rt.localScale = Vector3.one * scaleFactor;
-            rt.position = new Vector3(w * 0.5f, h * 0.5f, 0f);
-        }
-    }
-
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
     }
 
     public static class RectTransformUtility
@@ -95,41 +43,5 @@ namespace UnityEngine
             return Hit(rect, screenPoint, out worldPoint, out _);
         }
 
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-        {
-            return Hit(rect, screenPoint, out _, out var local) && rect.rect.Contains(local);
-        }
-    }
-}
-
-namespace UnityEngine.UI
-{
-    public class CanvasScaler : UIBehaviour
-    {
-        public enum ScaleMode
-        {
-            ConstantPixelSize,
-            ScaleWithScreenSize,
-            ConstantPhysicalSize
-        }
-
-        public ScaleMode uiScaleMode;
-        public float scaleFactor = 1f;
-        public Vector2 referenceResolution = new Vector2(800f, 600f);
-        public float matchWidthOrHeight;
-
-        internal float ScaleFor(float w, float h)
-        {
-            if (uiScaleMode != ScaleMode.ScaleWithScreenSize)
-            {
-                return scaleFactor;
-            }
-            float lw = Mathf.Log(w / referenceResolution.x, 2f), lh = Mathf.Log(h / referenceResolution.y, 2f);
-            return Mathf.Pow(2f, Mathf.Lerp(lw, lh, matchWidthOrHeight));
-        }
-    }
-
-    public class GraphicRaycaster : UIBehaviour
-    {
     }
 }

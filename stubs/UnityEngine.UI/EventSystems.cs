@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.EventSystems: event data, the pointer handler interfaces, EventSystem.current, UIBehaviour.
+// Stand-in for UnityEngine.EventSystems: pointer event data, the pointer handler interfaces, UIBehaviour.
 using UnityEngine;
 
 namespace UnityEngine.EventSystems
@@ -45,59 +45,10 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    public class EventSystem : UIBehaviour
+    public class PointerEventData
     {
-        public static EventSystem current { get; set; }
-
-        static EventSystem()
-        {
-            EngineLoop.OnReset += () => current = null;
-        }
-
-        private void OnEnable()
-        {
-            current = this;
-        }
-    }
-
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem)
-        {
-            this.eventSystem = eventSystem;
-        }
-
-        public EventSystem eventSystem { get; }
-        public bool used { get; private set; }
-
-        public void Use()
-        {
-            used = true;
-        }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public enum InputButton
-        {
-            Left,
-            Right,
-            Middle
-        }
-
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-        {
-        }
-
-        public int pointerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
-        public InputButton button { get; set; }
-        public int clickCount { get; set; }
-        public bool dragging { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
         public Camera pressEventCamera => null;
     }
 }

@@ -1,10 +1,8 @@
 // Stand-in-only pointer driver (no Unity counterpart): plays the part of the input module for the host and tests.
-// Sends pointer events to the handler interfaces as Unity's event system does, and ray-casts UI graphics by their
-// RectTransform world rectangles (overlay canvases: screen space = world space).
+// Sends pointer events to the named target's handler interfaces as Unity's event system does; a target whose
+// RectTransform has no area on screen (a window scaled to 0) is not hit.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
 {
@@ -15,14 +13,14 @@ namespace UnityEngine.EventSystems
         public static bool Down(GameObject target, Vector2 screenPos)
         {
             var data = NewData(screenPos);
-            var go = Hierarchy<IPointerDownHandler>(target ?? Raycast(screenPos), data, h => h.OnPointerDown(data));
+            var go = Hierarchy<IPointerDownHandler>(target, h => h.OnPointerDown(data));
             return go != null;
         }
 
         public static bool Up(GameObject target, Vector2 screenPos)
         {
             var data = NewData(screenPos);
-            var go = Hierarchy<IPointerUpHandler>(target ?? Raycast(screenPos), data, h => h.OnPointerUp(data));
+            var go = Hierarchy<IPointerUpHandler>(target, h => h.OnPointerUp(data));
             return go != null;
         }
 
@@ -36,62 +34,30 @@ namespace UnityEngine.EventSystems
             Down(target, pos);
             Up(target, pos);
             var data = NewData(pos);
-            data.clickCount = 1;
-            return Hierarchy<IPointerClickHandler>(target, data, h => h.OnPointerClick(data)) != null;
+            return Hierarchy<IPointerClickHandler>(target, h => h.OnPointerClick(data)) != null;
         }
 
         public static bool Drag(GameObject from, Vector2 start, Vector2 end)
         {
-            var target = Handler<IDragHandler>(from ?? Raycast(start));
+            var target = Handler<IDragHandler>(from);
             if (target == null)
             {
                 return false;
             }
             var data = NewData(start);
-            data.pointerDrag = target;
             Execute<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
-            data.dragging = true;
-            var last = start;
             for (int i = 1; i <= DragSteps; i++)
             {
-                var p = Vector2.Lerp(start, end, (float)i / DragSteps);
-                data.position = p;
-                data.delta = p - last;
-                last = p;
+                data.position = Vector2.Lerp(start, end, (float)i / DragSteps);
                 Execute<IDragHandler>(target, h => h.OnDrag(data));
             }
-            data.dragging = false;
             Execute<IEndDragHandler>(target, h => h.OnEndDrag(data));
             return true;
         }
 
-        public static GameObject Raycast(Vector2 screenPos)
-        {
-            Graphic best = null;
-            List<int> bestKey = null;
-            foreach (var g in Graphic.All)
-            {
-                if (!g.raycastTarget || !g.IsActive() || g is TMPro.TextMeshPro)
-                {
-                    continue;
-                }
-                var key = SortKey(g);
-                if (key == null || !RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, screenPos, null))
-                {
-                    continue;
-                }
-                if (best == null || Compare(key, bestKey) >= 0)
-                {
-                    best = g;
-                    bestKey = key;
-                }
-            }
-            return best == null ? null : best.gameObject;
-        }
-
         static PointerEventData NewData(Vector2 pos)
         {
-            return new PointerEventData(EventSystem.current) { position = pos, pressPosition = pos };
+            return new PointerEventData { position = pos, pressPosition = pos };
         }
 
         static Vector2 Centre(GameObject go)
@@ -106,70 +72,16 @@ namespace UnityEngine.EventSystems
             return (c[0] + c[2]) * 0.5f;
         }
 
-        // Sorting order of the governing canvas, then the sibling-index path from the root (later = drawn on top);
-        // null when the graphic is not ray-cast (world-space canvas, or a CanvasGroup that does not block rays).
-        static List<int> SortKey(Graphic g)
+        static bool HasArea(GameObject go)
         {
-            var path = new List<int>();
-            Canvas sorting = null, root = null;
-            bool groupsDone = false;
-            for (var t = g.transform; t != null; t = t.parent)
+            var rt = go.transform as RectTransform;
+            if (rt == null)
             {
-                var canvas = t.GetComponent<Canvas>();
-                if (canvas != null && canvas.enabled)
-                {
-                    root = canvas;
-                    if (sorting == null || !sorting.overrideSorting)
-                    {
-                        sorting = canvas;
-                    }
-                }
-                var group = t.GetComponent<CanvasGroup>();
-                if (!groupsDone && group != null && group.enabled)
-                {
-                    if (!group.blocksRaycasts)
-                    {
-                        return null;
-                    }
-                    groupsDone = group.ignoreParentGroups;
-                }
-                path.Insert(0, SiblingIndex(t));
+                return true;
             }
-            if (root != null && root.renderMode != RenderMode.ScreenSpaceOverlay)
-            {
-                return null;
-            }
-            path.Insert(0, sorting == null ? 0 : sorting.sortingOrder);
-            return path;
-        }
-
-        static int SiblingIndex(Transform t)
-        {
-            var p = t.parent;
-            if (p == null)
-            {
-                return 0;
-            }
-            for (int i = 0; i < p.childCount; i++)
-            {
-                if (p.GetChild(i) == t)
-                {
-                    return i;
-                }
-            }
-            return 0;
-        }
-
-        static int Compare(List<int> a, List<int> b)
-        {
-            for (int i = 0; i < a.Count && i < b.Count; i++)
-            {
-                if (a[i] != b[i])
-                {
-                    return a[i].CompareTo(b[i]);
-                }
-            }
-            return a.Count.CompareTo(b.Count);
+            var c = new Vector3[4];
+            rt.GetWorldCorners(c);
+            return Vector3.Cross(c[1] - c[0], c[3] - c[0]).sqrMagnitude > 1e-6f;
         }
 
         static bool Sends(Component c)
@@ -179,7 +91,7 @@ namespace UnityEngine.EventSystems
 
         static GameObject Handler<T>(GameObject go) where T : class
         {
-            for (var t = go == null ? null : go.transform; t != null; t = t.parent)
+            for (var t = go == null || !HasArea(go) ? null : go.transform; t != null; t = t.parent)
             {
                 foreach (var c in t.gameObject.GetComponents<Component>())
                 {
@@ -203,12 +115,11 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        static GameObject Hierarchy<T>(GameObject start, PointerEventData data, Action<T> call) where T : class
+        static GameObject Hierarchy<T>(GameObject start, Action<T> call) where T : class
         {
             var go = Handler<T>(start);
             if (go != null)
             {
-                data.pointerPress = go;
                 Execute(go, call);
             }
             return go;

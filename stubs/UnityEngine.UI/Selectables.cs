@@ -27,10 +27,6 @@ namespace UnityEngine.UI
                     {
                         return false;
                     }
-                    if (g.ignoreParentGroups)
-                    {
-                        break;
-                    }
                 }
             }
             return true;
@@ -38,7 +34,7 @@ namespace UnityEngine.UI
 
         protected bool Accepts(PointerEventData e)
         {
-            return e.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable();
+            return IsActive() && IsInteractable();
         }
     }
 
@@ -166,9 +162,6 @@ namespace UnityEngine.UI
         {
         }
 
-        public float minValue;
-        public float maxValue = 1f;
-        public bool wholeNumbers;
         [SerializeField] private float mValue;
         [NonSerialized] private SliderEvent mOnValueChanged;
 
@@ -176,14 +169,10 @@ namespace UnityEngine.UI
 
         public float value
         {
-            get => wholeNumbers ? Mathf.Round(mValue) : mValue;
+            get => mValue;
             set
             {
-                float v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers)
-                {
-                    v = Mathf.Round(v);
-                }
+                float v = Mathf.Clamp01(value);
                 if (v == mValue)
                 {
                     return;

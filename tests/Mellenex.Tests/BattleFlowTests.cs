@@ -2,6 +2,7 @@ using System.Linq;
 using GameConfig;
 using Mellenex.Api;
 using Mellenex.Game;
+using Mellenex.UI;
 using TEngine;
 using TMPro;
 using UnityEngine;
@@ -37,6 +38,14 @@ namespace Mellenex.Tests
             float far = Vector2.Distance(ApiWorld.GetEntityPosition(enemy), ApiWorld.GetEntityPosition(player));
             EngineLoop.Run(30);
             Assert.True(enemy.isDeath || Vector2.Distance(ApiWorld.GetEntityPosition(enemy), ApiWorld.GetEntityPosition(player)) < far);
+
+            // the camera follows the player: an elite's hp bar stands over it as seen with the player at the centre
+            var elite = ApiWorld.CreateActorFromCfg(1004, ApiWorld.GetEntityPosition(player) + Vector2.right * 3, Vector2.zero, ECamp.CampEnemy);
+            EngineLoop.Run(2);
+            var bar = Object.FindObjectsOfType<HudHpBarItem>().First(b => b.mFollowEntity == elite.creationIndex);
+            var seen = (Vector2)(bar.mPosition - (Vector3)ApiWorld.GetEntityPosition(player)) * Screen.height / (2 * Camera.main.orthographicSize);
+            Assert.True(Vector2.Distance(new Vector2(Screen.width, Screen.height) / 2 + seen, bar.transform.position) < 1f);
+            ApiWorld.KillEntity(elite.creationIndex);
 
             // walk with the joystick to the coins that killed monsters drop
             GameDriver.WalkToDropsUntil(() => ApiPlayer.GetCurrency(ECurrencyType.BattleCoin) > 0, 20000);

@@ -4,6 +4,7 @@ using System.Linq;
 using GameConfig;
 using Mellenex.Api;
 using Mellenex.Game;
+using TEngine;
 using UnityEngine;
 using Xunit;
 
@@ -78,6 +79,27 @@ namespace Mellenex.Tests
             Assert.Equal(15, DataManager.mCurWave);
             Assert.Equal(80f, ApiPlayer.GetRecordDataBattle(ERecordId.battle_exp));
             Assert.Contains(ApiPlayer.GetBattleItemInfos().Values, i => i.mItemId == 1002 && i.mQuality == 2);
+        }
+
+        [Fact]
+        public void AfterTheStagesLastWaveTheResultOpensAndTheDifficultyIsRecorded()
+        {
+            GameDriver.Start();
+            Gui("战中测试-16关");
+            BattleController battle = null;
+            GameDriver.RunUntil(() => (battle = UnityEngine.Object.FindObjectsOfType<BattleController>().FirstOrDefault()) != null);
+            while (GameModule.UI.GetWindow("UiBattleResult") == null)
+            {
+                GameDriver.RunUntil(() => battle.mRunning);
+                GameEvent.Send(MellenexEvtId.ForceEndWave);   // as the boss's skill ends a wave
+                GameDriver.RunUntil(() => GameModule.UI.GetWindow("UiShop") != null || GameModule.UI.GetWindow("UiBattleResult") != null);
+                if (GameModule.UI.GetWindow("UiShop") != null)
+                {
+                    GameDriver.Click("UiShop", "BtnGroup/m_btnResume");
+                }
+            }
+            Assert.Equal(20, DataManager.mCurWave);
+            Assert.Equal(1f, ApiPlayer.GetRecordData(ERecordId.difficulty_complate_index));
         }
     }
 }

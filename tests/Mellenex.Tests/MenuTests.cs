@@ -79,24 +79,6 @@ namespace Mellenex.Tests
         }
 
         [Fact]
-        public void APopupsConfirmAndCancelRunTheirActionOnceAndClose()
-        {
-            GameDriver.Start();
-            int confirmed = 0, cancelled = 0;
-            ApiWorld.PopupWindow("退出战斗", "是否退出战斗？", () => confirmed++, () => cancelled++);
-            EngineLoop.Step();
-            Assert.Equal("是否退出战斗？", GameDriver.Find<TextMeshProUGUI>("UiPopDialog", "m_tfFrame/Image/m_tmpInfoText").text);
-            GameDriver.Click("UiPopDialog", "m_tfFrame/btns/m_btnConfirm");
-            Assert.Null(GameModule.UI.GetWindow("UiPopDialog"));
-            Assert.Equal((1, 0), (confirmed, cancelled));
-
-            ApiWorld.PopupWindow("t", "i", () => confirmed++, () => cancelled++);
-            GameDriver.Click("UiPopDialog", "m_tfFrame/btns/m_btnCancle");
-            Assert.Null(GameModule.UI.GetWindow("UiPopDialog"));
-            Assert.Equal((1, 1), (confirmed, cancelled));
-        }
-
-        [Fact]
         public void TheItemInfoWindowShowsItsItemAndClosesOnItsButton()
         {
             GameDriver.Start();

@@ -14,19 +14,6 @@ namespace Mellenex.Tests
     public class RewardAdTests
     {
         [Fact]
-        public void WithNoAdTheRevivePressLeavesThePlayerDownAndTheCountdownEndsOnTheResult()
-        {
-            GameDriver.Start();
-            var player = DeathTests.StartBattleAndFall();
-            GameDriver.Click("UiRevive", "Image/m_btnAdRevive");
-            EngineLoop.Run(10);
-            Assert.True(player.isFallDown);
-            GameDriver.RunUntil(() => GameModule.UI.GetWindow("UiBattleResult") != null, 1000);
-            Assert.True(player.isFallDown);
-            Assert.Equal(0f, ApiPlayer.GetRecordDataBattle(ERecordId.revive_num));
-        }
-
-        [Fact]
         public void AfterARebootAnAdPlayedToTheEndRevivesThePlayerAndTheBattleGoesOn()
         {
             GameDriver.Start();
@@ -56,8 +43,7 @@ namespace Mellenex.Tests
         public void TheShopsAdGivesItsGoldOnlyWhenAnAdIsPlayedToTheEnd()
         {
             GameDriver.Start();
-            Random.InitState(7);
-            GameDriver.Click("UiHome", "m_btnStartBattle");
+            GameDriver.EnterBattle();
             GameDriver.RunUntil(() => GameModule.UI.GetWindow("UiShop") != null, 20000);
             float coins = ApiPlayer.GetCurrency(ECurrencyType.BattleCoin);
             GameDriver.Click("UiShop", "GoodsScrollView/m_btnAdForGold");

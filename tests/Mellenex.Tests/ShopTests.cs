@@ -24,7 +24,7 @@ namespace Mellenex.Tests
         }
 
         // the screen point at the centre of a battle grid cell
-        static Vector2 Cell(int index)
+        internal static Vector2 Cell(int index)
         {
             var panel = Object.FindObjectsOfType<UiInventoryPanel>().First(p => p.mInventoryType == EInventoryType.Battle);
             panel.GridIndexToUiPos(index, out var pos);
@@ -33,7 +33,7 @@ namespace Mellenex.Tests
 
         static UiInventoryItem Ui(ItemInfo info) => Object.FindObjectsOfType<UiInventoryItem>().First(u => u.mItemInfo == info);
 
-        static void Drag(ItemInfo info, Vector2 to)
+        internal static void Drag(ItemInfo info, Vector2 to)
         {
             var ui = Ui(info);
             PointerInput.Drag(ui.gameObject, ui.mSelfRectTrans.position, to);
@@ -68,10 +68,14 @@ namespace Mellenex.Tests
             Drag(item, Cell(45));
             Assert.Equal(45, item.mGridIndex);
 
-            coins = Coins();
+            // with no coins the refresh is disabled; the sale, at half the price paid, pays for it
+            ApiPlayer.ModCurrency(ECurrencyType.BattleCoin, -Coins());
+            var refresh = GameDriver.Find<UnityEngine.UI.Button>("UiShop", "BtnGroup/m_btnRefreshGoods");
+            Assert.False(refresh.interactable);
             Drag(item, new Vector2(540, 800));
             Assert.False(ApiPlayer.GetItemInfo(item.mInstanceId, out _));
-            Assert.Equal(coins + ApiCfg.GetItemPrice(item.mItemId, item.mQuality, item.mBuyWave, ApiCfg.GetSaleDiscount()), Coins());
+            Assert.Equal(Mathf.CeilToInt(price * (1 - ApiCfg.GetSaleDiscount())), Coins());
+            Assert.True(refresh.interactable);
         }
 
         [Fact]

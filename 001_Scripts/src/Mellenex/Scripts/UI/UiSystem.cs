@@ -54,9 +54,9 @@ namespace Mellenex.UI
 			DataManager.DragNode = m_rectDragNode;
             mVerticalLayout = m_canvasGroup.GetComponent<VerticalLayoutGroup>();
 
-			mShowTween = m_rectItemInfoPopup.DOScale(Vector3.one, 0.15f).SetEase(Ease.OutQuad).SetAutoKill(false).Pause();
+			mShowTween = m_rectItemInfoPopup.DOScale(Vector3.one, 0.15f).SetEase(Ease.OutQuad).SetAutoKill(false).SetUpdate(true).Pause();
 			mHideTween = m_rectItemInfoPopup.DOScale(Vector3.one * 0.9f, 0.15f).SetEase(Ease.InQuad)
-				.SetAutoKill(false).Pause().OnComplete(()=>{
+				.SetAutoKill(false).SetUpdate(true).Pause().OnComplete(()=>{
 					m_rectItemInfoPopup.anchoredPosition = Vector2.right * 1000;
 				});
 
@@ -64,12 +64,12 @@ namespace Mellenex.UI
 				return m_canvasGroup.alpha;
 			},x=>{
 				m_canvasGroup.alpha = x;
-			},1,0.15f).SetEase(Ease.OutQuad).SetAutoKill(false).Pause();
+			},1,0.15f).SetEase(Ease.OutQuad).SetAutoKill(false).SetUpdate(true).Pause();
 			mHideTweenFadeOut = DOTween.To(()=>{
 				return m_canvasGroup.alpha;
 			},x=>{
 				m_canvasGroup.alpha = x;
-			},0,0.15f).SetEase(Ease.InQuad).SetAutoKill(false).Pause();
+			},0,0.15f).SetEase(Ease.InQuad).SetAutoKill(false).SetUpdate(true).Pause();
 
             GameEvent.AddEventListener<Vector3,int,int>(MellenexEvtId.ShowItemInfo,OnShowItemInfo);
 			GameEvent.AddEventListener(MellenexEvtId.HideItemInfo,OnHideItemInfo);

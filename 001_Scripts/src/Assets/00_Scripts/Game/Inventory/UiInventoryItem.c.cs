@@ -278,7 +278,7 @@ namespace Mellenex.UI
             mMoveTween?.Pause();
             mMoveTween?.Kill();
             mMoveTween = null;
-            mMoveTween = mSelfRectTrans.DOAnchorPos(targetPos, .2f).SetAutoKill();
+            mMoveTween = mSelfRectTrans.DOAnchorPos(targetPos, .2f).SetAutoKill().SetUpdate(true);
         }
 
         public void SetInventoryType(EInventoryType eInventoryType)

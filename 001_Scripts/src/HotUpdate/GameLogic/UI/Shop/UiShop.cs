@@ -190,6 +190,7 @@ namespace Mellenex.UI
                 return;
             }
             m_tmpCurrency.text = curValue.ToString("N0");
+            GetRollCost();
         }
 
         private void EvtOnRewardVideoPlayed(bool success)
@@ -312,6 +313,7 @@ namespace Mellenex.UI
                         newItem.mGridIndex = targetIndex;
                         newItem.mInventoryType = targetInventory;
                         newItem.mModifedTime = ApiTime.GetCurrentTimeStamp();
+                        newItem.mBuyWave = itemInfo.mBuyWave;
                     }
                 }
                 mRoolCountFix++;
@@ -330,6 +332,7 @@ namespace Mellenex.UI
                     newItem.mGridIndex = targetIndex;
                     newItem.mInventoryType = targetInventory;
                     newItem.mModifedTime = ApiTime.GetCurrentTimeStamp();
+                    newItem.mBuyWave = targetItemInfo.mBuyWave;
                 }
             }
             DataManager.mShopGoodsInfo.Remove(targetItemInfo);

@@ -38,7 +38,7 @@ namespace Mellenex.UI
         protected override void OnCreate()
         {
             m_tfFrame.localScale = Vector3.zero;
-            m_tfFrame.DOScale(1, 0.25f).SetEase(Ease.OutBack).SetAutoKill();
+            m_tfFrame.DOScale(1, 0.25f).SetEase(Ease.OutBack).SetAutoKill().SetUpdate(true);
 
             m_tmpTitle.text = userDatas[0].ToString();
             m_tmpInfoText.text = userDatas[1].ToString();           

@@ -21,6 +21,7 @@ namespace Mellenex.UI
         public bool mIsDirty;
         private GameObject mInventoryEquipObj;
         private UiInventoryPanel mInventoryEquip;
+        private Data.InventoryCollection mInventoryCollection;
 
         private const string INVENTORY_PANEL = "InventoryPanel";
 
@@ -49,6 +50,7 @@ namespace Mellenex.UI
         {
             mIsDirty = false;
             Time.timeScale = 0f;
+            mInventoryCollection = Api.ApiPlayer.GetInventoryCollection(Data.EInventoryType.Battle);
             Api.ApiCfg.GetParamConfig(EParamName.equip_item_size, out var stageBoardSizeCfg);
 
             if (Api.ApiPlayer.GetInventoryData(Data.EInventoryType.Battle, out var inventory))
@@ -79,6 +81,10 @@ namespace Mellenex.UI
 
             if (DataManager.mIsBattle && mIsDirty)
             {
+                foreach (var perk in mInventoryCollection.mPlayerPerkCollection)
+                {
+                    Api.ApiCfg.RevertPerk(perk, DataManager.mLocalPlayer);
+                }
                 Api.ApiPlayer.ApplyEquipInventory(DataManager.mLocalPlayer);
                 mIsDirty = false;
             }

@@ -368,8 +368,8 @@ namespace Mellenex.UI
         public void UiPosToGridPos(Vector2 pos, out int row,out int col)
         {
             pos -= mOffset;
-            row = (int)((-pos.y + mGridSizeHalf) / (mGridSize*DataManager.mScreenScaled));
-            col = (int)((pos.x + mGridSizeHalf) / (mGridSize * DataManager.mScreenScaled));
+            row = Mathf.FloorToInt((-pos.y + mGridSizeHalf) / (mGridSize*DataManager.mScreenScaled));
+            col = Mathf.FloorToInt((pos.x + mGridSizeHalf) / (mGridSize * DataManager.mScreenScaled));
         }
 
         List<GameObject> mGridLightObjs = new List<GameObject>();
