@@ -1,25 +1,16 @@
-// Stand-in for Entitas' Collector and triggers: collects (and retains) the entities that enter and/or leave
-// groups, for a reactive system to process.
+// Stand-in for Entitas' Collector and triggers: collects (and retains) the entities that enter groups, for a
+// reactive system to process.
 using System.Collections.Generic;
 
 namespace Entitas
 {
-    public enum GroupEvent
-    {
-        Added,
-        Removed,
-        AddedOrRemoved
-    }
-
     public struct TriggerOnEvent<TEntity> where TEntity : class, IEntity
     {
         public readonly IMatcher<TEntity> matcher;
-        public readonly GroupEvent groupEvent;
 
-        public TriggerOnEvent(IMatcher<TEntity> matcher, GroupEvent groupEvent)
+        public TriggerOnEvent(IMatcher<TEntity> matcher)
         {
             this.matcher = matcher;
-            this.groupEvent = groupEvent;
         }
     }
 
@@ -27,19 +18,17 @@ namespace Entitas
     {
         public static TriggerOnEvent<TEntity> Added<TEntity>(this IMatcher<TEntity> matcher) where TEntity : class, IEntity
         {
-            return new TriggerOnEvent<TEntity>(matcher, GroupEvent.Added);
+            return new TriggerOnEvent<TEntity>(matcher);
         }
 
         public static ICollector<TEntity> CreateCollector<TEntity>(this IContext<TEntity> context, params TriggerOnEvent<TEntity>[] triggers) where TEntity : class, IEntity
         {
             var groups = new IGroup<TEntity>[triggers.Length];
-            var events = new GroupEvent[triggers.Length];
             for (int i = 0; i < triggers.Length; i++)
             {
                 groups[i] = context.GetGroup(triggers[i].matcher);
-                events[i] = triggers[i].groupEvent;
             }
-            return new Collector<TEntity>(groups, events);
+            return new Collector<TEntity>(groups);
         }
     }
 
@@ -56,13 +45,11 @@ namespace Entitas
     {
         readonly HashSet<TEntity> mCollected = new HashSet<TEntity>();
         readonly IGroup<TEntity>[] mGroups;
-        readonly GroupEvent[] mEvents;
         readonly GroupChanged<TEntity> mAdd;
 
-        public Collector(IGroup<TEntity>[] groups, GroupEvent[] groupEvents)
+        public Collector(IGroup<TEntity>[] groups)
         {
             mGroups = groups;
-            mEvents = groupEvents;
             mAdd = AddEntity;
             Activate();
         }
@@ -72,19 +59,10 @@ namespace Entitas
 
         public void Activate()
         {
-            for (int i = 0; i < mGroups.Length; i++)
+            foreach (var group in mGroups)
             {
-                var group = mGroups[i];
                 group.OnEntityAdded -= mAdd;
-                group.OnEntityRemoved -= mAdd;
-                if (mEvents[i] != GroupEvent.Removed)
-                {
-                    group.OnEntityAdded += mAdd;
-                }
-                if (mEvents[i] != GroupEvent.Added)
-                {
-                    group.OnEntityRemoved += mAdd;
-                }
+                group.OnEntityAdded += mAdd;
             }
         }
 
@@ -93,7 +71,6 @@ namespace Entitas
             foreach (var group in mGroups)
             {
                 group.OnEntityAdded -= mAdd;
-                group.OnEntityRemoved -= mAdd;
             }
             ClearCollectedEntities();
         }

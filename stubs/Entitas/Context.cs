@@ -37,7 +37,6 @@ namespace Entitas
     public class Context<TEntity> : IContext<TEntity> where TEntity : Entity
     {
         public event ContextEntityChanged OnEntityCreated;
-        public event ContextEntityChanged OnEntityDestroyed;
 
         readonly int mTotalComponents;
         readonly int mStartCreationIndex;
@@ -214,7 +213,6 @@ namespace Entitas
             mEntities.Remove(tEntity);
             mEntitiesCache = null;
             tEntity.InternalDestroy();
-            OnEntityDestroyed?.Invoke(this, tEntity);
             tEntity.Release(this);
         }
     }

@@ -1,5 +1,5 @@
 // Stand-in for Entitas' Group: the set of a context's entities that match a matcher, kept current by the context,
-// with added/removed/updated events.
+// with added/removed events.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,13 +7,11 @@ using System.Collections.Generic;
 namespace Entitas
 {
     public delegate void GroupChanged<TEntity>(IGroup<TEntity> group, TEntity entity, int index, IComponent component) where TEntity : class, IEntity;
-    public delegate void GroupUpdated<TEntity>(IGroup<TEntity> group, TEntity entity, int index, IComponent previousComponent, IComponent newComponent) where TEntity : class, IEntity;
 
     public interface IGroup<TEntity> : IEnumerable<TEntity> where TEntity : class, IEntity
     {
         event GroupChanged<TEntity> OnEntityAdded;
         event GroupChanged<TEntity> OnEntityRemoved;
-        event GroupUpdated<TEntity> OnEntityUpdated;
         int count { get; }
         IMatcher<TEntity> matcher { get; }
         TEntity[] GetEntities();
@@ -23,7 +21,6 @@ namespace Entitas
     {
         public event GroupChanged<TEntity> OnEntityAdded;
         public event GroupChanged<TEntity> OnEntityRemoved;
-        public event GroupUpdated<TEntity> OnEntityUpdated;
 
         readonly IMatcher<TEntity> mMatcher;
         readonly HashSet<TEntity> mEntities = new HashSet<TEntity>();
@@ -64,7 +61,6 @@ namespace Entitas
             {
                 OnEntityRemoved?.Invoke(this, entity, index, previousComponent);
                 OnEntityAdded?.Invoke(this, entity, index, newComponent);
-                OnEntityUpdated?.Invoke(this, entity, index, previousComponent, newComponent);
             }
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for Entitas' systems: the system interfaces, ReactiveSystem (runs on collected entities that pass
-// Filter) and Systems/Feature (ordered lists of systems, nested).
+// Filter) and Systems/Feature (ordered lists of systems, nested; no game system initializes or cleans up, so
+// Initialize and Cleanup have nothing to run).
 using System.Collections.Generic;
 
 namespace Entitas
@@ -100,24 +101,14 @@ namespace Entitas
 
     public class Systems : IInitializeSystem, IExecuteSystem, ICleanupSystem, ITearDownSystem
     {
-        readonly List<IInitializeSystem> mInitializeSystems = new List<IInitializeSystem>();
         readonly List<IExecuteSystem> mExecuteSystems = new List<IExecuteSystem>();
-        readonly List<ICleanupSystem> mCleanupSystems = new List<ICleanupSystem>();
         readonly List<ITearDownSystem> mTearDownSystems = new List<ITearDownSystem>();
 
         public virtual Systems Add(ISystem system)
         {
-            if (system is IInitializeSystem initialize)
-            {
-                mInitializeSystems.Add(initialize);
-            }
             if (system is IExecuteSystem execute)
             {
                 mExecuteSystems.Add(execute);
-            }
-            if (system is ICleanupSystem cleanup)
-            {
-                mCleanupSystems.Add(cleanup);
             }
             if (system is ITearDownSystem tearDown)
             {
@@ -128,10 +119,6 @@ namespace Entitas
 
         public virtual void Initialize()
         {
-            foreach (var system in mInitializeSystems)
-            {
-                system.Initialize();
-            }
         }
 
         public virtual void Execute()
@@ -144,10 +131,6 @@ namespace Entitas
 
         public virtual void Cleanup()
         {
-            foreach (var system in mCleanupSystems)
-            {
-                system.Cleanup();
-            }
         }
 
         public virtual void TearDown()

@@ -2,7 +2,7 @@
 // Sirenix.Utilities' string extension IsNullOrWhitespace.
 namespace Sirenix.OdinInspector
 {
-    public class ShowInInspectorAttribute : System.Attribute
+    internal static class NamespaceMarker
     {
     }
 }

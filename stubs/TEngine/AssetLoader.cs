@@ -1,6 +1,6 @@
 // Stand-in only (no TEngine original): finds assets by name (file name without extension, any subfolder) under
 // UnityEngine.AssetPaths.Root. TextAsset for any file; a blank placeholder for any Sprite; GameObjects built from a JSON description; ScriptableObjects
-// populated from a JSON object of their fields. LoadGameObject gives a cached template (an asset object, never
+// populated from a JSON object of their fields. Load gives a GameObject as a cached template (an asset object, never
 // active: Instantiate it); CreateGameObject builds a fresh live tree under a parent (used for UI windows).
 //
 // Node: {"name":"N", "active":true, "rect":{RectTransform members}, "components":[{"type":"Ns.Type","fields":{..}}],
@@ -74,8 +74,6 @@ namespace TEngine
             mCache[key] = asset;
             return asset;
         }
-
-        public static GameObject LoadGameObject(string name) => Load(name, typeof(GameObject)) as GameObject;
 
         public static GameObject CreateGameObject(string name, Transform parent)
         {

@@ -25,17 +25,11 @@ namespace TEngine
     {
         public UILayer WindowLayer { get; }
         public string Location { get; }
-        public bool FullScreen { get; }
-        public int HideTimeToClose { get; }
-        public bool IsBlur { get; }
 
         public WindowAttribute(UILayer windowLayer, string location = "", bool fullScreen = false, int hideTimeToClose = 10, bool isBlur = false)
         {
             WindowLayer = windowLayer;
             Location = location;
-            FullScreen = fullScreen;
-            HideTimeToClose = hideTimeToClose;
-            IsBlur = isBlur;
         }
     }
 
@@ -74,8 +68,6 @@ namespace TEngine
         public Transform transform => gameObject.transform;
 
         public string WindowName => GetType().Name;
-
-        public UILayer WindowLayer { get; private set; }
 
         public bool Visible
         {
@@ -124,10 +116,9 @@ namespace TEngine
             GameModule.UI.CloseUI(GetType());
         }
 
-        internal void Create(GameObject go, UILayer layer, object[] datas)
+        internal void Create(GameObject go, object[] datas)
         {
             gameObject = go;
-            WindowLayer = layer;
             userDatas = datas;
             ScriptGenerator();
             OnCreate();
@@ -196,7 +187,7 @@ namespace TEngine
             }
             window = (UIWindow)Activator.CreateInstance(type, true);
             mWindows.Add(window);
-            window.Create(go, layer, userDatas);
+            window.Create(go, userDatas);
         }
 
         public void CloseUI<T>() where T : UIWindow

@@ -33,7 +33,7 @@ namespace UnityEngine
 
     public static class ColorUtility
     {
-        // Accepts "#RGB", "#RGBA", "#RRGGBB" and "#RRGGBBAA".
+        // Accepts "#RRGGBB" and "#RRGGBBAA".
         public static bool TryParseHtmlString(string html, out Color color)
         {
             color = new Color(0f, 0f, 0f);
@@ -42,15 +42,6 @@ namespace UnityEngine
                 return false;
             }
             string hex = html.Substring(1);
-            if (hex.Length == 3 || hex.Length == 4)
-            {
-                string e = "";
-                foreach (char ch in hex)
-                {
-                    e += new string(ch, 2);
-                }
-                hex = e;
-            }
             if ((hex.Length != 6 && hex.Length != 8) || !uint.TryParse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out uint v))
             {
                 return false;

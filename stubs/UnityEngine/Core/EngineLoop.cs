@@ -1,8 +1,9 @@
-// Stand-in only: the frame loop that Unity's player would run (see SHARED-API.md). Step() runs one frame of 1/60 s:
-// Time, Start for new components, FixedUpdate and Physics.Simulate (as many fixed steps as the scaled time holds),
-// Update, coroutines, the synchronization context's queue, LateUpdate, OnGUI, end-of-frame coroutines, the
-// destroys that are due, then FrameEnd. Reset() destroys every object and clears the loop's state (Time too; the
-// data folder and PlayerPrefs are read again from MELLENEX_DATA when next used).
+// Stand-in only (no Unity original): the frame loop that Unity's player would run; also UnityEngine's
+// YieldInstruction, Coroutine and WaitForSeconds. Step() runs one frame of 1/60 s: Time, Start for new components,
+// FixedUpdate and Physics.Simulate (as many fixed steps as the scaled time holds), Update, coroutines, the
+// synchronization context's queue, LateUpdate, OnGUI, the destroys that are due, then FrameEnd. Reset() destroys
+// every object and clears the loop's state (Time too; the data folder and PlayerPrefs are read again from
+// MELLENEX_DATA when next used).
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -77,11 +78,10 @@ namespace UnityEngine
             }
             Starts();
             Send(m => m.Update);
-            Coroutines(false);
+            Coroutines();
             sContext.Pump();
             Send(m => m.LateUpdate);
             Send(m => m.OnGUI);
-            Coroutines(true);
             Destroys();
             FrameEnd?.Invoke();
         }
@@ -205,7 +205,7 @@ namespace UnityEngine
             }
         }
 
-        private static void Coroutines(bool endOfFrame)
+        private static void Coroutines()
         {
             foreach (Coroutine co in sCoroutines.ToArray())
             {
@@ -213,13 +213,12 @@ namespace UnityEngine
                 {
                     co.mDone = true;
                 }
-                if (co.mDone || (co.mWait is WaitForEndOfFrame) != endOfFrame)
+                if (co.mDone)
                 {
                     continue;
                 }
                 bool ready = co.mWait switch
                 {
-                    WaitForEndOfFrame => true,
                     WaitForSeconds w => Time.time >= co.mResumeAt,
                     Coroutine other => other.mDone,
                     _ => Time.frameCount > co.mFrame,
@@ -349,29 +348,5 @@ namespace UnityEngine
         internal readonly float mSeconds;
 
         public WaitForSeconds(float seconds) => mSeconds = seconds;
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    // Waits while keepWaiting is true (Unity runs it as a nested enumerator, as does this loop).
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset()
-        {
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> mPredicate;
-
-        public WaitUntil(Func<bool> predicate) => mPredicate = predicate;
-
-        public override bool keepWaiting => !mPredicate();
     }
 }

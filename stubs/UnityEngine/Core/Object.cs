@@ -80,16 +80,10 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => Cloner.Clone(original, null, false, null, null);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object =>
-            Cloner.Clone(original, parent, false, null, null);
-
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
             Cloner.Clone(original, parent, worldPositionStays, null, null);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Cloner.Clone(original, null, false, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            Cloner.Clone(original, parent, false, position, rotation);
     }
 }

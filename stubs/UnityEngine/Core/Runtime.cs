@@ -76,9 +76,6 @@ namespace UnityEngine
         public static string dataPath => persistentDataPath;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
-
-        public static void Quit() => PlayerPrefs.Save();
     }
 
     public static class Time

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Transform: parenting (activation follows the parent), local and world position,
-// rotation and scale, child lookup by path, sibling order, and point/direction conversions.
+// rotation and scale, child lookup by path, sibling order, and point conversions.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -169,9 +169,6 @@ namespace UnityEngine
             v = Quaternion.Inverse(mLocalRotation) * (v - localPosition);
             return new Vector3(Div(v.x, mLocalScale.x), Div(v.y, mLocalScale.y), Div(v.z, mLocalScale.z));
         }
-
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position);
 
         internal virtual void CopyFrom(Transform src)
         {

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's legacy Input: no device; stand-in-only Input.PressKey(key), called between
-// frames, makes the key down (GetKey and GetKeyDown true) for the next frame, cleared on EngineLoop.FrameEnd.
+// frames, makes the key down (GetKey true) for the next frame, cleared on EngineLoop.FrameEnd.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,7 +20,5 @@ namespace UnityEngine
         }
 
         public static bool GetKey(KeyCode key) => sDown.Contains(key);
-
-        public static bool GetKeyDown(KeyCode key) => sDown.Contains(key);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Animator and legacy Animation: nothing moves; they hold the state last played and the speed.
+// Stand-in for UnityEngine's Animator and legacy Animation: nothing moves; Play does nothing, the Animator holds its speed.
 // A missing controller is a placeholder with one clip one second long (blank art).
 namespace UnityEngine
 {
@@ -16,27 +16,21 @@ namespace UnityEngine
     {
         public RuntimeAnimatorController runtimeAnimatorController = new RuntimeAnimatorController();
         public float speed = 1f;
-        string mState;
 
         public void Play(string stateName, int layer = 0)
         {
-            mState = stateName;
         }
     }
 
     public class Animation : Behaviour
     {
-        string mPlaying;
-
         public bool Play(string animation)
         {
-            mPlaying = animation;
             return true;
         }
 
         public void Stop()
         {
-            mPlaying = null;
         }
     }
 }
