@@ -35,8 +35,15 @@ namespace Mellenex.Game
         protected virtual void OnRecycle() { }
         public virtual void OnLayerCountChange(float layerCount) { }
 
-        public void SetCaster(GameEntity caster) => mCaster = caster;
-        public void SetBuffId(int buffId) => mBuffId = buffId;
+        public void SetCaster(GameEntity caster)
+        {
+            mCaster = caster;
+        }
+
+        public void SetBuffId(int buffId)
+        {
+            mBuffId = buffId;
+        }
 
         public void SetCnf(SkillCnf cnf)
         {
@@ -53,10 +60,16 @@ namespace Mellenex.Game
         }
 
         // 回收进对象池（ApiSource.RecycleBattleAction）
-        public void Recycle() => Release(OnRecycle);
+        public void Recycle()
+        {
+            Release(OnRecycle);
+        }
 
         // 战斗世界释放
-        public void Dispose() => Release(OnDispose);
+        public void Dispose()
+        {
+            Release(OnDispose);
+        }
 
         private void Release(Action hook)
         {
@@ -90,7 +103,10 @@ namespace Mellenex.Game
         }
 
         #region 冷却
-        public void SetCD(float cd) => mCd = cd;
+        public void SetCD(float cd)
+        {
+            mCd = cd;
+        }
 
         // 不给时间则用 SetCD 的冷却；武器（有 wp_cd_base）用当前的 wp_cd，随词条、技能变化
         public void EnterCD(float time = -1)
@@ -102,18 +118,24 @@ namespace Mellenex.Game
             mCdEndTime = Time.time + time;
         }
 
-        public bool IsInCD => Time.time < mCdEndTime;
+        public bool IsInCD
+        {
+            get
+            {
+                return Time.time < mCdEndTime;
+            }
+        }
         #endregion
 
         #region 事件与结果
-        public int A(int resultId) => resultId;
+        public int A(int resultId)
+        {
+            return resultId;
+        }
 
         public void DefEvt(int evt, GameEntity entity, int param)
         {
-            if (entity != null)
-            {
-                RegEvt(evt, entity.creationIndex, p => Fire(param, p));
-            }
+            RegEvt(evt, entity.creationIndex, p => Fire(param, p));
         }
 
         protected void RegEvt(int evt, int entityId, Action<object[]> trigger)
@@ -128,7 +150,10 @@ namespace Mellenex.Game
             return result;
         }
 
-        protected virtual bool CanFire() => mActive && !ApiWorld.EntityNull(mOwner);
+        protected virtual bool CanFire()
+        {
+            return mActive && !ApiWorld.EntityNull(mOwner);
+        }
 
         private void Fire(int resultId, object[] param)
         {
@@ -147,13 +172,22 @@ namespace Mellenex.Game
         }
 
         // 按帧（60 帧/秒）排的时间轴
-        public void Timeline(int frame, Action action) => Delay(frame / 60f, action);
+        public void Timeline(int frame, Action action)
+        {
+            Delay(frame / 60f, action);
+        }
         #endregion
 
         #region 属性
-        public float GetAttr(EActionAttrName name) => mAttrs[(int)name];
+        public float GetAttr(EActionAttrName name)
+        {
+            return mAttrs[(int)name];
+        }
 
-        public void SetAttr(EActionAttrName name, float value) => mAttrs[(int)name] = value;
+        public void SetAttr(EActionAttrName name, float value)
+        {
+            mAttrs[(int)name] = value;
+        }
 
         // 层数变化会回调 OnLayerCountChange(变化量)
         public float ModAttr(EActionAttrName name, float value)
@@ -203,12 +237,41 @@ namespace Mellenex.Game
             mId = id;
         }
 
-        public BattleActionResult SetDebugMode(bool debug) { mDebugMode = debug; return this; }
-        public BattleActionResult CheckCd(bool check = true) { mCheckCd = check; return this; }
-        public BattleActionResult SetPicker(Func<object[], List<GameEntity>> picker) { mPicker = picker; return this; }
-        public BattleActionResult SetCondition(Func<List<GameEntity>, object[], bool> condition) { mCondition = condition; return this; }
-        public BattleActionResult SetPreAction(Action<List<GameEntity>, object[]> action) { mPreAction = action; return this; }
-        public BattleActionResult SetLoopAction(Action<GameEntity, object[], int> action) { mLoopAction = action; return this; }
+        public BattleActionResult SetDebugMode(bool debug)
+        {
+            mDebugMode = debug;
+            return this;
+        }
+
+        public BattleActionResult CheckCd(bool check = true)
+        {
+            mCheckCd = check;
+            return this;
+        }
+
+        public BattleActionResult SetPicker(Func<object[], List<GameEntity>> picker)
+        {
+            mPicker = picker;
+            return this;
+        }
+
+        public BattleActionResult SetCondition(Func<List<GameEntity>, object[], bool> condition)
+        {
+            mCondition = condition;
+            return this;
+        }
+
+        public BattleActionResult SetPreAction(Action<List<GameEntity>, object[]> action)
+        {
+            mPreAction = action;
+            return this;
+        }
+
+        public BattleActionResult SetLoopAction(Action<GameEntity, object[], int> action)
+        {
+            mLoopAction = action;
+            return this;
+        }
 
         public void Run(object[] param)
         {
@@ -228,7 +291,7 @@ namespace Mellenex.Game
             if (mPicker != null)
             {
                 pool.Recycle(targets);
-                targets = mPicker(param) ?? pool.Allocate();
+                targets = mPicker(param);
             }
             if (mDebugMode)
             {

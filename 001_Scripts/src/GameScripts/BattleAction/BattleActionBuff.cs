@@ -18,9 +18,9 @@ namespace Mellenex.Game
         {
             mLoopTime = 0;
             ApiCfg.GetBuffConfig(mBuffId, out mBuffCnf);
-            mMaxLayer = mBuffCnf?.MaxLayerCount ?? 0;
+            mMaxLayer = mBuffCnf.MaxLayerCount;
             base.Active(owner);
-            if (!string.IsNullOrEmpty(mBuffCnf?.BuffEffect))
+            if (!string.IsNullOrEmpty(mBuffCnf.BuffEffect))
             {
                 mOwner.AddEffect(mBuffCnf.BuffEffect, mBuffCnf.EffAnchor);
             }
@@ -35,7 +35,7 @@ namespace Mellenex.Game
             {
                 return;
             }
-            if (!string.IsNullOrEmpty(mBuffCnf?.BuffEffect))
+            if (!string.IsNullOrEmpty(mBuffCnf.BuffEffect))
             {
                 mOwner.RemoveEffect(mBuffCnf.BuffEffect);
             }
@@ -50,7 +50,7 @@ namespace Mellenex.Game
                 return;
             }
             float dt = Time.deltaTime;
-            float loop = mBuffCnf?.LoopDuration ?? 0;
+            float loop = mBuffCnf.LoopDuration;
             if (loop > 0 && (mLoopTime += dt) >= loop)
             {
                 mLoopTime -= loop;
@@ -64,7 +64,7 @@ namespace Mellenex.Game
             {
                 return;
             }
-            if (mBuffCnf != null && mBuffCnf.LayerAutoLost && GetAttr(EActionAttrName.layer_count) > 1)
+            if (mBuffCnf.LayerAutoLost && GetAttr(EActionAttrName.layer_count) > 1)
             {
                 ModAttr(EActionAttrName.layer_count, -1);
                 SetAttr(EActionAttrName.duration, mBuffCnf.Duration);

@@ -22,10 +22,6 @@ namespace Mellenex.Game
 
         public void AddAction(BattleActionBase action)
         {
-            if (action == null)
-            {
-                return;
-            }
             action.mOid = ApiWorld.GetOid();
             mActions[action.mOid] = action;
         }
@@ -38,7 +34,10 @@ namespace Mellenex.Game
             }
         }
 
-        public void AddSkill(int skillId, int oid) => mSkills[skillId] = oid;
+        public void AddSkill(int skillId, int oid)
+        {
+            mSkills[skillId] = oid;
+        }
 
         public void RemoveSkill(int skillId)
         {
@@ -48,7 +47,10 @@ namespace Mellenex.Game
             }
         }
 
-        public bool HasSkill(int skillId) => mSkills.ContainsKey(skillId);
+        public bool HasSkill(int skillId)
+        {
+            return mSkills.ContainsKey(skillId);
+        }
 
         public BattleActionBase GetBuff(int buffId)
         {
@@ -90,14 +92,13 @@ namespace Mellenex.Game
             RemoveAction(action.mOid);
         }
 
-        public bool HasBuff(int buffId) => mBuffs.ContainsKey(buffId);
+        public bool HasBuff(int buffId)
+        {
+            return mBuffs.ContainsKey(buffId);
+        }
 
         public void AddWeapon(GameEntity weapon, ItemInfo itemInfo, int instanceId, int itemId)
         {
-            if (weapon == null)
-            {
-                return;
-            }
             mWeaponDic[weapon.creationIndex] = new UserWeaponData
             {
                 mEntity = weapon, mItemInfo = itemInfo, mInstanceId = instanceId, mItemId = itemId,
