@@ -25,7 +25,7 @@ public enum ItemType
     /// 装备物品
     /// </summary>
     Equip = 3,
-    Weapon, Gold
+    Gold
 }
 
 }

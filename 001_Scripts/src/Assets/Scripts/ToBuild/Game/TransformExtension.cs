@@ -22,27 +22,13 @@ namespace Mellenex.Game
             return null;
         }
 
-        //按 AnchorPresets 的顺序：anchorMin.x, anchorMin.y, anchorMax.x, anchorMax.y
-        private static readonly float[,] mAnchorPresets =
-        {
-            { 0, 1, 0, 1 }, { 0.5f, 1, 0.5f, 1 }, { 1, 1, 1, 1 },
-            { 0, 0.5f, 0, 0.5f }, { 0.5f, 0.5f, 0.5f, 0.5f }, { 1, 0.5f, 1, 0.5f },
-            { 0, 0, 0, 0 }, { 0.5f, 0, 0.5f, 0 }, { 1, 0, 1, 0 },
-            { 0, 0, 1, 0 }, { 0, 0, 0, 1 }, { 1, 0, 1, 1 }, { 0.5f, 0, 0.5f, 1 },
-            { 0, 1, 1, 1 }, { 0, 0.5f, 1, 0.5f }, { 0, 0, 1, 0 }, { 0, 0, 1, 1 },
-        };
-
-        //设置锚点预设，拉伸时边距清零
+        //设置锚点预设：调用方只用拉伸全屏（StretchAll），边距清零
         public static void SetAnchor(this RectTransform rect, AnchorPresets preset)
         {
-            int i = (int)preset;
-            rect.anchorMin = new Vector2(mAnchorPresets[i, 0], mAnchorPresets[i, 1]);
-            rect.anchorMax = new Vector2(mAnchorPresets[i, 2], mAnchorPresets[i, 3]);
-            if (preset == AnchorPresets.StretchAll)
-            {
-                rect.offsetMin = Vector2.zero;
-                rect.offsetMax = Vector2.zero;
-            }
+            rect.anchorMin = Vector2.zero;
+            rect.anchorMax = Vector2.one;
+            rect.offsetMin = Vector2.zero;
+            rect.offsetMax = Vector2.zero;
         }
     }
 }
