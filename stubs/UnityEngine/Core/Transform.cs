@@ -71,7 +71,6 @@ namespace UnityEngine
 
         public Transform root => mParent != null ? mParent.root : this;
         public int childCount => mChildren.Count;
-        public Transform GetChild(int index) => mChildren[index];
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
