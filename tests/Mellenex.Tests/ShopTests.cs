@@ -142,7 +142,7 @@ namespace Mellenex.Tests
             var owned = ApiPlayer.GetItemInfos().Values.First(i => ApiCfg.CheckCraft(good, i));
             int count = ApiPlayer.GetItemInfos().Count, quality = owned.mQuality;
             float coins = Coins();
-            Drag(good, Cell(owned.mGridIndex));   // (in the shop time stands still: the swap's move tween waits)
+            Drag(good, Cell(owned.mGridIndex));
             Assert.Equal(quality + 1, owned.mQuality);
             Assert.Equal(count, ApiPlayer.GetItemInfos().Count);
             Assert.Equal(coins - good.GetPrice(), Coins());
