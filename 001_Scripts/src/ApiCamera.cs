@@ -72,8 +72,8 @@ namespace Mellenex.Api
             var screenPoint = ConvertWorldToScreenCoordinates(worldPosition, cameraPos, camProjMatrix,
                 camUp, camRight, camForward,
                 pixelWidth, pixelHeight, scaleFactor);
-            screenPoint.x -= 0.5f * UnityEngine.Screen.width;
-            screenPoint.y -= 0.5f * UnityEngine.Screen.height;
+            screenPoint.x -= 0.5f * pixelWidth / scaleFactor;
+            screenPoint.y -= 0.5f * pixelHeight / scaleFactor;
             return screenPoint;
         }
 

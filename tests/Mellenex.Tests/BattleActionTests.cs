@@ -3,6 +3,7 @@ using GameConfig;
 using GameConfig.item;
 using Mellenex.Api;
 using Mellenex.Game;
+using Mellenex.Game.Controller;
 using UnityEngine;
 using Xunit;
 
@@ -74,6 +75,101 @@ namespace Mellenex.Tests
             Assert.False(player.isInvincibleState);
             ApiBattle.DoDamageCustom(enemy, enemy, player, 10);     // still cooling down: no guard
             Assert.Equal((80f, false), (ApiAttr.GetAttr(player, EGameAttrId.cur_hp), ApiBuff.HasBuff(player, 210)));
+        }
+
+        // the next Random.value falls in [min, max)
+        static void NextRandomIn(float min, float max)
+        {
+            for (int seed = 0; ; seed++)
+            {
+                Random.InitState(seed);
+                float value = Random.value;
+                if (value >= min && value < max)
+                {
+                    Random.InitState(seed);
+                    return;
+                }
+            }
+        }
+
+        [Fact]
+        public void AForcePushesAnActorThatStandsStill()
+        {
+            StartWithPlayer();
+            var enemy = ApiWorld.CreateActorFromCfg(1001, new Vector3(4, 0, 0), Vector2.zero, ECamp.CampEnemy);
+            EngineLoop.Step();
+            ApiWorld.AddForce(enemy, Vector2.right, 10, 0.5f);
+            EngineLoop.Run(20);
+            Assert.True(ApiWorld.GetEntityPosition(enemy).x > 6);
+        }
+
+        [Fact]
+        public void TheAutoLootChipDoublesOnlyTheRollAfterADropItCouldNotTake()
+        {
+            var player = StartWithPlayer();
+            ApiSkill.AddSkill(player, 3003);                        // 自动拾取: a drop is looted at once with chance 0.3, cd 1 s
+            DropItemController Drop(float min, float max)
+            {
+                var drop = (DropItemController)ApiSource.GetController("drop_coin");
+                NextRandomIn(min, max);
+                drop.Active(new Vector3(20, 20, 0));
+                return drop;
+            }
+            var taken = Drop(0.3f, 1f);
+            Assert.False(taken.mIsLooting);
+            taken.Loot();
+            NextRandomIn(0f, 0.3f);
+            ApiBattle.SendBattleEvt(MellenexEvtId.OnDropItem, 0, taken);     // already flying: the next roll counts double
+            Assert.True(Drop(0.3f, 0.6f).mIsLooting);
+            EngineLoop.Run(65);
+            Assert.False(Drop(0.3f, 0.6f).mIsLooting);
+        }
+
+        [Fact]
+        public void PooledEffectsAndSensorsKeepTheirOwnLifetime()
+        {
+            var player = StartWithPlayer();
+            Assert.Null(ApiEffect.CreateEffect("eff_none"));
+            var effect = ApiEffect.CreateEffect("eff_explode");     // lives 0.5 s
+            EngineLoop.Run(15);
+            effect.Recycle();
+            Assert.Same(effect, ApiEffect.CreateEffect("eff_explode"));
+            EngineLoop.Run(20);
+            Assert.True(effect.mActive);
+            EngineLoop.Run(15);
+            Assert.False(effect.mActive);
+
+            AoeSensor Sensor() => ApiSource.GetAoeSensor("aoe_damage", Vector3.zero, Vector3.one, ECamp.CampPlayer, player.creationIndex, 0.5f);
+            var sensor = Sensor();
+            EngineLoop.Run(15);
+            ApiSource.RecycleAoeSensor(sensor);
+            Assert.Same(sensor, Sensor());
+            EngineLoop.Run(20);
+            Assert.True(sensor.mActive);
+            EngineLoop.Run(15);
+            Assert.False(sensor.mActive);
+
+            GameBase.Singleton<ApiSource>.Instance.GetAoeSensor("aoe_damage", out var queued);
+            GameBase.Singleton<ApiSource>.Instance.RecycleAoeSensor("aoe_damage", queued);
+            Assert.NotSame(queued.gameObject, ApiSource.GetModel("aoe_damage"));
+        }
+
+        [Fact]
+        public void AnAimingShooterHoldsFireWhenItsTargetFalls()
+        {
+            StartWithPlayer();
+            var decoy = ApiWorld.CreateActorFromCfg(10, new Vector3(25, 0, 0), Vector2.zero, ECamp.CampPlayer);
+            var elite = ApiWorld.CreateActorFromCfg(1004, new Vector3(30, 0, 0), Vector2.zero, ECamp.CampEnemy);   // 狙击: aims 0.8 s, cd 3 s
+            int shots = 0;
+            ApiBattle.RegBattleEvt(MellenexEvtId.OnBulletCreated, elite.creationIndex, p => shots++);
+            EngineLoop.Run(60);
+            Assert.Equal(1, shots);
+            bool Aiming() => Object.FindObjectsOfType<EffectController>().Any(e => e.mActive && e.mName == "eff_alert_rect");
+            GameDriver.RunUntil(() => !Aiming(), 60);
+            GameDriver.RunUntil(Aiming, 200);
+            ApiBattle.DoDamageCustom(elite, elite, decoy, 100000);
+            EngineLoop.Run(60);
+            Assert.Equal(1, shots);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GameConfig;
 using Mellenex.Api;
@@ -47,6 +48,30 @@ namespace Mellenex.Tests
             Assert.Equal(1, Projectiles());
             EngineLoop.Run(15);
             Assert.Equal((0, 3), (Projectiles(), bulletDead));
+        }
+
+        [Fact]
+        public void EveryBulletOfAnEmitFiresWithItsOwnDataAndALockingOneNeedsNoTarget()
+        {
+            GameDriver.Start();
+            Random.InitState(7);
+            var player = ApiWorld.CreateActorFromCfg(10, Vector3.zero, Vector2.zero, ECamp.CampPlayer, true);
+            DataManager.mLocalPlayer = player;
+            var enemy = ApiWorld.CreateActorFromCfg(1001, new Vector3(20, 0, 0), Vector2.zero, ECamp.CampEnemy);
+            int shots = 0;
+            ApiBattle.RegBattleEvt(MellenexEvtId.OnBulletCreated, player.creationIndex, p => shots++);
+            for (int i = 0; i < 20; i++)
+            {
+                var data = ApiEmit.NewEmitDataFromConfig(101);
+                data.FireCount = 3;
+                data.FireInterval = new List<float> { 0f, 1f };     // each bullet waits its own random time
+                ApiEmit.CreateEmit(player, enemy, 101, data);
+            }
+            EngineLoop.Run(180);
+            Assert.Equal(60, shots);
+
+            ApiEmit.CreateEmit(enemy, null, 303);                  // 303 locks on its target
+            Assert.Equal(1, Projectiles());
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using GameConfig;
@@ -39,6 +40,20 @@ namespace Mellenex.Tests
             Assert.Equal(coins + 500, ApiPlayer.GetCurrency(ECurrencyType.BattleCoin));
             Gui("Send", "senditem 1002 2");
             Assert.Contains(ApiPlayer.GetBattleItemInfos().Values, i => i.mItemId == 1002 && i.mQuality == 2);
+            // a decimal argument reads the same whatever the device's decimal separator
+            var culture = CultureInfo.CurrentCulture;
+            var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            (comma.NumberFormat.NumberDecimalSeparator, comma.NumberFormat.NumberGroupSeparator) = (",", ".");
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                Gui("Send", "addgoods 1002 0.5");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(0.5f, DataManager.mShopGoodsInfo.Last().mDiscount);
 
             var log = new StringWriter();
             var stdout = Console.Out;

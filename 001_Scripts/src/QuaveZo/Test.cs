@@ -51,7 +51,7 @@ public class CircleDiffusionExample : MonoBehaviour
         }
 
         stopwatch.Stop();
-        UnityEngine.Debug.Log("Time taken to calculate distances: " + stopwatch.ElapsedMilliseconds.ToString("N10") + " ms");
+        UnityEngine.Debug.Log("Time taken to calculate distances: " + stopwatch.Elapsed.TotalMilliseconds.ToString("N10") + " ms");
     }
 
     void RandomTest()

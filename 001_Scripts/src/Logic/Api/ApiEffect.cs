@@ -36,6 +36,11 @@ namespace Mellenex.Api
                 effect = ApiSource.GetController(effectName, null) as EffectController;
             }
 
+            if (effect == null)
+            {
+                return null;
+            }
+
             effect.Active(position, rotation);
             effect.SetTransParent(transParent);
             effect.SetEntityParent(entityParent);

@@ -81,6 +81,7 @@ namespace Mellenex.Api
             // 因为是通过碰撞等系统传入位置信息的，所以这里创建发射物需要根据相关配置产生对应的数据
             // 避免出现伤害、抛射等信息丢失的情况
             EmitData emitData = cfg ?? NewEmitDataFromConfig(emitId);
+            if (emitData == null) return null;
             emitData.mIsCopy = true;
             return CreateEmitExecute(caster, target, emitId, default, default, emitData);
         }
@@ -91,6 +92,7 @@ namespace Mellenex.Api
             // 因为是通过碰撞等系统传入位置信息的，所以这里创建发射物需要根据相关配置产生对应的数据
             // 避免出现伤害、抛射等信息丢失的情况
             EmitData emitData = cfg ?? NewEmitDataFromConfig(emitId);
+            if (emitData == null) return null;
             emitData.mIsCopy = true;
             emitData.InitPos = emit.PosMod.Custom;
             emitData.FollowPos = emit.PosMod.Custom;
@@ -103,6 +105,7 @@ namespace Mellenex.Api
             // 因为是通过碰撞等系统传入位置信息的，所以这里创建发射物需要根据相关配置产生对应的数据
             // 避免出现伤害、抛射等信息丢失的情况
             EmitData emitData = cfg ?? NewEmitDataFromConfig(emitId);
+            if (emitData == null) return null;
             emitData.mIsCopy = true;
             emitData.InitPos = emit.PosMod.Custom;
             emitData.FollowPos = emit.PosMod.Custom;
@@ -204,9 +207,11 @@ namespace Mellenex.Api
 
             // 依照子弹出场间隔时间依次发射
             float delay = 0;
+            float maxDelay = 0;
             for (int i = 0; i < emitData.FireCount; i++)
             {
                 delay = CacluRandomList(emitData.FireInterval) * i;
+                maxDelay = Mathf.Max(maxDelay, delay);
                 if (delay > 0)
                 {
                     ApiTime.Delay(delay, () => { Instance.Fire(ref emitData); });
@@ -218,7 +223,7 @@ namespace Mellenex.Api
             }
 
             // 全部发射完毕后回收发射物数据
-            ApiTime.Delay(delay + 0.1f, () => { Instance.mEmitDataPool.Recycle(emitData); });
+            ApiTime.Delay(maxDelay + 0.1f, () => { Instance.mEmitDataPool.Recycle(emitData); });
 
             return emitData;
         }
@@ -262,7 +267,7 @@ namespace Mellenex.Api
                 atkEntityProj.ReplaceSuperior(atkEntity.creationIndex);
             }
 
-            if (emitData.LockTarget)
+            if (emitData.LockTarget && target != null)
             {
                 atkEntityProj.AddLockTargetMove(target.creationIndex);
             }

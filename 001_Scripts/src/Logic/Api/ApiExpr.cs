@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using GameBase;
 using TEngine;
@@ -82,7 +83,7 @@ namespace Mellenex.Api
                 }
                 else if (methodParameters[i].ParameterType == typeof(float))
                 {
-                    parameters[i] = float.Parse(parameters[i].ToString());
+                    parameters[i] = float.Parse(parameters[i].ToString(), CultureInfo.InvariantCulture);
                 }
 
                 Log.Debug($"- {parameters[i]} (类型: {methodParameters[i].ParameterType})");

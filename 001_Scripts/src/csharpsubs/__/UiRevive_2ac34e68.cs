@@ -37,7 +37,7 @@ namespace Mellenex.UI
                 // 显示结算界面
                 GameModule.UI.ShowUI<UiBattleResult>();
             };
-            for (int i = 0; i <= mTime; i++)
+            for (int i = 0; i < mTime; i++)
             {
                 mCountdownSequence.AppendInterval(1);
                 mCountdownSequence.AppendCallback(()=>{

@@ -47,7 +47,7 @@ namespace Mellenex.Api
             mOldValue = mValue;
             mValue = value;
             DoInfluence();
-            DoValueAction(mOldValue, mValue, value);
+            DoValueAction(mOldValue, mValue, mValue - mOldValue);
 
         }
 

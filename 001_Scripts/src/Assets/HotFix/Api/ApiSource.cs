@@ -132,7 +132,8 @@ namespace Mellenex.Api
                 .Allocate();
             if (rst != null && parent != null)
                 rst.transform.SetParent(parent, keepWorldPosition);
-            rst.transform.localScale = Vector3.one;
+            if (rst != null)
+                rst.transform.localScale = Vector3.one;
             return rst;
         }
 
@@ -164,6 +165,11 @@ namespace Mellenex.Api
             }
 
             var result = GetController(sensorName) as AoeSensor;
+            if (result == null)
+            {
+                Log.Error("AoeSensor not found : " + sensorName);
+                return null;
+            }
             result.Active(pos);
             result.Init(sensorName, pos, size, camp, casterId, duration, followCasterDeath, parent, interval);
             return result;
@@ -172,7 +178,7 @@ namespace Mellenex.Api
         //把模型放回对象池，这是一种优化策略，用于重用游戏对象而不是每次都创建新的。
         public static void RecycleAoeSensor(AoeSensor sensor)
         {
-            Singleton<ApiSource>.Instance.RecycleAoeSensor(sensor.mName, sensor);
+            sensor.Recycle();
         }
 
         #region
@@ -267,7 +273,7 @@ namespace Mellenex.Api
             if (mAoeSensorDict.TryGetValue(sensorName, out var queue))
             {
                 queue.Enqueue(sensor);
-                RecycleModel(sensorName, sensor.gameObject);
+                ModelResetMethod(sensor.gameObject);
             }
             else
             {
@@ -304,8 +310,7 @@ namespace Mellenex.Api
             {
                 pool = new SimpleObjectPool<GameObject>(() =>
                 {
-                    _GetModelAsset(modelName, out var model);
-                    return GameObject.Instantiate(model);
+                    return _GetModelAsset(modelName, out var model) ? GameObject.Instantiate(model) : null;
                 }, ModelResetMethod);
 
                 mModlePoolDict[modelName] = pool;

@@ -83,7 +83,7 @@ namespace Mellenex.Game
 				{
 					if (gameEntity.isDeath)
 					{
-						break;
+						continue;
 					}
 					Vector2 vector = Mellenex.Api.ApiCamera.WorldToScreenPoint(Mellenex.Api.ApiWorld.GetEntityPosition(gameEntity));
 					if (GUI.Button(new Rect(vector.x - 50f, (float)Screen.height - vector.y + 10f, 100f, 35f), string.Format("[{0}]获取属性", gameEntity.creationIndex)))
@@ -104,6 +104,7 @@ namespace Mellenex.Game
 			{
 				if (this.mPickedEntity.isDeath)
 				{
+					this.mPickedEntity = null;
 					return;
 				}
 				if (!this.mPickedEntity.hasID || this.mPickedEntity.isDeath)

@@ -46,7 +46,8 @@ namespace Mellenex.Game
 			{
 				if (current.keyCode == KeyCode.Return)
 				{
-					global::Mellenex.Api.ApiExpr.RunExpr(this.mOrderText);
+					global::Mellenex.Api.ApiExpr.RunExpr(this.mOrderText.Contains(" ") ? this.FormatOrderText(this.mOrderText) : this.mOrderText);
+					this.AddLog("execute: " + this.mOrderText);
 					this.mOrderText = "";
 				}
 				else if (current.keyCode == KeyCode.D)

@@ -54,6 +54,7 @@ namespace Mellenex.Game
 			{
 				if (!DataManager.mIsBattle)
 				{
+					GUILayout.EndVertical();
 					return;
 				}
 				Mellenex.Api.ApiPlayer.SetCurrency(ECurrencyType.BattleCoin, 10000f);
@@ -111,13 +112,13 @@ namespace Mellenex.Game
 
 		private void OnMapLoaded()
 		{
+			TEngine.GameEvent.RemoveEventListener(MellenexEvtId.OnBattleWorldReady, new Action(this.OnMapLoaded));
 			this.mTestPlayerSave = TEngine.BehaviourSingleton<MellenexFramework>.Instance.mSaveSystem.Load("Assets/Resources/test_save_15wave.bin");
 			if (this.mTestPlayerSave != null)
 			{
 				Mellenex.Api.ApiPlayer.ReplaceBattleData(this.mTestPlayerSave.mInventoryData[3], this.mTestPlayerSave.mItemInfos_Battle);
 				Mellenex.Api.ApiPlayer.ApplyEquipInventory(DataManager.mLocalPlayer);
 				Mellenex.Api.ApiPlayer.AddExp(this.mTestPlayerSave.mBattleSaveData.mDataRecordBattle[GameConfig.ERecordId.battle_exp]);
-				TEngine.GameEvent.RemoveEventListener(MellenexEvtId.OnBattleWorldReady, new Action(this.OnMapLoaded));
 			}
 		}
 

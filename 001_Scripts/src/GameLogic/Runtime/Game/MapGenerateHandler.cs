@@ -59,6 +59,7 @@ namespace Mellenex.Game
         {
             if (mSkipGenerate || mGraphRunner == null) return;
             mGraphRunner.OnProcessed -= OnGraphProcessed;
+            mGraphRunner.OnProgress -= OnGraphProgress;
         }
 
         private void OnGraphProgress(int numNodesProcessed, int totalNumNodes)

@@ -61,7 +61,7 @@ namespace Mellenex.Game
         {
             if (org.y == 0)
             {
-                return Vector2.right;
+                return Vector2.up;
             }
             else
             {

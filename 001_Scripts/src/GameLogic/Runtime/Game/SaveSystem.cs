@@ -21,13 +21,13 @@ namespace Mellenex.Game
             // 设置文件路径
             switch (Application.platform)
             {
-                case RuntimePlatform.WindowsPlayer:
                 case RuntimePlatform.WindowsEditor:
-                case RuntimePlatform.LinuxPlayer:
-                case RuntimePlatform.OSXPlayer:
                 case RuntimePlatform.OSXEditor:
                     filePath = Path.Combine(Application.dataPath, CurSaveName);
                     break;
+                case RuntimePlatform.WindowsPlayer:
+                case RuntimePlatform.LinuxPlayer:
+                case RuntimePlatform.OSXPlayer:
                 case RuntimePlatform.Android:
                     filePath = Path.Combine(Application.persistentDataPath, CurSaveName);
                     break;

@@ -47,9 +47,13 @@ namespace Mellenex.Game
                                 , emitCnf.Size[0], emitCnf.LifeTime * emitCnf.Speed[0] * 0.001f, mOwner.GetAnchor(EAnchorId.anchor_root))
                             .SetAimTarget(target.GetAnchor(EAnchorId.anchor_root));
 
+                        int targetId = target.creationIndex;
                         Delay(mAlertTime, () =>
                         {
-                            Shoot(target);
+                            if (ApiWorld.IsEntityAlive(targetId) && ApiWorld.IsEntityAlive(mOwner))
+                            {
+                                Shoot(target);
+                            }
                         });
                         
                     }

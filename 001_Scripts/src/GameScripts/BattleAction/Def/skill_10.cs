@@ -80,6 +80,7 @@ namespace Mellenex.Game
 
         public override void OnDispose()
         {
+            mLootAoeSensor.Recycle();
             if (mOwner == null || !mOwner.hasView)
             {
                 return;
@@ -90,8 +91,6 @@ namespace Mellenex.Game
             {
                 Object.Destroy(transView.gameObject.GetComponent<UnityCollisionSensor>());
             }
-            
-            mLootAoeSensor.Recycle();
         }
 
         protected override void OnRecycle()

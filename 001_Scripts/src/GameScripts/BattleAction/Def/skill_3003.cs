@@ -34,6 +34,7 @@ namespace Mellenex.Game
                         return;
                     }
                     
+                    mSameDropFix = false;
                     dropItemController.Loot();
                     EnterCD();
                 });

@@ -90,11 +90,11 @@ namespace Mellenex.Api
             return entities;
         }
         private static void DoTargetListCustomSort(GameEntity caster, ref List<GameEntity> results,
-            EPickSortMode sortMode, Vector2 casterPos = new Vector2())
+            EPickSortMode sortMode, Vector2? casterPos = null)
         {
             if (sortMode == EPickSortMode.Nearest)
             {
-                mSortTempCasterPosition = casterPos == new Vector2() ? ApiWorld.GetEntityPosition(caster) : casterPos;
+                mSortTempCasterPosition = casterPos ?? ApiWorld.GetEntityPosition(caster);
                 results.Sort(_SortByDistanceNearest);
             }
             else if (sortMode == EPickSortMode.HpHigher)

@@ -77,6 +77,10 @@ namespace Mellenex.UI
 
 		protected override void OnDestroy()
 		{
+			mShowTween?.Kill();
+			mHideTween?.Kill();
+			mShowTweenFadeIn?.Kill();
+			mHideTweenFadeOut?.Kill();
             GameEvent.RemoveEventListener<Vector3,int,int>(MellenexEvtId.ShowItemInfo,OnShowItemInfo);
 			GameEvent.RemoveEventListener(MellenexEvtId.HideItemInfo,OnHideItemInfo);
 		}

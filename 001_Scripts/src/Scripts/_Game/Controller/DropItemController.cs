@@ -22,6 +22,7 @@ namespace Mellenex.Game.Controller
         [SerializeField] private SpriteRenderer mSpriteRenderer;
         [SerializeField] private Vector3 mStartPositon;
         private Tween mAlertTween;
+        private Tween mFlyTween;
 
         protected override void OnLoaded()
         {
@@ -64,6 +65,7 @@ namespace Mellenex.Game.Controller
             mHandled = false;
             mCurFlyPercent = 0;
             mAlertTween.Kill();
+            mFlyTween.Kill();
             ApiEffect.CreateEffect("eff_gold_disapear", transform.position, default);
         }
 
@@ -99,7 +101,7 @@ namespace Mellenex.Game.Controller
                 mIsLooting = true;
                 mHandled = true;
                 mCurFlyPercent = 0;
-                DOTween.To(() => mCurFlyPercent, x => mCurFlyPercent = x, 1, mFlyDuration)
+                mFlyTween = DOTween.To(() => mCurFlyPercent, x => mCurFlyPercent = x, 1, mFlyDuration)
                     .SetAutoKill().SetUpdate(false);
                 ReleaseTimers();
             }
@@ -115,7 +117,7 @@ namespace Mellenex.Game.Controller
             mIsLooting = true;
             mHandled = true;
             mCurFlyPercent = 0;
-            DOTween.To(() => mCurFlyPercent, x => mCurFlyPercent = x, 1, mFlyDuration)
+            mFlyTween = DOTween.To(() => mCurFlyPercent, x => mCurFlyPercent = x, 1, mFlyDuration)
                 .SetAutoKill().SetUpdate(false);
         }
 

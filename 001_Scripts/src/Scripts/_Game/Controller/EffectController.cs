@@ -104,6 +104,7 @@ namespace Mellenex.Game.Controller
                 return;
 
             mActive = false;
+            mLifetimeTimer?.Cancel();
             StopEffect();
             RemoveEvent();
 
@@ -120,6 +121,7 @@ namespace Mellenex.Game.Controller
             mTransParent = null;
             mEntityParent = null;
             mDeadWithEntity = false;
+            mShow = false;
         }
 
         protected override void OnRecycle()

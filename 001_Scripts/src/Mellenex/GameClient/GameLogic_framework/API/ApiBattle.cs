@@ -46,6 +46,7 @@ namespace Mellenex.Api
                 ApiWorld.KillEntity(u.mOwner.creationIndex);
                 u.Dispose();
             }
+            Instance.mUsers.Clear();
 
             Game.BattleWorld.Instance.DestroyAllEntities();
             Game.Api.ApiMap.ReleaseMap();

@@ -50,7 +50,7 @@ public sealed class TaptapAd : MonoBehaviour
     /// <param name="content"></param>
     private void ShowText(string content)
     {
-        content = string.Format("[Unity:TapAd] " + content + " | Time: " + DateTime.Now.ToString("g"));
+        content = string.Format("[Unity:TapAd] {0} | Time: {1}", content, DateTime.Now.ToString("g"));
         TEngine.Log.Info(content);
     }
 
@@ -507,7 +507,7 @@ public sealed class TaptapAd : MonoBehaviour
         public void OnError(int code, string message)
         {
             message = message ?? "NULL";
-            Debug.LogErrorFormat("加载激励视频错误! 错误 code: " + code + " message: " + message);
+            Debug.LogErrorFormat("加载激励视频错误! 错误 code: {0} message: {1}", code, message);
         }
 
         public void OnRewardVideoAdCached(TapRewardVideoAd ad)
@@ -591,7 +591,7 @@ public sealed class TaptapAd : MonoBehaviour
         public void OnError(int code, string message)
         {
             message = message ?? "NULL";
-            Debug.LogErrorFormat("加载Banner错误! 错误 code: " + code + " message: " + message);
+            Debug.LogErrorFormat("加载Banner错误! 错误 code: {0} message: {1}", code, message);
         }
 
         public void OnBannerAdLoad(TapBannerAd ad)
@@ -645,7 +645,7 @@ public sealed class TaptapAd : MonoBehaviour
         public void OnError(int code, string message)
         {
             message = message ?? "NULL";
-            Debug.LogErrorFormat("加载Splash错误! 错误 code: " + code + " message: " + message);
+            Debug.LogErrorFormat("加载Splash错误! 错误 code: {0} message: {1}", code, message);
         }
 
         public void OnSplashAdLoad(TapSplashAd ad)
@@ -702,7 +702,7 @@ public sealed class TaptapAd : MonoBehaviour
         public void OnError(int code, string message)
         {
             message = message ?? "NULL";
-            Debug.LogErrorFormat("加载Splash错误! 错误 code: " + code + " message: " + message);
+            Debug.LogErrorFormat("加载Splash错误! 错误 code: {0} message: {1}", code, message);
         }
 
         public void OnInterstitialAdLoad(TapInterstitialAd ad)

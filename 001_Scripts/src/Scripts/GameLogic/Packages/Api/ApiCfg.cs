@@ -339,7 +339,11 @@ namespace Mellenex.Api
             CheckDataNullTip(itemCfg == null, "TbItem", Convert.ToString(id));
             if (itemCfg != null && itemCfg.ItemType == ItemType.Equip)
             {
-                GetEquipConfig(id, out var equipCfg);
+                if (!GetEquipConfig(id, out var equipCfg))
+                {
+                    matrixInfo = mDefaultMatrix;
+                    return false;
+                }
                 matrixInfo = new ItemMatrixInfo(equipCfg.Matrix);
                 Instance.mItemMatrixInfoDict.Add(id, matrixInfo);
                 return equipCfg.Matrix != null;

@@ -459,13 +459,13 @@ namespace Mellenex.Api
                             continue;
                         }
 
-                        foreach (int skill in equipConfig.Skills)
+                        if (!skillInfo.Item1.Contains(item.mInstanceId))
                         {
-                            if (!skillInfo.Item1.Contains(item.mInstanceId))
+                            foreach (int skill in equipConfig.Skills)
                             {
                                 skillInfo.Item2.Add(skill);
-                                skillInfo.Item1.Add(item.mInstanceId);
                             }
+                            skillInfo.Item1.Add(item.mInstanceId);
                         }
 
                         if (result.mEquipPerkCollection.TryGetValue(data.mTargetItem, out var perkInfo)
@@ -677,7 +677,7 @@ namespace Mellenex.Api
                     itemId = kvp.Key;
                 }
             }
-            return (maxCount, itemId2WeaponsDic[itemId]);
+            return (maxCount, maxCount > 0 ? itemId2WeaponsDic[itemId] : new List<UserWeaponData>());
         }
 
         /// <summary>
@@ -711,7 +711,7 @@ namespace Mellenex.Api
             var items = GetBattleItemInfos().Values;
             foreach (var info in items)
             {
-                if (info.mEquipType == EquipType.Head)
+                if (info.mEquipType == EquipType.Head || info.mEquipType == EquipType.Wrist || info.mEquipType == EquipType.Body)
                 {
                     count++;
                 }

@@ -131,7 +131,7 @@ namespace Mellenex.UI
             {
                 var info = Api.ApiPlayer.GetCurrency(type);
                 m_tmpBattleCoinNum.text = string.Format(BATTLE_COIN_NUM_TEXT, info.ToString("N0"));
-                mCoinGetBounceTween.Play();
+                mCoinGetBounceTween.Restart();
                 if(info > 0)
                     GameModule.Audio.Play(TEngine.AudioType.Sound, "sound_coin");
             }

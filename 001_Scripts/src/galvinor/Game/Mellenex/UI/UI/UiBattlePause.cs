@@ -75,6 +75,7 @@ namespace Mellenex.UI
         {
             Time.timeScale = 1f;
             UnityEngine.Object.Destroy(mInventoryEquip);
+            GameEvent.RemoveEventListener(MellenexEvtId.OnUpdateItemInfo, OnMoveInventoryItem);
 
             if (!GameBase.Singleton<GameApp>.IsValid)
                 return;

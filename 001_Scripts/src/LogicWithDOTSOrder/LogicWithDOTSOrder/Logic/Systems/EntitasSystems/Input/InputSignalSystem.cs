@@ -26,6 +26,7 @@ public class InputSignalSystem : IExecuteSystem, ITearDownSystem, GameInputActio
     public void TearDown()
     {
         m_BattleInputActions.Player.Disable();
+        m_BattleInputActions.Dispose();
         GameEvent.RemoveEventListener<Vector2>(MellenexEvtId.EvtInputMove, InputMove);
     }
 

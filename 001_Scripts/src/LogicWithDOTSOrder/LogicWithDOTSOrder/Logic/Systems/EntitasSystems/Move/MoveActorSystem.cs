@@ -8,7 +8,7 @@ using TEngine;
 using Mellenex;
 using Mellenex.Api;
 
-public class MoveProcessActorSystem : IExecuteSystem
+public class MoveProcessActorSystem : IExecuteSystem, ITearDownSystem
 {
     readonly GameContext context;
     readonly IGroup<GameEntity> group_actor;
@@ -53,6 +53,19 @@ public class MoveProcessActorSystem : IExecuteSystem
             ProcessRegular();
         }
 
+    }
+
+    public void TearDown()
+    {
+        input_last_value.Dispose();
+        input_value.Dispose();
+        input_distance.Dispose();
+        input_dir.Dispose();
+        input_dmove.Dispose();
+        input_speed.Dispose();
+        output_delta.Dispose();
+        output_distance.Dispose();
+        output_velocity.Dispose();
     }
     void ProcessRegular()
     {

@@ -64,6 +64,7 @@ namespace Mellenex.Game.Controller
 
         BattleEvent @event;
         private Timer timer;
+        private Tween mScaleTween;
         private HashSet<int> mHitList;
 
         protected override void OnLoaded()
@@ -106,7 +107,7 @@ namespace Mellenex.Game.Controller
 
             if (mDuration > 0)
             {
-                ApiTime.Delay(mDuration, Recycle, false);
+                Delay(mDuration, Recycle);
             }
 
             timer?.Cancel();
@@ -135,6 +136,7 @@ namespace Mellenex.Game.Controller
             }
 
             mPositionConstraint.constraintActive = false;
+            mScaleTween?.Kill();
 
             timer?.Cancel();
             timer = null;
@@ -197,7 +199,7 @@ namespace Mellenex.Game.Controller
             mSize = size;
             if (lerpTime > 0)
             {
-                transform.DOScale(size, lerpTime);
+                mScaleTween = transform.DOScale(size, lerpTime);
             }
             else
             {
@@ -210,7 +212,7 @@ namespace Mellenex.Game.Controller
             this.mSize = Vector3.one * radius * 2;
             if (lerpTime > 0)
             {
-                transform.DOScale(this.mSize, lerpTime);
+                mScaleTween = transform.DOScale(this.mSize, lerpTime);
             }
             else
             {

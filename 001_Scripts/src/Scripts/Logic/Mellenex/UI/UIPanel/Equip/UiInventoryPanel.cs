@@ -266,6 +266,10 @@ namespace Mellenex.UI
                     }
                 }
             }
+            if (matchGrids.Count == 0)
+            {
+                return (false, -1, 0);
+            }
 
             foreach (var item in matchGrids)
             {
@@ -367,9 +371,10 @@ namespace Mellenex.UI
 
         public void UiPosToGridPos(Vector2 pos, out int row,out int col)
         {
+            mOffset = m_rectOffset.position;
             pos -= mOffset;
-            row = Mathf.FloorToInt((-pos.y + mGridSizeHalf) / (mGridSize*DataManager.mScreenScaled));
-            col = Mathf.FloorToInt((pos.x + mGridSizeHalf) / (mGridSize * DataManager.mScreenScaled));
+            row = Mathf.FloorToInt((-pos.y + mGridSizeHalf * DataManager.mScreenScaled) / (mGridSize*DataManager.mScreenScaled));
+            col = Mathf.FloorToInt((pos.x + mGridSizeHalf * DataManager.mScreenScaled) / (mGridSize * DataManager.mScreenScaled));
         }
 
         List<GameObject> mGridLightObjs = new List<GameObject>();

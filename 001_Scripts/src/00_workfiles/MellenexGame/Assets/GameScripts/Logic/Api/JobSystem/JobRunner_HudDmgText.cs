@@ -199,7 +199,7 @@ namespace Mellenex.Api
                     input_curve_y[index] = y;
                     input_curve_scale[index] = scale;
                     input_runtime[index] = item.mRuntime;
-                    input_randomX[index] = item.mRunningRandomX;
+                    input_randomX[index] = item.mRunningRandomX * normalizeTime;
                     input_randomY[index] = item.mRunningRandomY;
                     input_scalePlus[index] = item.mScalePlus;
                 }

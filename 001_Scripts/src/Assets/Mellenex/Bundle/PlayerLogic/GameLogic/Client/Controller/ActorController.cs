@@ -47,7 +47,10 @@ namespace Mellenex.Game.Controller
             ClearBodyBox();
             RecycleEffectHandlers();
 
-            ApiSource.RecycleModel(mModelName, mModel.gameObject);
+            if (mModel != null)
+            {
+                ApiSource.RecycleModel(mModelName, mModel.gameObject);
+            }
         }
 
         protected override void OnDispose()
@@ -143,7 +146,7 @@ namespace Mellenex.Game.Controller
                 return;
 
             Vector3 curVel = mRigidbody.velocity + velocity;
-            if (curVel != velocity)
+            if (curVel != mRigidbody.velocity)
             {
                 if (velocity.x > 0)
                 {

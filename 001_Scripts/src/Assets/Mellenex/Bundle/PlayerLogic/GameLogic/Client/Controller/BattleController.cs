@@ -141,18 +141,18 @@ namespace Mellenex.Game
             List<int> spawnList = ApiRandom.GetRandomValue(count, enemyPoolId);
 
             Vector2 playerPos = ApiWorld.GetEntityPosition(DataManager.mLocalPlayer);
-            Vector2 spawnPos = RMath.Rotate(Vector2.right, UnityEngine.Random.Range(0, 300f));
+            Vector2 spawnPos = RMath.Rotate(Vector2.right, UnityEngine.Random.Range(0, 360f));
             spawnPos *= UnityEngine.Random.Range(8f, 12f);
             spawnPos += playerPos;
 
             foreach (var monsterIndex in spawnList)
             {
                 //偏移
-                spawnPos += new Vector2(UnityEngine.Random.Range(-mSpawnRandomOffset, mSpawnRandomOffset),
+                Vector2 monsterPos = spawnPos + new Vector2(UnityEngine.Random.Range(-mSpawnRandomOffset, mSpawnRandomOffset),
                     UnityEngine.Random.Range(-mSpawnRandomOffset, mSpawnRandomOffset));
 
                 GameEntity newEntity = ApiWorld.CreateActorFromCfg(monsterIndex,
-                    spawnPos, (playerPos - spawnPos).normalized, ECamp.CampEnemy, false, false);
+                    monsterPos, (playerPos - monsterPos).normalized, ECamp.CampEnemy, false, false);
 
                 newEntity.AddLockTargetMove(DataManager.mLocalPlayer.creationIndex);
 

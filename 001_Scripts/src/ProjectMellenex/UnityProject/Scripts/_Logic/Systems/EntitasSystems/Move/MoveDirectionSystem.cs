@@ -8,7 +8,7 @@ using Unity.Mathematics;
 using TEngine;
 using Mellenex;
 
-public class MoveProcessDirSystem : IExecuteSystem
+public class MoveProcessDirSystem : IExecuteSystem, ITearDownSystem
 {
     readonly GameContext context;
     readonly IGroup<GameEntity> group_dir;
@@ -43,6 +43,14 @@ public class MoveProcessDirSystem : IExecuteSystem
             ProcessRegular();
         }
 
+    }
+
+    public void TearDown()
+    {
+        input_dir_value.Dispose();
+        input_dir_delta.Dispose();
+        new_dir_last_value.Dispose();
+        new_dir_value.Dispose();
     }
     void ProcessRegular()
     {
@@ -97,10 +105,10 @@ public class MoveProcessDirSystem : IExecuteSystem
         for (int i = 0; i < count; i++)
         {
             GameEntity p = dir_group[i];
+            p.direction.LastValue = (Vector2)new_dir_last_value[i];
             if (p.direction.Delta != 0)
             {
                 p.direction.Value = (Vector2)new_dir_value[i];
-                p.direction.LastValue = (Vector2)new_dir_last_value[i];
             }
         }
     }
