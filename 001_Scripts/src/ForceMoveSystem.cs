@@ -9,14 +9,14 @@ public class ForceMoveSystem : IExecuteSystem
 {
     readonly GameContext context;
     readonly IGroup<GameEntity> group;
-    readonly IGroup<GameEntity> group2;
+    readonly IGroup<GameEntity> group_view;
     public ForceMoveSystem(Contexts contexts)
     {
         context = contexts.game;
         group = context.GetGroup(
             GameMatcher.AllOf(GameMatcher.Force, GameMatcher.Position, GameMatcher.Direction)
             .NoneOf(GameMatcher.Death, GameMatcher.FallDown, GameMatcher.View));
-        group2 = context.GetGroup(
+        group_view = context.GetGroup(
             GameMatcher.AllOf(GameMatcher.Force, GameMatcher.Position, GameMatcher.Direction, GameMatcher.View)
             .NoneOf(GameMatcher.Death, GameMatcher.FallDown));
     }
@@ -38,7 +38,7 @@ public class ForceMoveSystem : IExecuteSystem
             }
         }
 
-        foreach (var entity in group2.GetEntities())
+        foreach (var entity in group_view.GetEntities())
         {
             entity.position.Value = ApiWorld.GetEntityViewPosition(entity);
             if (entity.force.startTime + entity.force.duration <= Time.time)

@@ -20,16 +20,16 @@ public class LockTargetSystem : IExecuteSystem
     {
         foreach (var e in group.GetEntities())
         {
-            var d = ApiWorld.GetEntityByCreationIndex(e.lockTargetMove.targetId);
-            if (d == null)
+            var target = ApiWorld.GetEntityByCreationIndex(e.lockTargetMove.targetId);
+            if (target == null)
             {
                 e.RemoveLockTargetMove();
                 e.isSimpleMove = true;
                 continue;
             }
             float max_angle = ApiAttr.GetAttr(e, EGameAttrId.turn_speed) * Time.deltaTime;
-            var d2 = ApiWorld.GetEntityPosition(d) - e.position.Value;
-            var angle = Mathf.Clamp(Vector2.SignedAngle(e.direction.Value, d2), -max_angle, max_angle);
+            var toTarget = ApiWorld.GetEntityPosition(target) - e.position.Value;
+            var angle = Mathf.Clamp(Vector2.SignedAngle(e.direction.Value, toTarget), -max_angle, max_angle);
             e.position.Delta += ApiAttr.GetAttr(e, EGameAttrId.speed) * Time.deltaTime;
             e.direction.Delta += angle;
         }

@@ -18,9 +18,9 @@ namespace Mellenex.Api
             mEmptyResult = null;
         }
 
-        private static string PickProfilerId_1 = "PickInRange";
-        private static string PickProfilerId_2 = "PickInRange.Pick";
-        private static string PickProfilerId_3 = "PickInRange.Sort";
+        private static string PickProfilerId = "PickInRange";
+        private static string PickProfilerId_Pick = "PickInRange.Pick";
+        private static string PickProfilerId_Sort = "PickInRange.Sort";
         public static List<GameEntity> PickInRangeFrom(GameEntity caster, Vector2 from, float range, int num, int camp,
             EPickSortMode sortMode = EPickSortMode.None, bool ignoreHitlist = false, List<int> filterList = null)
         {

@@ -104,14 +104,14 @@ namespace Mellenex.Api
             SetCurrency(ECurrencyType.BattleCoin, 0);
             ResetPlayerBattleData();
             ApiCfg.GetActorConfig(GetAvatarId(), out var actorConfig);
-            int weaponInstanceID = actorConfig.Weapon;
-            ApiCfg.GetItemConfig(weaponInstanceID, out var item);
+            int weaponItemId = actorConfig.Weapon;
+            ApiCfg.GetItemConfig(weaponItemId, out var item);
             
             int id = NewInstanceId();
             Instance.mPlayerData.mItemInfos_Battle.Clear();
             var itemInfo = new ItemInfo
             {
-                mItemId = weaponInstanceID,
+                mItemId = weaponItemId,
                 mCount = 1,
                 mInstanceId = id,
                 mQuality = 1,

@@ -23,9 +23,9 @@ namespace Mellenex.Api
             return UnityTimer.Timer.Register(duration, onComplete, onUpdate, isLooped, usesRealTime);
         }
 
-        public static UnityTimer.Timer Delay(float time, Action result = null, bool useRealTime = false)
+        public static UnityTimer.Timer Delay(float time, Action onComplete = null, bool useRealTime = false)
         {
-            return UnityTimer.Timer.Register(time, result, useRealTime: useRealTime);
+            return UnityTimer.Timer.Register(time, onComplete, useRealTime: useRealTime);
         }
         
         public static long GetCurrentTimeStamp()

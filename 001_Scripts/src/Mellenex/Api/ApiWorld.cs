@@ -284,20 +284,20 @@ namespace Mellenex.Api
             }
         }
 
-        public static float GetEntityFlip(GameEntity mOwner)
+        public static float GetEntityFlip(GameEntity owner)
         {
-            if (mOwner == null)
+            if (owner == null)
             {
                 Log.Error("GameEntity owner=null");
                 return 1.0f;
             }
             
-            if (mOwner.hasView == false)
+            if (owner.hasView == false)
             {
                 return 1.0f;
             }
             
-            return mOwner.view.Value.mDirection;
+            return owner.view.Value.mDirection;
         }
 
         public static bool IsEntityAlive(int entityId)

@@ -14,14 +14,14 @@ namespace Mellenex.Api
     /// </summary>
     public class JobRunner_HudItemBase : JobRunnerUnit
     {
-        public List<UI.HudItemBase> mHudItemsDict;
+        public List<UI.HudItemBase> mHudItemBaseJobItemList;
 
         NativeArray<bool> input_active;
         NativeArray<float3> input_world_pos;
         Transform[] transforms;
         TransformAccessArray transformAccessArray;
 
-        public override int mItemCount { get { return mHudItemsDict.Count; } }
+        public override int mItemCount { get { return mHudItemBaseJobItemList.Count; } }
 
         string HudBaseJob = "HudBaseJob";
 
@@ -32,13 +32,13 @@ namespace Mellenex.Api
 
         public override void Init()
         {
-            mHudItemsDict = new List<UI.HudItemBase>();
+            mHudItemBaseJobItemList = new List<UI.HudItemBase>();
             CreateJobData();
         }
 
         public override void Dispose()
         {
-            mHudItemsDict.Clear();
+            mHudItemBaseJobItemList.Clear();
             input_active.Dispose();
             input_world_pos.Dispose();
             transforms = null;
@@ -61,13 +61,13 @@ namespace Mellenex.Api
 
         protected override void OnExtendCheckPass()
         {
-            for (int i = 0; i < mHudItemsDict.Count; i++)
+            for (int i = 0; i < mHudItemBaseJobItemList.Count; i++)
             {
-                var dmgText = mHudItemsDict[i];
-                input_world_pos[i] = dmgText.mPosition;
-                input_active[i] = dmgText.mActive;
-                transforms[i] = dmgText.transform;
-                transformAccessArray.Add(dmgText.transform);
+                var item = mHudItemBaseJobItemList[i];
+                input_world_pos[i] = item.mPosition;
+                input_active[i] = item.mActive;
+                transforms[i] = item.transform;
+                transformAccessArray.Add(item.transform);
             }
         }
 
@@ -105,16 +105,16 @@ namespace Mellenex.Api
         [BurstCompile]
         public override void RunJob()
         {
-            if (mHudItemsDict.Count == 0)
+            if (mHudItemBaseJobItemList.Count == 0)
             {
                 return;
             }
 
             //筛选活跃数据
-            for (int index = 0; index < mHudItemsDict.Count; index++)
+            for (int index = 0; index < mHudItemBaseJobItemList.Count; index++)
             {
                 //新建JOB计算
-                UI.HudItemBase item = mHudItemsDict[index];
+                UI.HudItemBase item = mHudItemBaseJobItemList[index];
                 if (item.mActive)
                 {
                     item.UpdatePosition();
@@ -134,7 +134,7 @@ namespace Mellenex.Api
                 camForward = cam.transform.forward,
                 pixelWidth = cam.pixelWidth,
                 pixelHeight = cam.pixelHeight,
-                count = mHudItemsDict.Count,
+                count = mHudItemBaseJobItemList.Count,
                 input_active = input_active,
                 input_world_pos = input_world_pos,
             };
@@ -149,11 +149,11 @@ namespace Mellenex.Api
 
         public void AddHudItemBaseJobItem(UI.HudItemBase item)
         {
-            mHudItemsDict.Add(item);
+            mHudItemBaseJobItemList.Add(item);
             var extend = ExtendCheck();
             if (!extend)
             {
-                transforms[mHudItemsDict.Count - 1] = item.transform;
+                transforms[mHudItemBaseJobItemList.Count - 1] = item.transform;
                 transformAccessArray.Add(item.transform);
             }
         }

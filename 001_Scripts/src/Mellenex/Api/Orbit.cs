@@ -66,11 +66,11 @@ namespace Mellenex.Api
             return star;
         }
 
-        internal void RemoveStar(int mOid)
+        internal void RemoveStar(int starOid)
         {
-            if (mStars.ContainsKey(mOid))
+            if (mStars.ContainsKey(starOid))
             {
-                mStars.Remove(mOid);
+                mStars.Remove(starOid);
             }
             CacluStarAngle();
         }

@@ -133,9 +133,9 @@ namespace Mellenex.Game
             return resultId;
         }
 
-        public void DefEvt(int evt, GameEntity entity, int param)
+        public void DefEvt(int evt, GameEntity entity, int resultId)
         {
-            RegEvt(evt, entity.creationIndex, p => Fire(param, p));
+            RegEvt(evt, entity.creationIndex, p => Fire(resultId, p));
         }
 
         protected void RegEvt(int evt, int entityId, Action<object[]> trigger)

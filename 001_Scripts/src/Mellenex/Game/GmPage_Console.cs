@@ -101,15 +101,15 @@ namespace Mellenex.Game
 				return input + " ";
 			}
 			StringBuilder stringBuilder = new StringBuilder(input);
-			int num = stringBuilder.ToString().IndexOf(' ');
-			if (num != -1)
+			int firstSpace = stringBuilder.ToString().IndexOf(' ');
+			if (firstSpace != -1)
 			{
-				stringBuilder[num] = '(';
+				stringBuilder[firstSpace] = '(';
 			}
-			int num2 = stringBuilder.ToString().LastIndexOf(' ');
-			if (num2 != num && num2 != -1)
+			int lastSpace = stringBuilder.ToString().LastIndexOf(' ');
+			if (lastSpace != firstSpace && lastSpace != -1)
 			{
-				stringBuilder[num2] = ')';
+				stringBuilder[lastSpace] = ')';
 			}
 			string text = stringBuilder.ToString();
 			text = text.Replace(" ", ",");

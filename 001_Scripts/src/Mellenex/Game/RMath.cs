@@ -10,7 +10,7 @@ namespace Mellenex.Game
 {
     public static class RMath
     {
-        public static readonly double Rad2Deg = 0.0174533;
+        public static readonly double Deg2Rad = 0.0174533;
 
         [BurstCompile]
         public static bool ColliderCast(Vector4 attacker, Vector4 target)
@@ -84,7 +84,7 @@ namespace Mellenex.Game
                     n += 360;
                 }
                 
-                double theta = n * Rad2Deg;
+                double theta = n * Deg2Rad;
                 float cos = (float)math.cos(theta);
                 float sin = (float)math.sin(theta);
                 return new Vector2(offset.x * cos - offset.y * sin, offset.x * sin + offset.y * cos);

@@ -27,10 +27,10 @@ namespace Mellenex.Game
             mBurnBuffId = (int)mCnf.NumParam5;
 
             SetCD(mOwner.GetAttr(EGameAttrId.wp_cd));
-            DefEvt(MellenexEvtId.UpdateTime, mOwner, param:1);
-            DefEvt(MellenexEvtId.OnBulletDead, mOwner, param:2);
-            DefEvt(MellenexEvtId.OnEnterAoe, mOwner, param: 3);
-            DefEvt(MellenexEvtId.OnExitAoe, mOwner, param: 4);
+            DefEvt(MellenexEvtId.UpdateTime, mOwner, resultId:1);
+            DefEvt(MellenexEvtId.OnBulletDead, mOwner, resultId:2);
+            DefEvt(MellenexEvtId.OnEnterAoe, mOwner, resultId: 3);
+            DefEvt(MellenexEvtId.OnExitAoe, mOwner, resultId: 4);
             DefResult(1).SetDebugMode(false).CheckCd().SetPicker(param =>
             {
                 return mOwner.PickEnemyInRange(mOwner.GetSuperior().GetAttr(EGameAttrId.atk_range), 1, EPickSortMode.Nearest);
@@ -39,9 +39,9 @@ namespace Mellenex.Game
                 if(target == null || mOwner == null)
                     return;
 
-                Vector2 a2t = target.GetAnchorPos( EAnchorId.anchor_body);
+                Vector2 targetPos = target.GetAnchorPos( EAnchorId.anchor_body);
                 mOwner.PlayAnim(mCnf.StrParam1);
-                mOwner.AimTo(a2t);
+                mOwner.AimTo(targetPos);
                 var anchor=mOwner.GetAnchor(EAnchorId.anchor_fire_01);
                 if (!mCnf.StrParam2.Equals(string.Empty))
                 {
@@ -57,8 +57,8 @@ namespace Mellenex.Game
             });
             DefResult(2).SetDebugMode(false).CheckCd(false).SetCondition((targets,param)=>
             {
-                int creationIndex= (int)param[1];
-                return creationIndex == mEmitId;
+                int emitId= (int)param[1];
+                return emitId == mEmitId;
             }).SetPicker(param =>
             {
                 Vector2 pos= (Vector2)param[2];

@@ -28,10 +28,10 @@ namespace Mellenex.Game
             mAoeRange2 = mCnf.NumParam5;
             mAoeSensor = ApiSource.GetAoeSensor(mCnf.StrParam1, mOwner.GetEntityPosition(),Vector3.one * (mOwner.HasSkill(ESkillId.laser_aoe) ? mAoeRange2:mAoeRange),ApiCamp.GetCamp(mOwner),mOwner.creationIndex,0,false,mOwner.GetAnchor(EAnchorId.anchor_root),mDamageFreq);
 
-            DefEvt(MellenexEvtId.OnEnterAoe, mOwner, param:1);
-            DefEvt(MellenexEvtId.OnExitAoe, mOwner, param:2);
-            DefEvt(MellenexEvtId.OnAddSkill, mOwner, param:3);
-            DefEvt(MellenexEvtId.OnStayAoe, mOwner, param:4);
+            DefEvt(MellenexEvtId.OnEnterAoe, mOwner, resultId:1);
+            DefEvt(MellenexEvtId.OnExitAoe, mOwner, resultId:2);
+            DefEvt(MellenexEvtId.OnAddSkill, mOwner, resultId:3);
+            DefEvt(MellenexEvtId.OnStayAoe, mOwner, resultId:4);
 
             DefResult(1).SetDebugMode(false).SetLoopAction((target,param,index)=>
             {

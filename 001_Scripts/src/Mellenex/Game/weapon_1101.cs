@@ -10,7 +10,7 @@ namespace Mellenex.Game
     {
         public override void Def()
         {
-            DefEvt(MellenexEvtId.OnBulletHit, mOwner, param: 1);
+            DefEvt(MellenexEvtId.OnBulletHit, mOwner, resultId: 1);
 
             DefResult(1).SetDebugMode(false).SetLoopAction( (target,param,index) =>
             {
@@ -22,8 +22,8 @@ namespace Mellenex.Game
                 if (!actorEntity.IsEntityAlive())
                     return;
 
-                var scale = UnityEngine.Random.Range(0, 10000);
-                if (scale < mCnf.NumParam1)
+                var roll = UnityEngine.Random.Range(0, 10000);
+                if (roll < mCnf.NumParam1)
                 {
                     actorEntity.AddBuff(mOwner,(int)mCnf.NumParam2, 0f);
 

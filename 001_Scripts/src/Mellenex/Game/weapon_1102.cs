@@ -13,8 +13,8 @@ namespace Mellenex.Game
         public override void Def()
         {
             mChargeMax = mCnf.NumParam1;
-            DefEvt(MellenexEvtId.OnBulletHit, mOwner, param: 1);
-            DefEvt(MellenexEvtId.OnBulletCreated, mOwner, param: 2);
+            DefEvt(MellenexEvtId.OnBulletHit, mOwner, resultId: 1);
+            DefEvt(MellenexEvtId.OnBulletCreated, mOwner, resultId: 2);
 
             DefResult(1).SetDebugMode(false).SetPreAction((target,param)=>
             {
@@ -30,12 +30,12 @@ namespace Mellenex.Game
                 if(mCurCharge < mChargeMax)
                     return;
                 
-                var actorEntity = param[0] as GameEntity;
-                if(!actorEntity.IsEntityAlive())
+                var bulletEntity = param[0] as GameEntity;
+                if(!bulletEntity.IsEntityAlive())
                     return;
-                actorEntity.ModAttr(EGameAttrId.atk_rate, mCnf.NumParam3);
-                actorEntity.ModAttr(EGameAttrId.bul_catapult_base, mCnf.NumParam4);
-                actorEntity.SetAttr(EGameAttrId.bul_catapult_damp, 0.8f);
+                bulletEntity.ModAttr(EGameAttrId.atk_rate, mCnf.NumParam3);
+                bulletEntity.ModAttr(EGameAttrId.bul_catapult_base, mCnf.NumParam4);
+                bulletEntity.SetAttr(EGameAttrId.bul_catapult_damp, 0.8f);
                 mCurCharge = 0;
             });
         }

@@ -22,7 +22,7 @@ namespace Mellenex.Game
             mProbability = mCnf.NumParam3;
             mEmitterId = (int)mCnf.NumParam4;
             mExplodeEffect = mCnf.StrParam1;
-            DefEvt(MellenexEvtId.OnBulletHit, mOwner, param: 1);
+            DefEvt(MellenexEvtId.OnBulletHit, mOwner, resultId: 1);
 
             DefResult(1).SetDebugMode(false).SetCondition((targets,param)=>
             {

@@ -18,7 +18,7 @@ namespace Mellenex.Game
             mEmitId = (int)mCnf.NumParam1;
             mSplitChance = mCnf.NumParam2;
             mEmitterId = (int)mCnf.NumParam4;
-            DefEvt(MellenexEvtId.OnBulletHit, mOwner, param: 1);
+            DefEvt(MellenexEvtId.OnBulletHit, mOwner, resultId: 1);
 
             DefResult(1).SetDebugMode(false).SetCondition((targets,param)=>
             {

@@ -17,7 +17,7 @@ namespace Mellenex.Game
             mOverloadChance = mCnf.NumParam1;
             mDamageRate = mCnf.NumParam2;
             mEmitterId = (int)mCnf.NumParam3;
-            DefEvt(MellenexEvtId.BeforeBulletHit, mOwner, param: 1);
+            DefEvt(MellenexEvtId.BeforeBulletHit, mOwner, resultId: 1);
 
             DefResult(1).SetDebugMode(false).SetCondition((targets,param)=>
             {
@@ -25,8 +25,8 @@ namespace Mellenex.Game
                 return UnityEngine.Random.Range(0, 10000) < mOverloadChance && emitterId == mEmitterId;
             }).SetPreAction((targets,param)=>
             {
-                var targetEntity = (GameEntity)param[4];
-                targetEntity.ModAttr(EGameAttrId.atk_rate, mDamageRate);
+                var bulletEntity = (GameEntity)param[4];
+                bulletEntity.ModAttr(EGameAttrId.atk_rate, mDamageRate);
                 
             });
         }

@@ -13,8 +13,8 @@ namespace Mellenex.Game
         public override void Def()
         {
             SetCD(mOwner.GetAttr(EGameAttrId.wp_cd));
-            DefEvt(MellenexEvtId.UpdateTime, mOwner, param:1);
-            DefEvt(MellenexEvtId.InputAtk01, mOwner, param:1);
+            DefEvt(MellenexEvtId.UpdateTime, mOwner, resultId:1);
+            DefEvt(MellenexEvtId.InputAtk01, mOwner, resultId:1);
 
             mMaxTargets = (int)mCnf.NumParam2;
             mEmitterId = (int)mCnf.NumParam3;
@@ -25,9 +25,9 @@ namespace Mellenex.Game
             {
                 if(target == null || mOwner == null)
                     return;
-                Vector2 a2t = target.GetAnchorPos(EAnchorId.anchor_body);
+                Vector2 targetPos = target.GetAnchorPos(EAnchorId.anchor_body);
                 mOwner.PlayAnim(mCnf.StrParam1);
-                mOwner.AimTo(a2t);
+                mOwner.AimTo(targetPos);
                 var anchor=mOwner.GetAnchor(EAnchorId.anchor_fire_01);
                 if(anchor==null)
                     return;

@@ -24,7 +24,7 @@ namespace Mellenex.UI
             base.OnActive();
             
             mHpChangeEvent = ApiBattle.RegBattleEvt(MellenexEvtId.OnHpChange, mFollowEntity, OnFollowEntityHpChange);
-            mFollowerDeadEvent = ApiBattle.RegBattleEvt(MellenexEvtId.OnActorDead, mFollowEntity, mFollowEntityDead);
+            mFollowerDeadEvent = ApiBattle.RegBattleEvt(MellenexEvtId.OnActorDead, mFollowEntity, OnFollowEntityDead);
             
             UpdatePosition();
             float max_hp = ApiAttr.GetAttr(mFollowEntity, EGameAttrId.hp);
@@ -48,7 +48,7 @@ namespace Mellenex.UI
             float new_hp = ApiAttr.GetAttr(mFollowEntity, EGameAttrId.cur_hp);
             SetHp(new_hp, max_hp);
         }
-        private void mFollowEntityDead(object[] args)
+        private void OnFollowEntityDead(object[] args)
         {
             Recycle();
         }

@@ -11,7 +11,7 @@ namespace Mellenex.UI
     [Window(UILayer.Top)]
     internal class UiBattle : UIWindow
     {
-        private float mTimeText;
+        private float mWaveElapsedTime;
 
         private int mCurBattleLevel;
 
@@ -60,7 +60,7 @@ namespace Mellenex.UI
             GameModule.UI.ShowUI<UiBattlePause>();
         }
 
-        private void OnSliderExpChange(float arg0)
+        private void OnSliderExpChange(float value)
         {
           
         }
@@ -108,11 +108,11 @@ namespace Mellenex.UI
             mSliderTween?.Kill();
             m_tfCDRoot.localScale = Vector3.zero;
             mSliderTween = m_tfCDRoot.DOScale(1, 0.5f).SetEase(Ease.OutBack).SetUpdate(false).SetAutoKill(true);
-            mTimeText = 0;
+            mWaveElapsedTime = 0;
             m_tfProgress.localScale = Vector3.one;
             mCdTween = m_tfProgress.DOScaleX(0, duration).SetAutoKill(true).SetUpdate(false).OnUpdate(() => {
-                mTimeText += Time.deltaTime;
-                m_tmpWaveCountdown.text = (duration - mTimeText).ToString("F0");
+                mWaveElapsedTime += Time.deltaTime;
+                m_tmpWaveCountdown.text = (duration - mWaveElapsedTime).ToString("F0");
             });
             m_tmpWaveTitle.text = string.Format("第{0}波", curWave + 1);
         }
@@ -125,7 +125,7 @@ namespace Mellenex.UI
             m_tmpWaveCountdown.text = "";
         }
 
-        private void EvtOnCrrencyChanged(ECurrencyType type, float arg2, float arg3)
+        private void EvtOnCrrencyChanged(ECurrencyType type, float changeValue, float curValue)
         {
             if (type == ECurrencyType.BattleCoin)
             {
@@ -137,7 +137,7 @@ namespace Mellenex.UI
             }
         }
 
-        private void EvtOnBattleExpChanged(float dt)
+        private void EvtOnBattleExpChanged(float exp)
         {
             Api.ApiCfg.GetLevelAllConfig(out var level);
             var curExp = Api.ApiPlayer.GetExp();

@@ -316,7 +316,7 @@ namespace Mellenex.UI
             mEventActive = false;
         }
 
-        private void EvtOnCrrencyChanged(ECurrencyType type, float arg2, float arg3)
+        private void EvtOnCrrencyChanged(ECurrencyType type, float changeValue, float curValue)
         {
             UpdatePriceText();
         }
@@ -357,14 +357,14 @@ namespace Mellenex.UI
             }
 
             bool hasHit = false;
-            foreach (var item in DataManager.mInventoryPanels)
+            foreach (var panel in DataManager.mInventoryPanels)
             {
                 GameEvent.Send(MellenexEvtId.ClearInventoryLightGrid);
                 if (!hasHit)
                 {
                     mCastInfo.itemInfo = null;
                     mCastInfo.isHit = false;
-                    mCastInfo = item.GridHitCast(this);
+                    mCastInfo = panel.GridHitCast(this);
                     hasHit = mCastInfo.isHit;
                 }
             }
@@ -593,13 +593,13 @@ namespace Mellenex.UI
                 return false;
             }
             var price = ApiCfg.GetItemPrice(mItemID, mItemInfo.mQuality, mItemInfo.mBuyWave, Mathf.Max(mItemInfo.mDiscount, ApiCfg.GetSaleDiscount()));
-            var b = ApiPlayer.RemoveItemInfo(mInstanceId);
-            if (b)
+            var removed = ApiPlayer.RemoveItemInfo(mInstanceId);
+            if (removed)
             {
                 ApiPlayer.ModCurrency(ECurrencyType.BattleCoin, price);
                 ApiPlayer.RemoveItemInfo(mInstanceId);
             }
-            return b;
+            return removed;
         }
 
         private bool DoExchange()

@@ -15,7 +15,7 @@ namespace Mellenex.UI
 {
     public class UiInventoryPanel : MonoBehaviour
     {
-        private List<ItemInfo> mSortedItemIds = new List<ItemInfo>();
+        private List<ItemInfo> mSortedItemInfos = new List<ItemInfo>();
         int mGridSize = 100;
         float mGridSizeHalf = 100f;
         private Vector2 mAreaSize;
@@ -99,9 +99,9 @@ namespace Mellenex.UI
         void RebuildUI()
         {
             var unusedRefIds = new List<int>();
-            foreach (var itemBaseId in mItemDic.Keys)
+            foreach (var instanceId in mItemDic.Keys)
             {
-                unusedRefIds.Add(itemBaseId);
+                unusedRefIds.Add(instanceId);
             }
             
             HideLightGrid();
@@ -111,28 +111,28 @@ namespace Mellenex.UI
                 grid.Reset();
             }
             var items = ApiPlayer.GetItemInfos();
-            mSortedItemIds.Clear();
+            mSortedItemInfos.Clear();
             foreach (var item in items.Values)
             {
                 if(item.mInventoryType == mInventoryType)
                 {
-                    mSortedItemIds.Add(item);
+                    mSortedItemInfos.Add(item);
                     if (unusedRefIds.Contains(item.mInstanceId))
                     {
                         unusedRefIds.Remove(item.mInstanceId);
                     }
                 }
             }
-            foreach (var itemId in unusedRefIds)
+            foreach (var instanceId in unusedRefIds)
             {
-                var ui = mItemDic[itemId];
+                var ui = mItemDic[instanceId];
                 ui.Recyle();
                 ApiSource.RecycleModel(MODEL_INVENTORY_ITEM, ui.gameObject);
-                mItemDic.Remove(itemId);
+                mItemDic.Remove(instanceId);
             }
-            mSortedItemIds.Sort(SortItemInfo);
+            mSortedItemInfos.Sort(SortItemInfo);
             int capacity = 0;
-            foreach (var item in mSortedItemIds)
+            foreach (var item in mSortedItemInfos)
             {
                 var result = TryAddItem(item.mInstanceId,item.mGridIndex);
                 if (result.success)

@@ -77,44 +77,44 @@ namespace Mellenex.UI
             mRoolCountFix = 0;
             mGoodsItems = new Dictionary<int, UiInventoryItem>();
 
-            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_sidplay_goods_count , out var result))
+            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_sidplay_goods_count , out var goodsCountCfg))
             {
-                SHOP_SHOW_GOODS_COUNT = result.IntVal;
+                SHOP_SHOW_GOODS_COUNT = goodsCountCfg.IntVal;
             }
             
-            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_weapon_random_list , out var result1))
+            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_weapon_random_list , out var weaponRandomListCfg))
             {
-                WEAPON_RANDOM_LIST = result1.FloatList;
+                WEAPON_RANDOM_LIST = weaponRandomListCfg.FloatList;
             }
 
-            if (ApiCfg.GetParamConfig(GameConfig.EParamName.choose_power_wave , out var result2))
+            if (ApiCfg.GetParamConfig(GameConfig.EParamName.choose_power_wave , out var choosePowerWaveCfg))
             {
-                CHOOSE_POWER_WAVE = result2.IntVal;
+                CHOOSE_POWER_WAVE = choosePowerWaveCfg.IntVal;
             }
 
-            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_weapon_pool_id , out var result3))
+            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_weapon_pool_id , out var weaponPoolIdCfg))
             {
-                SHOP_WEAPON_POOL_ID = result3.IntVal;
+                SHOP_WEAPON_POOL_ID = weaponPoolIdCfg.IntVal;
             }
-            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_equip_pool2_id , out var result5))
+            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_equip_pool2_id , out var equipPool2IdCfg))
             {
-                SHOP_EQUIP_POOL2_ID = result5.IntVal;
+                SHOP_EQUIP_POOL2_ID = equipPool2IdCfg.IntVal;
             }
-            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_equip_pool_id , out var result4))
+            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_equip_pool_id , out var equipPoolIdCfg))
             {
-                SHOP_EQUIP_POOL_ID = result4.IntVal;
+                SHOP_EQUIP_POOL_ID = equipPoolIdCfg.IntVal;
             }
-            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_gear_goods_ids , out var result6))
+            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_gear_goods_ids , out var gearGoodsIdsCfg))
             {
-                SHOP_GEAR_GOODS_IDS = result6.IntList;
+                SHOP_GEAR_GOODS_IDS = gearGoodsIdsCfg.IntList;
             }
-            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_ad_reward_count , out var result7))
+            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_ad_reward_count , out var adRewardCountCfg))
             {
-                SHOP_AD_REWARD_COUNT = result7.FloatVal;
+                SHOP_AD_REWARD_COUNT = adRewardCountCfg.FloatVal;
             }
-            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_ad_reward_rate , out var result8))
+            if (ApiCfg.GetParamConfig(GameConfig.EParamName.shop_ad_reward_rate , out var adRewardRateCfg))
             {
-                SHOP_AD_REWARD_RATE = result8.FloatVal;
+                SHOP_AD_REWARD_RATE = adRewardRateCfg.FloatVal;
             }
 
             mGearItemInfos = new List<ItemInfo>();
@@ -133,9 +133,9 @@ namespace Mellenex.UI
             DataManager.mInShop = true;
             if (ApiPlayer.GetInventoryData(EInventoryType.Battle, out var inventoryData)) 
             {
-                ApiCfg.GetParamConfig(GameConfig.EParamName.equip_item_size , out var result0);
+                ApiCfg.GetParamConfig(GameConfig.EParamName.equip_item_size , out var gridConfig);
                 ApiCfg.GetInventoryConfig(inventoryData.mId, out var inventoryCfg);
-                m_rectEquipRoot.sizeDelta = new Vector2(inventoryCfg.Width * result0.IntVal, inventoryCfg.Height * result0.IntVal);
+                m_rectEquipRoot.sizeDelta = new Vector2(inventoryCfg.Width * gridConfig.IntVal, inventoryCfg.Height * gridConfig.IntVal);
                 
                 mInventoryEquipObj = ApiSource.GetModel(INVENTORY_PANEL, m_rectEquipRoot);
                 mInventoryEquip = mInventoryEquipObj.GetComponent<UiInventoryPanel>();

@@ -31,7 +31,7 @@ namespace Mellenex.Game.Controller
         
         protected Rigidbody mRigidbody;
         protected List<Timer> mTimers;
-        protected Vector2 iw;
+        protected Vector2 mPosition2D;
         protected Queue<ControllerGameEventHandler> mGameEventHandlers;
         
         #region Profiler
@@ -86,7 +86,7 @@ namespace Mellenex.Game.Controller
             if (pos != default)
             {
                 transform.localPosition = pos;
-                iw = new Vector2(pos.x, pos.y);
+                mPosition2D = new Vector2(pos.x, pos.y);
             }
 
             if (rot != default)
@@ -196,12 +196,12 @@ namespace Mellenex.Game.Controller
             }
 
             transform.localPosition = pos;
-            iw = new Vector2(pos.x, pos.y);
+            mPosition2D = new Vector2(pos.x, pos.y);
         }
 
         public Vector2 GetPosition()
         {
-            return iw;
+            return mPosition2D;
         }
 
         public void SetMass(float mass)
