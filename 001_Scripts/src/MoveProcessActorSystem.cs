@@ -179,8 +179,7 @@ public class MoveProcessActorSystem : IExecuteSystem, ITearDownSystem
 
             for (int i = 0; i < count; i++)
             {
-                var v = math.distance(input_last_value[i], input_value[i]);
-                output_delta[i] = v;
+                output_delta[i] = math.distance(input_last_value[i], input_value[i]);
                 output_distance[i] = input_distance[i] + output_delta[i];
                 output_velocity[i] = (input_dir[i] + input_dmove[i]) * input_speed[i];
             }

@@ -343,7 +343,7 @@ namespace Mellenex.Api
             ApiPlayer.SetStage(1);
 
             Game.DataManager.mIsBattle = true;
-            var ctrNoRx = ApiSource.GetModel(cnf.ControllerModel);
+            ApiSource.GetModel(cnf.ControllerModel);
 
             //UI
             GameModule.UI.ShowUI<UI.UiJoystick>(); // 使用泛型方法
@@ -367,7 +367,7 @@ namespace Mellenex.Api
             Game.DataManager.mPlayerBronPos = cnf.BornPoint;
             GameBase.Singleton<Game.Api.ApiMap>.Instance.mMapName = cnf.MapModel;
 
-            var ctrNoRx = ApiSource.GetModel(cnf.ControllerModel);
+            ApiSource.GetModel(cnf.ControllerModel);
             //玩家
 
             ApiPlayer.InitBattleData2();

@@ -60,8 +60,7 @@ namespace Mellenex.Api
 
         public static Vector2 WorldToScreenPoint(Vector2 pos)
         {
-            var tmp = Instance.mMainCam.WorldToScreenPoint(pos);
-            return tmp;
+            return Instance.mMainCam.WorldToScreenPoint(pos);
         }
 
         [BurstCompile]

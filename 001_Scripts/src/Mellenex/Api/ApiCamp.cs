@@ -16,11 +16,11 @@ namespace Mellenex.Api
         {
             mCampBitMap = GenerateCampBitMap();
             mCampGroups = new Dictionary<int, IGroup<GameEntity>>(mCampBitMap.Count);
-            mCampGroups[mCampBitMap[ECamp.CampEnemy]] = BattleWorld.Instance.mGameContext.GetGroup((IMatcher<GameEntity>)GameMatcher
+            mCampGroups[mCampBitMap[ECamp.CampEnemy]] = BattleWorld.Instance.mGameContext.GetGroup(GameMatcher
                .AllOf(GameMatcher.CampEnemy, GameMatcher.Position, GameMatcher.Actor).NoneOf(GameMatcher.Death, GameMatcher.Projectile));
-            mCampGroups[mCampBitMap[ECamp.CampPlayer]] = BattleWorld.Instance.mGameContext.GetGroup((IMatcher<GameEntity>)GameMatcher
+            mCampGroups[mCampBitMap[ECamp.CampPlayer]] = BattleWorld.Instance.mGameContext.GetGroup(GameMatcher
               .AllOf(GameMatcher.CampPlayer, GameMatcher.Position, GameMatcher.Actor).NoneOf(GameMatcher.Death, GameMatcher.Projectile));
-            mCampGroups[mCampBitMap[ECamp.CampNeutral]] = BattleWorld.Instance.mGameContext.GetGroup((IMatcher<GameEntity>)GameMatcher
+            mCampGroups[mCampBitMap[ECamp.CampNeutral]] = BattleWorld.Instance.mGameContext.GetGroup(GameMatcher
               .AllOf(GameMatcher.CampNeutral, GameMatcher.Position, GameMatcher.Actor).NoneOf(GameMatcher.Death, GameMatcher.Projectile));
         }
         private Dictionary<ECamp, int> GenerateCampBitMap()

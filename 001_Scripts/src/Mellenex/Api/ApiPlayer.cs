@@ -62,8 +62,7 @@ namespace Mellenex.Api
         /// </summary>
         public static int NewInstanceId()
         {
-            var data = Instance.mPlayerData;
-            return ++data.mInstanceIdRecord;
+            return ++Instance.mPlayerData.mInstanceIdRecord;
         }
         #endregion
         
@@ -219,7 +218,7 @@ namespace Mellenex.Api
 
         public static void AddExp(float exp)
         {
-            float preExp = GetRecordDataBattle((int)ERecordId.battle_exp);
+            float preExp = GetRecordDataBattle(ERecordId.battle_exp);
             float curExp = preExp + exp;
             int lastLevel = 0;
             int curLevel = 0;
@@ -238,13 +237,12 @@ namespace Mellenex.Api
             }
 
             // 设置玩家经验
-            ModRecordDataBattle((int)ERecordId.battle_exp, exp);
+            ModRecordDataBattle(ERecordId.battle_exp, exp);
 
             // 设置玩家属性加成
             for (int curLv = lastLevel + 1; curLv <= curLevel; curLv++)
             {
-                var r = ApiWorld.EntityNull(DataManager.mLocalPlayer);
-                if (r)
+                if (ApiWorld.EntityNull(DataManager.mLocalPlayer))
                 {
                     break;
                 }
@@ -255,16 +253,16 @@ namespace Mellenex.Api
                 ApiAttr.ModAttr(DataManager.mLocalPlayer, EGameAttrId.speed_add, levelUp.SpdIncrease);
                 ApiAttr.ModAttr(DataManager.mLocalPlayer, EGameAttrId.atk_range_add, levelUp.AtkRangeIncrease);
 
-                ModRecordDataBattle((int)ERecordId.battle_hp_increased, levelUp.HpIncrease);
-                ModRecordDataBattle((int)ERecordId.battle_def_increased, levelUp.DefIncrease);
-                ModRecordDataBattle((int)ERecordId.battle_spd_increased, levelUp.SpdIncrease);
-                ModRecordDataBattle((int)ERecordId.battle_atkrange_increased, levelUp.AtkRangeIncrease);
+                ModRecordDataBattle(ERecordId.battle_hp_increased, levelUp.HpIncrease);
+                ModRecordDataBattle(ERecordId.battle_def_increased, levelUp.DefIncrease);
+                ModRecordDataBattle(ERecordId.battle_spd_increased, levelUp.SpdIncrease);
+                ModRecordDataBattle(ERecordId.battle_atkrange_increased, levelUp.AtkRangeIncrease);
             }
 
             // 设置玩家等级
             if (curLevel != lastLevel)
             {
-                SetRecordDataBattle((int)ERecordId.battle_level, curLevel);
+                SetRecordDataBattle(ERecordId.battle_level, curLevel);
             }
 
             // 发送玩家经验变化的值
@@ -273,7 +271,7 @@ namespace Mellenex.Api
 
         public static float GetExp()
         {
-            return GetRecordDataBattle((int)ERecordId.battle_exp);
+            return GetRecordDataBattle(ERecordId.battle_exp);
         }
 
         #endregion
@@ -824,11 +822,11 @@ namespace Mellenex.Api
             {
                 if (value < 0)
                 {
-                    ModRecordDataBattle((int)ERecordId.cost_coin_num, Mathf.Abs(value));
+                    ModRecordDataBattle(ERecordId.cost_coin_num, Mathf.Abs(value));
                 }
                 else
                 {
-                    ModRecordDataBattle((int)ERecordId.got_coin_num, value);
+                    ModRecordDataBattle(ERecordId.got_coin_num, value);
                 }
             }
         }

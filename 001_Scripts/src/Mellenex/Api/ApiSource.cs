@@ -68,8 +68,7 @@ namespace Mellenex.Api
         {
             var pool = Singleton<ApiSource>.Instance.GetControllerPoolSafe(controllerName, root);
             if (pool == null) return null;
-            var controller = pool.Allocate();
-            return controller; // 获取到控制器实例
+            return pool.Allocate(); // 获取到控制器实例
         }
 
         public static void RecycleController(ControllerBase controller)

@@ -136,7 +136,7 @@ namespace Mellenex.Api
             {
                 ApiSkill.AddSkill(entity, skillId);
             }
-            if (extarSkills != null || extarSkills != null)
+            if (extarSkills != null)
             {
                 foreach (var skillId in extarSkills)
                 {

@@ -106,8 +106,7 @@ namespace Mellenex.Api
         public void AddHudDmgTextItem(UI.HudDmgTextItem item)
         {
             mHudDmgTextJobItemList.Add(item);
-            var extend = ExtendCheck();
-            if (!extend)
+            if (!ExtendCheck())
             {
                 transforms[mHudDmgTextJobItemList.Count - 1] = item.mAnimRoot;
                 transformAccessArray.Add(item.mAnimRoot);

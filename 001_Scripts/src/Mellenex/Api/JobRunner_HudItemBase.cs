@@ -150,8 +150,7 @@ namespace Mellenex.Api
         public void AddHudItemBaseJobItem(UI.HudItemBase item)
         {
             mHudItemBaseJobItemList.Add(item);
-            var extend = ExtendCheck();
-            if (!extend)
+            if (!ExtendCheck())
             {
                 transforms[mHudItemBaseJobItemList.Count - 1] = item.transform;
                 transformAccessArray.Add(item.transform);

@@ -23,8 +23,7 @@ namespace Mellenex.Game
                 return;
             }
 
-            var sp = ApiBattle.CacluDamage(mCaster, mCaster, mOwner, DamageType.Explosion, 1f);
-            var dmg = sp.Item1;
+            var dmg = ApiBattle.CacluDamage(mCaster, mCaster, mOwner, DamageType.Explosion, 1f).Item1;
             ApiBattle.DoDamageCustom(mCaster, mCaster, mOwner, Mathf.Max(dmg * 0.2f, 1f), false, mOwner.GetAnchorPos(EAnchorId.anchor_above),DamageType.FixNum,0,0,true);
         }
     }

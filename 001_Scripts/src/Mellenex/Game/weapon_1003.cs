@@ -75,25 +75,19 @@ namespace Mellenex.Game
                 if(target == null || mOwner == null)
                     return;
 
-                GameEntity instigator = mOwner;
-                GameEntity sourceActor = mOwner.GetSuperior();
-                GameEntity targetEntity = target;
-                float process = 1;
-                Vector2 dirc=default;
-                instigator.DoDamage(sourceActor, targetEntity, dirc, DamageType.Explode, mSkillId,0, true, process);
+                mOwner.DoDamage(mOwner.GetSuperior(), target, default, DamageType.Explode, mSkillId,0, true, 1);
 
              
                 var pushForce=mOwner.GetAttr(EGameAttrId.push_force);
                 if (pushForce > 0)
                 {
-                    GameEntity taregtAction = target;
                     Vector2 dirction = (target.GetEntityPosition() - ((Vector2)param[2]));
-                    taregtAction.DoPushForce(dirction.normalized, pushForce);
+                    target.DoPushForce(dirction.normalized, pushForce);
                 }
             }).SetPreAction((targets,param)=>
             {
                 Vector2 pos = (Vector2)param[2];
-                if (mOwner.HasSkill((int)ESkillId.burn_attr_enhance))
+                if (mOwner.HasSkill(ESkillId.burn_attr_enhance))
                 {
                     var explodeRange = mOwner.GetAttr(EGameAttrId.explode_range) * mSplitAttrRate;
                     int randomInt = UnityEngine.Random.Range(0, 360);

@@ -42,12 +42,12 @@ namespace Mellenex.Game
                     return;
 
                 GameEntity targetEntity = param[0] as GameEntity;
-                if (mOwner.HasSkill((int)ESkillId.laser_decel))
+                if (mOwner.HasSkill(ESkillId.laser_decel))
                 {
                     targetEntity.AddBuff(mOwner, mDecelBuffId);
                 }
 
-                if (mOwner.HasSkill((int)ESkillId.laser_crit))
+                if (mOwner.HasSkill(ESkillId.laser_crit))
                 {
                     targetEntity.AddBuff(mOwner, mCritBuffId);
                 }
@@ -61,12 +61,12 @@ namespace Mellenex.Game
                     return;
 
                 GameEntity targetEntity = param[0] as GameEntity;
-                if (mOwner.HasSkill((int)ESkillId.laser_decel))
+                if (mOwner.HasSkill(ESkillId.laser_decel))
                 {
                     targetEntity.RemoveBuff(mDecelBuffId);
                 }
 
-                if (mOwner.HasSkill((int)ESkillId.laser_crit))
+                if (mOwner.HasSkill(ESkillId.laser_crit))
                 {
                     targetEntity.RemoveBuff(mCritBuffId);
                 }
@@ -74,7 +74,7 @@ namespace Mellenex.Game
             DefResult(3).SetDebugMode(false).SetLoopAction((target,param,index)=>
             {
                 int skillId = (int)param[0];
-                if (skillId != (int)ESkillId.laser_aoe)
+                if (skillId != ESkillId.laser_aoe)
                     return;
                 if (!mOwner.IsEntityAlive())
                     return;

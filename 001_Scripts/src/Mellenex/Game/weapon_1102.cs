@@ -19,7 +19,7 @@ namespace Mellenex.Game
             DefResult(1).SetDebugMode(false).SetPreAction((target,param)=>
             {
                 mCurCharge += mCnf.NumParam2;
-                if (mOwner.HasSkill((int)ESkillId.catapult_charge_enhance))
+                if (mOwner.HasSkill(ESkillId.catapult_charge_enhance))
                 {
                     mCurCharge += mCnf.NumParam2;
                 }

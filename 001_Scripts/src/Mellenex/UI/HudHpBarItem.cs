@@ -39,8 +39,7 @@ namespace Mellenex.UI
         }
         public override void UpdatePosition()
         {
-            Vector3 pos = ApiWorld.GetEntityByCreationIndex(mFollowEntity).GetAnchorPos(EAnchorId.anchor_above);
-            mPosition = pos;
+            mPosition = ApiWorld.GetEntityByCreationIndex(mFollowEntity).GetAnchorPos(EAnchorId.anchor_above);
         }
         private void OnFollowEntityHpChange(object[] args)
         {

@@ -51,8 +51,7 @@ namespace Mellenex.UI
             Api.ApiPlayer.ModRecordData(ERecordId.dead_num, deadNum);
             Api.ApiPlayer.ModRecordData(ERecordId.revive_num, reviveNum);
 
-            string text = $"金币：{costCoinNum}/{gotCoinNum}\n击杀数：{killedEnemyNum}\n死亡数：{deadNum}\n复活数：{reviveNum}\n等级：{battleLevel}";
-            m_tmpBattleInfo.text = text;
+            m_tmpBattleInfo.text = $"金币：{costCoinNum}/{gotCoinNum}\n击杀数：{killedEnemyNum}\n死亡数：{deadNum}\n复活数：{reviveNum}\n等级：{battleLevel}";
 
             Api.ApiPlayer.SavePlayerData();
 

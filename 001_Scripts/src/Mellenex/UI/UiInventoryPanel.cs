@@ -105,8 +105,7 @@ namespace Mellenex.UI
             }
             
             HideLightGrid();
-            var grids = mData.mGrids;
-            foreach (var grid in grids)
+            foreach (var grid in mData.mGrids)
             {
                 grid.Reset();
             }

@@ -45,7 +45,7 @@ namespace Mellenex.UI
             m_tmpItemDesc.text = cfg.ItemDesc;
             m_tmpEquipType.text = cfg.EquipType.ToString();
             Api.ApiCfg.GetQualityColor(cfg.Quailty, out var color);
-            m_imgTitleBg.GetComponent<Image>().color = color;
+            m_imgTitleBg.color = color;
         }
     }
 }

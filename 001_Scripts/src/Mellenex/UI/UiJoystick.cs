@@ -67,8 +67,7 @@ namespace Mellenex.UI
             {
                 GameEvent.Send(MellenexEvtId.EvtInputMove, dir);
             }
-            var tarPos = dir * Mathf.Min(dis, 50);
-            m_rectJoystickDot.anchoredPosition = tarPos;
+            m_rectJoystickDot.anchoredPosition = dir * Mathf.Min(dis, 50);
         }
     }
 }

@@ -321,7 +321,7 @@ namespace Mellenex.UI
                 mInSelectGear = false;
                 return;
             }
-            var targetItemInfo = DataManager.mShopGoodsInfo.Select(x => x)
+            var targetItemInfo = DataManager.mShopGoodsInfo
                 .Where(x => x.mInstanceId == item.mInstanceId).First();
 
             if (targetIndex >= 0)

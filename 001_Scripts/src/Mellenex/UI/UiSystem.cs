@@ -97,9 +97,8 @@ namespace Mellenex.UI
 			m_tmpItemDesc.text = itemCfg.ItemDesc;
 			m_tmpEquipType.text = itemCfg.EquipType.ToString();
 			ApiCfg.GetQualityColor(quailty,out var typeColor);
-            m_imgTitleBg.GetComponent<Image>().color = typeColor;
-            Vector3 showPos = new Vector3(Mathf.Clamp(uiPos.x,PADDING_SIZE,Screen.width - PADDING_SIZE),uiPos.y,0f);
-            m_rectItemInfoPopup.position = showPos;
+            m_imgTitleBg.color = typeColor;
+            m_rectItemInfoPopup.position = new Vector3(Mathf.Clamp(uiPos.x,PADDING_SIZE,Screen.width - PADDING_SIZE),uiPos.y,0f);
             ApiCfg.GetEquipConfig(itemId, out Equip equipCfg);
             m_tmpItemTags.text = "";
 

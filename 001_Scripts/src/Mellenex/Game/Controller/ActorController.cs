@@ -180,8 +180,8 @@ namespace Mellenex.Game.Controller
 
         public void SetPosition(Vector3 pos)
         {
-            mRigidbody.position = new Vector3(pos.x, pos.y, pos.z);
-            gameObject.transform.localPosition = new Vector3(pos.x, pos.y, pos.z);
+            mRigidbody.position = pos;
+            gameObject.transform.localPosition = pos;
         }
 
         public Vector3 GetPostition()

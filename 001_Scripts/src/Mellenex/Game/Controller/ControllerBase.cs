@@ -79,7 +79,7 @@ namespace Mellenex.Game.Controller
             {
                 if (pos != default)
                 {
-                    mRigidbody.position = new Vector3(pos.x, pos.y, pos.z);
+                    mRigidbody.position = pos;
                 }
             }
 
@@ -192,7 +192,7 @@ namespace Mellenex.Game.Controller
         {
             if (mRigidbody != null)
             {
-                mRigidbody.position = new Vector3(pos.x, pos.y, pos.z);
+                mRigidbody.position = pos;
             }
 
             transform.localPosition = pos;
