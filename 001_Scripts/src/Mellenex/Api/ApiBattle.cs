@@ -346,8 +346,8 @@ namespace Mellenex.Api
             ApiSource.GetModel(cnf.ControllerModel);
 
             //UI
-            GameModule.UI.ShowUI<UI.UiJoystick>(); // 使用泛型方法
-            GameModule.UI.ShowUI<UI.UiBattle>(); // 使用泛型方法
+            GameModule.UI.ShowUI<UI.UiJoystick>();
+            GameModule.UI.ShowUI<UI.UiBattle>();
             GameModule.UI.CloseUI<UI.UiMain>();
 
             ApiPlayer.SavePlayerData();
@@ -374,8 +374,8 @@ namespace Mellenex.Api
             Game.DataManager.mIsBattle = true;
 
             //UI
-            GameModule.UI.ShowUI<UI.UiJoystick>(); // 使用泛型方法
-            GameModule.UI.ShowUI<UI.UiBattle>(); // 使用泛型方法
+            GameModule.UI.ShowUI<UI.UiJoystick>();
+            GameModule.UI.ShowUI<UI.UiBattle>();
             GameModule.UI.CloseUI<UI.UiMain>();
         }
 

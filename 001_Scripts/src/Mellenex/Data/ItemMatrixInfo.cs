@@ -59,7 +59,7 @@ namespace Mellenex.Data
                 bool rowFind = false;
                 for (int j = 0; j < matrix[0].Count; j++)
                 {
-					if(matrix[i][j] == 1)
+					if(matrix[i][j] == (byte)EItemMatrixFloorNodeState.Selected)
 					{
 						mCapacity ++;
 						mColStart = Mathf.Min(mColStart, j);

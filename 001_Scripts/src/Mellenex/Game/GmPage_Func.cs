@@ -116,7 +116,7 @@ namespace Mellenex.Game
 			this.mTestPlayerSave = TEngine.BehaviourSingleton<MellenexFramework>.Instance.mSaveSystem.Load("Assets/Resources/test_save_15wave.bin");
 			if (this.mTestPlayerSave != null)
 			{
-				Mellenex.Api.ApiPlayer.ReplaceBattleData(this.mTestPlayerSave.mInventoryData[3], this.mTestPlayerSave.mItemInfos_Battle);
+				Mellenex.Api.ApiPlayer.ReplaceBattleData(this.mTestPlayerSave.mInventoryData[(int)EInventoryType.Battle], this.mTestPlayerSave.mItemInfos_Battle);
 				Mellenex.Api.ApiPlayer.ApplyEquipInventory(DataManager.mLocalPlayer);
 				Mellenex.Api.ApiPlayer.AddExp(this.mTestPlayerSave.mBattleSaveData.mDataRecordBattle[GameConfig.ERecordId.battle_exp]);
 			}

@@ -189,7 +189,7 @@ namespace Mellenex.UI
             {
                 for (int j = 0; j < matrix[i].Count; j++)
                 {
-                    if (matrix[i][j] == 1)
+                    if (matrix[i][j] == (byte)EItemMatrixFloorNodeState.Selected)
                     {
                         var go = UnityEngine.Object.Instantiate(m_goGridUi, m_tfGridRoot, false);
                         go.SetActive(true);

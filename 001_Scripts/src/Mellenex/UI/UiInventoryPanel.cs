@@ -199,7 +199,7 @@ namespace Mellenex.UI
                 {
                     for (int j = 0; j < matrixInfo.width; ++j)
                     {
-                        if (matrixInfo.mMatrix[i + matrixInfo.mRowStart][j + matrixInfo.mColStart] == 1)
+                        if (matrixInfo.mMatrix[i + matrixInfo.mRowStart][j + matrixInfo.mColStart] == (byte)EItemMatrixFloorNodeState.Selected)
                         {
                             var row = grid.mRow + i;
                             var col = grid.mCol + j;
@@ -316,7 +316,7 @@ namespace Mellenex.UI
             {
                 for(int j=0;j< matrix.width; j++)
                 {
-                    if (matrix.mMatrix[i+ matrix.mRowStart][j + matrix.mColStart]==1)
+                    if (matrix.mMatrix[i+ matrix.mRowStart][j + matrix.mColStart]==(byte)EItemMatrixFloorNodeState.Selected)
                     {
                         var hitGridPos = new Vector2Int(curCol + j, curRow + i);
                         if (hitGridPos.x < 0 || hitGridPos.x >= mGridWidth ||
