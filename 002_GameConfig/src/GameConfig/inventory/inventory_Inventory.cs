@@ -9,7 +9,7 @@ public sealed class Inventory : Luban.BeanBase
         Level = _buf.ReadInt();
         SlotNumber = _buf.ReadInt();
         UpgradeTimeTick = _buf.ReadInt();
-        __SortMode__ = (GameConfig.inventory.InventorySortMode)_buf.ReadInt();
+        SortMode = (GameConfig.inventory.InventorySortMode)_buf.ReadInt();
     }
 
     public static Inventory DeserializeInventory(Luban.ByteBuf _buf)
@@ -21,7 +21,7 @@ public sealed class Inventory : Luban.BeanBase
     public readonly int Level;
     public readonly int SlotNumber;
     public readonly int UpgradeTimeTick;
-    public readonly GameConfig.inventory.InventorySortMode __SortMode__;
+    public readonly GameConfig.inventory.InventorySortMode SortMode;
    
     public const int __ID__ = -1305485903;
     public override int GetTypeId() => __ID__;
@@ -37,7 +37,7 @@ public sealed class Inventory : Luban.BeanBase
         + "level:" + Level + ","
         + "slotNumber:" + SlotNumber + ","
         + "upgradeTimeTick:" + UpgradeTimeTick + ","
-        + "sortMode:" + __SortMode__ + ","
+        + "sortMode:" + SortMode + ","
         + "}";
     }
 }
