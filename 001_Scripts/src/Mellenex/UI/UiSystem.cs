@@ -106,7 +106,7 @@ namespace Mellenex.UI
             builder.Append($"<color=#e5e5e5><size=20>#{itemId}</size></color>\n");
             m_tmpItemTags.text = builder.ToString();
 
-            StringBuilder builder1 = new StringBuilder();
+            StringBuilder descBuilder = new StringBuilder();
             int validQuality = quailty;
             if (equipCfg.PerkEffectMode == perk.PerkEffectMode.Personal)
             {
@@ -120,7 +120,7 @@ namespace Mellenex.UI
                     var desc = perk.GetDesc(perk.Quailty <= quailty);
                     if (desc.Length > 0)
                     {
-                        builder1.Append(desc + "\n");
+                        descBuilder.Append(desc + "\n");
                     }
                 }
 
@@ -130,11 +130,11 @@ namespace Mellenex.UI
                     var desc = cacluPerk.GetDesc(cacluPerk.Quailty <= quailty);
                     if (desc.Length > 0)
                     {
-                        builder1.Append(desc + "\n");
+                        descBuilder.Append(desc + "\n");
                     }
                 }
 
-                m_tmpItemDesc.text = builder1.ToString();
+                m_tmpItemDesc.text = descBuilder.ToString();
                 m_tmpItemDesc.ForceMeshUpdate();
                 LayoutRebuilder.ForceRebuildLayoutImmediate(m_canvasGroup.transform as RectTransform);
             }
